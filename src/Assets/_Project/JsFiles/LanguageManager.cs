@@ -9,10 +9,10 @@ using UnityEngine.UI;
 
 public class LanguageManager
 {
-    Dictionary<string, string> langDictionary = new Dictionary<string, string>();
+    Dictionary<string, string> langDictionary = GlobalData.langDictionary;
     public List<string> languagesList = new List<string>();
     string currentLanguage = "English";
-    string strXmlData = "";
+    string strXmlData = (Resources.Load("Languages") as TextAsset).text;
 
     public static Languages language;
 

@@ -16,7 +16,8 @@ public class Casino_Config : MonoBehaviour
     }
     internal void CheckHTTPCall()
     {
-        SocketServerURL = "ws://203.0.113.10:3111/socket.io/?EIO=4&transport=websocket";
+        if (SocketServerURL == "")
+            SocketServerURL = "ws://203.0.113.10:3111/socket.io/?EIO=4&transport=websocket";
         Debug.Log("URL :"+ SocketServerURL);
         SocketHandler.Inst.Create();
     }

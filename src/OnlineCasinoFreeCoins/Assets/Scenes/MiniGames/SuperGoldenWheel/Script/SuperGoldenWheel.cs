@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Newtonsoft.Json;
 
-public class SuperGoldenWheel : MonoBehaviour
+public partial class SuperGoldenWheel : MonoBehaviour
 {
 	public TextMesh[] txt_bet = new TextMesh[8];
 	private bool isGameLoading = true;

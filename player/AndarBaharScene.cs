@@ -1,0 +1,10 @@
+// Scene "AndarBahar": not built yet.
+namespace Player
+{
+    public static class AndarBaharScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Scene "Checker": not built yet.
+namespace Player
+{
+    public static class CheckerScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

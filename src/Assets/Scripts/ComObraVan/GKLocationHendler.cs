@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GKLocationHendler : MonoBehaviour
+{
+    public string latitude, longitude, altitude, accuracy;
+}

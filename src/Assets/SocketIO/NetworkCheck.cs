@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class NetworkCheck
+{
+    public static bool IsInternetConnection()
+    {
+        return Application.internetReachability != NetworkReachability.NotReachable;
+    }
+}

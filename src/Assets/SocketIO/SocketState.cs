@@ -1,0 +1,9 @@
+public enum SocketState
+{
+    None,
+    Connecting,
+    Open,
+    Running,
+    Close,
+    Error
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TripleFun : MonoBehaviour
+{
+    public static TripleFun Instance;
+}

@@ -1,0 +1,7 @@
+public enum Languages
+{
+    English,
+    Hindi,
+    Marathi,
+    Gujarati
+}
