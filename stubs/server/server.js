@@ -34,8 +34,9 @@ const absent = ['TRIPLE_', 'BINGO_', 'NO_HOLD_', 'KENO_', 'JOKER_BONUS_', 'CP_PO
 
 const lobby = {
   AppLunchDetails(socket, data) {
+    // no login id: the client retrying a session that it does not hold; it stays at its login screen
+    if (!data.user_name) return;
     const user = users.find(u => u.login === data.user_name);
-    if (!data.user_name) return reply(socket, 'AppLunchDetails', true, 'Please Now Login');
     if (!user) return reply(socket, 'AppLunchDetails', true, 'Login ID not found');
     if (user.password !== data.password) return reply(socket, 'AppLunchDetails', true, 'Wrong Password');
     if (user.blocked) return reply(socket, 'AppLunchDetails', true, 'Your ID is blocked');
@@ -62,7 +63,8 @@ const lobby = {
     const amount = Number(data.amount);
     if (!to) return reply(socket, 'TRANSFER', true, 'Receiver not found');
     if (String(data.pin) !== user.pin) return reply(socket, 'TRANSFER', true, 'Wrong Pin');
-    if (!(amount > 0) || amount > user.chips) return reply(socket, 'TRANSFER', true, 'Invalid amount');
+    if (!(amount > 0)) return reply(socket, 'TRANSFER', true, 'Invalid amount');
+    if (amount > user.chips) return reply(socket, 'TRANSFER', true, 'Not enough points');
     user.chips -= amount;
     transfers.push({ _id: 'T' + (transfers.length + 1), sender: user.name, reciever: to.name, amount, status: 'pending' });
     wallet(user);

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Player;
 using SocketIO;
 using UnityEngine;
@@ -41,6 +44,19 @@ namespace Casino.Tests
 
         public void Run(float seconds) => Host.Run(seconds);
 
+        /// <summary>Runs frames in real time, for a real server's answers, until the condition holds.</summary>
+        public bool WaitFor(Func<bool> condition, float seconds = 10)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Thread.Sleep(10);
+                Host.Frame(0.01f);
+            }
+            return true;
+        }
+
         public void Do(string command)
         {
             foreach (var wait in Program.Run(command)) Host.Run(Math.Max(wait, 0.02f));
@@ -54,6 +70,32 @@ namespace Casino.Tests
         public void Login(string name = "Asha", double chips = 10000)
         {
             Receive("AppLunchDetails", "{\"_id\":\"U1\",\"user_name\":\"" + name + "\",\"chips\":" + chips + ",\"game_winning\":0,\"table_id\":\"\",\"rejoin\":false}");
+        }
+    }
+
+    /// <summary>The server stand-in (node stubs/server/server.js) on a port of its own, for as long as the test runs.</summary>
+    public sealed class Server : IDisposable
+    {
+        public const int Port = 3199;
+        public const string Url = "ws://127.0.0.1:3199/socket.io/?EIO=4&transport=websocket";
+        readonly Process node;
+
+        public Server()
+        {
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Casino.sln"))) root = Path.GetDirectoryName(root);
+            var start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = Path.Combine(root, "stubs", "server"), RedirectStandardOutput = true, RedirectStandardInput = true };
+            start.Environment["PORT"] = Port.ToString();
+            node = Process.Start(start);
+            node.StandardOutput.ReadLine();
+        }
+
+        public void Command(string line) => node.StandardInput.WriteLine(line);
+
+        public void Dispose()
+        {
+            node.Kill();
+            node.WaitForExit();
         }
     }
 }

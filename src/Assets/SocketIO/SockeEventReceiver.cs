@@ -410,6 +410,8 @@ public class SocketEventReceiver : MonoBehaviour
         LoginHendler.Inst.LoginActive();
         SocketHandler.Inst.socket.Close();
         LoginHendler.Inst.resTxt.text = "ID Expire!";
+        PlayerPrefs.SetString("username", "");
+        PlayerPrefs.SetString("userpass", "");
         SocketHandler.Inst._socketState = SocketState.Close;
     }
 

@@ -93,6 +93,11 @@ public class GKManuManager : MonoBehaviour
         SocketHandler.Inst.SendData(SocketEventManager.Inst.CHECKER_GAME_INFO());
     }
 
+    public void TransactionsButton()
+    {
+        SocketHandler.Inst.SendData(SocketEventManager.Inst.TRANSACTIONS());
+    }
+
     public void TransferButton()
     {
         pointTransferResponse.text = "";
