@@ -297,7 +297,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
 		}
 
-		CalculateLastBhav();
+		payment_num = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
 		DisplayLastWheelPosition();
 		DisplayDupWheelPosition();
 
@@ -2181,11 +2181,11 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			doCloseWork();
 		}
-		if (Input.GetKeyUp(KeyCode.Alpha1) || Input.GetKeyUp(KeyCode.Keypad1))
+		if (Input.GetKeyUp(KeyCode.Alpha1) || Input.GetKeyUp(KeyCode.Keypad1) || Input.GetKeyUp(KeyCode.B) || Input.GetKeyUp(KeyCode.O))
 		{
 			stopBetTimer(0);
 		}
-		else if (Input.GetKeyUp(KeyCode.Alpha2) || Input.GetKeyUp(KeyCode.Keypad2))
+		else if (Input.GetKeyUp(KeyCode.Alpha2) || Input.GetKeyUp(KeyCode.Keypad2) || Input.GetKeyUp(KeyCode.S) || Input.GetKeyUp(KeyCode.E))
 		{
 			stopBetTimer(1);
 		}
