@@ -852,8 +852,9 @@ public partial class FunTargetScript : MonoBehaviour
                 else if (minBetValue < minBet)
                 {
                     isDemoSpin = true;
+                    GS.Inst._userData.TotalChips += totalBetValue;
                     totalBetValue = (minBetValue = 0);
-                    updateTexts(TEXTS.E_Bet);
+                    updateTexts();
                     resetCharts();
                     resetArrayToZero();
                     workOnBetOk();
@@ -1429,6 +1430,7 @@ public partial class FunTargetScript : MonoBehaviour
         weelState = WHEEL_STATE.E_Counter;
 
         Dictionary<string, int> detailsData = JsonConvert.DeserializeObject<Dictionary<string, int>>(JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString())["total_bet_on_cards"].ToString());
+        totalBetValue = 0;
 
         foreach (var item in detailsData)
         {
