@@ -30,6 +30,16 @@ namespace Casino.Tests
                 + (take ? ",\"lastbet\":{\"result_card\":\"6\",\"card_details\":" + cards + "}" : "") + "}";
         }
 
+        /// <summary>Joined at 12 s with 10 on number 3, which the 10-second mark has sent.</summary>
+        static Client Placed()
+        {
+            var client = Join(timer: 12);
+            client.Do("click Coin_10");
+            client.Do("click betNumber_3");
+            client.Run(2);
+            return client;
+        }
+
         static FunTargetScript Script => FunTargetScript.instance;
 
         static string Bet(Client client, string card) => client.Request(P + "PLACE_BET")?.GetField("card_details").GetField(card).ToString();
@@ -121,10 +131,7 @@ namespace Casino.Tests
         [InlineData("key KeypadPeriod")]
         public void AWinShowsItsAmountAndTakeCountsItIntoTheWallet(string take)
         {
-            var client = Join(timer: 12);
-            client.Do("click Coin_10");
-            client.Do("click betNumber_3");
-            client.Run(2);
+            var client = Placed();
             client.Receive(P + "PLACE_BET", "{}");
             Spin(client, 3, 180);
             Assert.Equal(Quaternion.Euler(0, 0, 3 * 36), Script.Wheel.localRotation);
@@ -144,10 +151,7 @@ namespace Casino.Tests
         [Fact]
         public void AnUntakenWinHoldsTheTableUntilTake()
         {
-            var client = Join(timer: 12);
-            client.Do("click Coin_10");
-            client.Do("click betNumber_3");
-            client.Run(2);
+            var client = Placed();
             Spin(client, 3, 180);
             client.Run(60);
             Assert.Equal("Time is up: press Take to collect your win", client.Text("MsgText"));
@@ -159,10 +163,7 @@ namespace Casino.Tests
         [Fact]
         public void ALossOffersThePreviousBetAgain()
         {
-            var client = Join(timer: 12);
-            client.Do("click Coin_10");
-            client.Do("click betNumber_3");
-            client.Run(2);
+            var client = Placed();
             Spin(client, 4);
             Assert.Equal("Better luck next time", client.Text("MsgText"));
             Assert.Equal("PREV BET", client.Text("betOkBtnTxt"));
