@@ -9,7 +9,7 @@ public class RouletteBetButtonDetails : MonoBehaviour
 	public SpriteRenderer ButtonGlowRender;
 	private void Start()
 	{
-		multiPlyFactor = ((arrayOfRelatedIndex.Length < 6) ? 36 : 6);
+		multiPlyFactor = 36 / arrayOfRelatedIndex.Length;
 		setMultiplyFactor();
 	}
 	private void setMultiplyFactor()
