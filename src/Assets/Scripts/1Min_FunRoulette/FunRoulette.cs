@@ -560,7 +560,7 @@ public partial class FunRoulette : MonoBehaviour
     private void getInputFromString()
     {
         Transform hitTransform = hit.transform;
-        if (chart == CHART.E_Single)
+        if (chart == CHART.E_Single && hitTransform.GetComponent<RouletteBetButtonDetails>() != null)
         {
             resetArrayInPrevBetState();
             currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
