@@ -1013,9 +1013,10 @@ public partial class FunRoulette : MonoBehaviour
             else if (minBetValue < minBet)
             {
                 isDemoSpin = true;
+                GS.Inst._userData.TotalChips += totalBetValue;
                 minBetValue = totalBetValue = 0;
-                updateTexts(TEXTS.E_Bet, 0);
-                resetLastBetArrayToZero();
+                updateText();
+                resetBetArrayToZero();
                 resetCharts();
                 workOnBetOk();
             }
