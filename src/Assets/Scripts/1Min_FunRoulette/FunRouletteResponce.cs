@@ -17,7 +17,8 @@ public class FunRouletteResponce : MonoBehaviour
                 FunRoulette.instance.JOIN_ROULETTE_GAME(getdata);
                 break;
             case "ROULETTE_PLACE_BET":
-                FunRoulette.instance.BetPlaceSuccess();
+                if (!bool.Parse(data.GetField("err").ToString().Trim(Casino_Config.Inst.trim_char_arry)))
+                    FunRoulette.instance.BetPlaceSuccess();
                 break;
             case "ROULETTE_START_SPIN":
                 FunRoulette.instance.StartSpin(getdata);
