@@ -560,7 +560,7 @@ public partial class FunRoulette : MonoBehaviour
     private void getInputFromString()
     {
         Transform hitTransform = hit.transform;
-        if (chart == CHART.E_Single)
+        if (chart == CHART.E_Single && hitTransform.GetComponent<RouletteBetButtonDetails>() != null)
         {
             resetArrayInPrevBetState();
             currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
@@ -1013,9 +1013,10 @@ public partial class FunRoulette : MonoBehaviour
             else if (minBetValue < minBet)
             {
                 isDemoSpin = true;
+                GS.Inst._userData.TotalChips += totalBetValue;
                 minBetValue = totalBetValue = 0;
-                updateTexts(TEXTS.E_Bet, 0);
-                resetLastBetArrayToZero();
+                updateText();
+                resetBetArrayToZero();
                 resetCharts();
                 workOnBetOk();
             }
