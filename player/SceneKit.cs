@@ -56,7 +56,7 @@ namespace Player
             for (var t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly) continue;
                     var spec = lengths.Where(l => l.field == f.Name).Select(l => (int?)l.length).FirstOrDefault();
                     f.SetValue(script, Value(f.FieldType, f.GetValue(script), f.Name, spec));
                 }
