@@ -2214,7 +2214,6 @@ public partial class Lucky8LineScript : MonoBehaviour
             storyboardRenderer[x].gameObject.SetActive(true);
         }
 
-        DisplayLastSlot();
         int win_amt = 0;
         Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         win_amt = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -2223,6 +2222,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         Debug.Log(data.GetField("total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         m_iTotalBet = Convert.ToInt32(data.GetField("total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         txttotalbet.text = Convert.ToString(m_iTotalBet);
+        DisplayLastSlot(win_amt);
 
         Debug.Log(data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         if (data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry) != "")
@@ -2255,9 +2255,12 @@ public partial class Lucky8LineScript : MonoBehaviour
             txtwinner.text = Convert.ToString(winningvalue);
             dupbg.SetActive(true);
             DisplatLastDataFiveCard(lmi);
-            dup_card = tmp_LastDataCard[0];
-            SeprateBigSmallData(dup_card);
-            DisplayLastCard(BigSmallRank, BigSmallSuit);
+            if (lmi > 0)
+            {
+                dup_card = tmp_LastDataCard[lmi - 1];
+                SeprateBigSmallData(dup_card);
+                DisplayLastCard(BigSmallRank, BigSmallSuit);
+            }
             if (AutoTake())
             {
                 TakeFlag = true;
@@ -2287,7 +2290,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         }
     }
 
-    private void DisplayLastSlot()
+    private void DisplayLastSlot(int win_amt)
     {
         InitializeOutput();
 
@@ -2343,7 +2346,14 @@ public partial class Lucky8LineScript : MonoBehaviour
             }
         }
         
-        CheckBlinkPayment();
+        if (win_amt > 0)
+        {
+            CheckBlinkPayment();
+        }
+        else
+        {
+            GameOverFuntion();
+        }
 
         for (int x = 0; x < MAX_SLOT; x++)
         {
