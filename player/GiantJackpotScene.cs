@@ -1,10 +1,29 @@
-// Scene "GiantJackpot": not built yet.
+// Scene 11 "GiantJackpot": the slot machine's script with its buttons, reels, double-up drum, stars and pay table.
+using UnityEngine;
+
 namespace Player
 {
     public static class GiantJackpotScene
     {
         public static void Build()
         {
+            SceneKit.Camera();
+            var game = SceneKit.Add<GiantJackpot>("GiantJackpot");
+            // The colliders the script raycasts by name; each button's glow is the renderer on it.
+            foreach (var button in new[] { "Bet", "Deal", "Even", "Odd", "Take" })
+                SceneKit.Set(game, "sr" + button + "Button", SceneKit.Add<SpriteRenderer>(button + "Button"));
+            SceneKit.Object("ExitButton");
+            // Each reel's stopped symbol plays an Animation; its blurred strip runs an Animator.
+            for (int i = 1; i <= 4; i++)
+            {
+                var reel = SceneKit.Add<SpriteRenderer>("Slot" + i + "EndRotation");
+                reel.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = reel.name };
+                SceneKit.Set(game, reel.name, reel);
+                var blur = SceneKit.Add<SpriteRenderer>("blurSlot" + i + "Rotation");
+                blur.gameObject.AddComponent<Animator>();
+                SceneKit.Set(game, blur.name, blur);
+            }
+            SceneKit.Fill(game);
         }
     }
 }

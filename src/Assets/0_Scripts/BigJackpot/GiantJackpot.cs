@@ -2047,6 +2047,7 @@ public partial class GiantJackpot : MonoBehaviour
 			payno = BlinkPayment();
 			RotationOverFlag = true;
 			CalculateWinPoint();
+			GetLastDupWinPts(win);
 			betflag = false;
 			startflag = false;
 			takeflag = true;
