@@ -23,6 +23,13 @@ namespace Player
                 blur.gameObject.AddComponent<Animator>();
                 SceneKit.Set(game, blur.name, blur);
             }
+            // The lit stars and the handle's glow stay hidden until the script lights them.
+            foreach (var glow in new[] { "star0", "star1", "star2", "star3", "star4", "star5", "star6", "star7", "star8", "star9", "star10", "srHandleGlow" })
+            {
+                var renderer = SceneKit.Add<SpriteRenderer>(glow);
+                renderer.enabled = false;
+                SceneKit.Set(game, glow, renderer);
+            }
             SceneKit.Fill(game);
         }
     }
