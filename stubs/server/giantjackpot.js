@@ -39,7 +39,7 @@ module.exports = server => {
     PLACE_BET(user, data) {
       const t = table(user);
       const bet = Number(Object.values(data.card_details || {})[0]);
-      if (!Number.isInteger(bet) || bet < 5 || bet > 1000 || bet > user.chips) return refuse(user, 'PLACE_BET', 'Insufficient balance');
+      if (!Number.isInteger(bet) || bet < 5 || bet > 1000 || bet > user.chips) return refuse(user, 'PLACE_BET', 'Invalid bet');
       user.chips -= bet;
       const reels = [0, 1, 2, 3].map(() => server.random(7));
       Object.assign(t, { bet, reels: reels.join(''), win: multiplier(reels) * bet, ticket: 'GJ' + ++tickets });
