@@ -666,7 +666,7 @@ public partial class AndarBaharScript : MonoBehaviour {
         else
         {
             Debug.Log("'Under' not found.");
-            W_amt = totalWinPts - (betValue[1] * 2);
+            W_amt = totalWinPts - (winNumbers.Contains("Bahar") ? betValue[1] * 2 : 0);
             txtWin.text = Convert.ToString(W_amt);
         }
         ShowWinnnerNumber(winNumbers);
