@@ -1240,7 +1240,6 @@ public partial class AndarBaharScript : MonoBehaviour {
     {
         if (timerCoroutine != null)
         {            
-            timeIsZero();
             StopCoroutine(timerCoroutine);
         }
         timerCoroutine = StartCoroutine(Timer_GameTime());
