@@ -491,6 +491,7 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 disablePrevBetOnBet();
                 resetGame();
+                Array.Clear(betValue, 0, betValue.Length);
                 setGameMsgTxt("strMsg017");
             }
         }
