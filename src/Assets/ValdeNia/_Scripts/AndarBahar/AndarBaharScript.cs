@@ -1299,6 +1299,7 @@ public partial class AndarBaharScript : MonoBehaviour {
                         clearPrevBetValueArray();
                         workOnBetOk();
                         setBetOKBtnTxt(true);
+                        prevbetflag = false;
                     }
                     else
                     {
