@@ -231,7 +231,7 @@ namespace Casino.Tests
             client.Receive("UPDATED_WALLET", "{\"chips\":10100,\"game_winning\":0}");
             client.Receive("ANDAR_BAHAR_CLAIM", "{\"win_amount\":200}");
             Assert.Null(client.Request("ANDAR_BAHAR_GAME_INFO"));
-            client.Run(2);
+            client.Run(3);
             Assert.Equal("10100.00", client.Text("txtCredit"));
             Assert.Equal("0", client.Text("txtWin"));
             Assert.Equal("Win collected", client.Text("txtMessage"));
