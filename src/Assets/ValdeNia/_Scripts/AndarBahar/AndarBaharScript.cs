@@ -491,6 +491,7 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 disablePrevBetOnBet();
                 resetGame();
+                Array.Clear(betValue, 0, betValue.Length);
                 setGameMsgTxt("strMsg017");
             }
         }
@@ -666,7 +667,7 @@ public partial class AndarBaharScript : MonoBehaviour {
         else
         {
             Debug.Log("'Under' not found.");
-            W_amt = totalWinPts - (betValue[1] * 2);
+            W_amt = totalWinPts - (winNumbers.Contains("Bahar") ? betValue[1] * 2 : 0);
             txtWin.text = Convert.ToString(W_amt);
         }
         ShowWinnnerNumber(winNumbers);
@@ -1240,7 +1241,6 @@ public partial class AndarBaharScript : MonoBehaviour {
     {
         if (timerCoroutine != null)
         {            
-            timeIsZero();
             StopCoroutine(timerCoroutine);
         }
         timerCoroutine = StartCoroutine(Timer_GameTime());
@@ -1299,6 +1299,7 @@ public partial class AndarBaharScript : MonoBehaviour {
                         clearPrevBetValueArray();
                         workOnBetOk();
                         setBetOKBtnTxt(true);
+                        prevbetflag = false;
                     }
                     else
                     {
