@@ -67,8 +67,8 @@ namespace Player
             script.cards = deck;
             script.cardsSlot = deck.ToArray();
             script.cardsLastFive = deck.ToArray();
-            script.mainCardSR = Card("mainCardSR", null);
-            script.lastFiveCardSR = Enumerable.Range(0, 5).Select(i => Card("lastFiveCardSR_" + i, null)).ToArray();
+            script.mainCardSR = SceneKit.Picture("mainCardSR");
+            script.lastFiveCardSR = Enumerable.Range(0, 5).Select(i => SceneKit.Picture("lastFiveCardSR_" + i)).ToArray();
             var dealing = SceneKit.Add<Animation>("animatedSpreadCard");
             script.animatedSpreadCard = dealing;
             script.animatedCardSR = dealing.gameObject.AddComponent<SpriteRenderer>();
@@ -86,26 +86,10 @@ namespace Player
             var coin = SceneKit.Add<ObjectMovement>("movingCoinObj", prefabs);
             coin.spriteRenderer = coin.gameObject.AddComponent<SpriteRenderer>();
             script.movingCoinObj = coin.gameObject;
-            script.cardObj = Card("cardObj", prefabs).gameObject;
+            script.cardObj = SceneKit.Picture("cardObj", prefabs).gameObject;
             script.chipObj3D = SceneKit.Add<SpriteRenderer>("chipObj3D", prefabs).gameObject;
 
             SceneKit.Fill(script, ("characterSprite", 7));
-        }
-
-        /// <summary>A card: its sprite's name (the card, "k-7") is printed as its text, since no picture is drawn.</summary>
-        static SpriteRenderer Card(string name, Transform parent)
-        {
-            var face = SceneKit.Add<CardFace>(name, parent);
-            face.card = face.gameObject.AddComponent<SpriteRenderer>();
-            face.face = face.gameObject.AddComponent<TextMesh>();
-            return face.card;
-        }
-
-        sealed class CardFace : MonoBehaviour
-        {
-            public SpriteRenderer card;
-            public TextMesh face;
-            void Update() => face.text = card.enabled && card.sprite != null ? card.sprite.name : "";
         }
     }
 }

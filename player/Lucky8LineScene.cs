@@ -33,7 +33,7 @@ namespace Player
             // the reels: a stopping reel (its animation and the symbol it shows) and a spinning one in each place
             for (int i = 0; i < 9; i++)
             {
-                script.storyboardRenderer[i] = Drawn("storyboardRenderer_" + i, null, false);
+                script.storyboardRenderer[i] = SceneKit.Picture("storyboardRenderer_" + i, null, false);
                 script.storyboard[i] = script.storyboardRenderer[i].gameObject.AddComponent<Animation>();
                 script.storyboard[i].clip = new AnimationClip { name = "storyboard_" + i };
                 var spinning = SceneKit.Add<TextMesh>("slotRotation_" + i, null, false);
@@ -56,8 +56,8 @@ namespace Player
                 script.pmtbox[i] = SceneKit.Add<SpriteRenderer>("pmtbox_" + i, null, false);
                 script.txt_pmt[i] = SceneKit.Add<TextMesh>("txt_pmt_" + i, script.pmtbox[i].transform);
             }
-            for (int i = 0; i < 5; i++) script.last5card[i] = Drawn("last5card_" + i, null, true);
-            for (int i = 0; i < 10; i++) script.cardbg[i] = Drawn("cardbg_" + i, dupbg.transform, true);
+            for (int i = 0; i < 5; i++) script.last5card[i] = SceneKit.Picture("last5card_" + i);
+            for (int i = 0; i < 10; i++) script.cardbg[i] = SceneKit.Picture("cardbg_" + i, dupbg.transform, true);
 
             SceneKit.Fill(script, ("imgpmtOriginal", 10), ("imgpmtGlow", 10));
         }
@@ -67,24 +67,6 @@ namespace Player
             var button = SceneKit.Add<SpriteRenderer>(name, parent);
             text = SceneKit.Add<TextMesh>(label, button.transform);
             return button;
-        }
-
-        static SpriteRenderer Drawn(string name, Transform parent, bool active)
-        {
-            var renderer = SceneKit.Add<SpriteRenderer>(name, parent, active);
-            renderer.gameObject.AddComponent<TextMesh>();
-            renderer.gameObject.AddComponent<Picture>();
-            return renderer;
-        }
-
-        /// <summary>Nothing is drawn here: a reel or card writes the name of the sprite it shows, for `show` to read.</summary>
-        sealed class Picture : MonoBehaviour
-        {
-            void Update()
-            {
-                var renderer = GetComponent<SpriteRenderer>();
-                GetComponent<TextMesh>().text = renderer.enabled && renderer.sprite != null ? renderer.sprite.name : "";
-            }
         }
     }
 }

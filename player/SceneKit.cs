@@ -39,6 +39,27 @@ namespace Player
             throw new MissingFieldException(type.Name, name);
         }
 
+        /// <summary>
+        /// A sprite renderer that also writes the name of the sprite it shows as its text: no picture is drawn,
+        /// so `show` reads cards and reels this way.
+        /// </summary>
+        public static SpriteRenderer Picture(string name, Transform parent = null, bool active = true)
+        {
+            var renderer = Add<SpriteRenderer>(name, parent, active);
+            renderer.gameObject.AddComponent<TextMesh>();
+            renderer.gameObject.AddComponent<PictureText>();
+            return renderer;
+        }
+
+        sealed class PictureText : MonoBehaviour
+        {
+            void Update()
+            {
+                var renderer = GetComponent<SpriteRenderer>();
+                GetComponent<TextMesh>().text = renderer.enabled && renderer.sprite != null ? renderer.sprite.name : "";
+            }
+        }
+
         /// <summary>The camera the scripts find as Camera.main.</summary>
         public static Camera Camera() => Add<Camera>("Main Camera");
 
