@@ -99,9 +99,9 @@ namespace Casino.Tests
         }
 
         [Theory]
-        [InlineData(10000, 0, 2, "10000", "Bet limit reached for this spot")]
+        [InlineData(10000, 0, 2, "10000", "This bet is not allowed")]
         [InlineData(10000, 1, 1, "10000", "Bet on Andar or Bahar")]
-        [InlineData(1000, 8, 2, "1000", "Bet limit reached for this spot")]
+        [InlineData(1000, 8, 2, "1000", "This bet is not allowed")]
         [InlineData(5000, 8, 1, null, "Bet above the maximum for this spot")]
         public void AndarAndBaharTakeUpTo10000AndTheOtherSpots1000(int chip, int spot, int clicks, string shown, string message)
         {

@@ -107,7 +107,7 @@ namespace Casino.Tests
             Bet(client, 1000, 22, 22, 22, 22, 22, 22);
             Assert.Equal("5000", client.Text("X_22"));
             Assert.Equal("5000.00", client.Text("scoreText"));
-            Assert.Equal("Bet limit reached for this spot", client.Text("MsgText"));
+            Assert.Equal("This bet is not allowed", client.Text("MsgText"));
         }
 
         [Fact]

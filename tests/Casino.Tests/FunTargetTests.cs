@@ -227,7 +227,7 @@ namespace Casino.Tests
             client.Do("click Coin_1");
             client.Do("click betNumber_1");
             Assert.Equal("5000", client.Text("singleBetTextMesh_1"));
-            Assert.Equal("Bet limit reached for this spot", client.Text("MsgText"));
+            Assert.Equal("This bet is not allowed", client.Text("MsgText"));
             Assert.Equal("5000", client.Text("scoreText"));
         }
 
