@@ -3062,6 +3062,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void DoubleUpScreenOff()
     {
+        dupScreen.SetActive(false);
         dup_msg1.text = "";
         dup_msg2.text = "";
         dup_msg3.text = "";
