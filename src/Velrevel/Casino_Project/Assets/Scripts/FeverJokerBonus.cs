@@ -585,7 +585,7 @@ public partial class FeverJokerBonus : MonoBehaviour
         string sg_flushcounttemp_local_xml = "0";
         int num = Convert.ToInt32(sg_suittemp_local_xml);
         int num2 = Convert.ToInt32(sg_flushcounttemp_local_xml);
-        if (b > 0 && !c && e)
+        if (!c && e)
         {
             if (num2 > 0 && num >= 0 && num <= 3)
             {
