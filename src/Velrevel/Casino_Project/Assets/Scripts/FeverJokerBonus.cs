@@ -581,8 +581,8 @@ public partial class FeverJokerBonus : MonoBehaviour
         bool c = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
         bool e = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        string sg_suittemp_local_xml = "0";
-        string sg_flushcounttemp_local_xml = "0";
+        string sg_suittemp_local_xml = data.GetField("feverSuit").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        string sg_flushcounttemp_local_xml = data.GetField("feverCount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         int num = Convert.ToInt32(sg_suittemp_local_xml);
         int num2 = Convert.ToInt32(sg_flushcounttemp_local_xml);
         if (!c && e)
