@@ -37,6 +37,8 @@ namespace Casino.Tests
         {
             var client = new Client();
             client.Login();
+            client.Do("press GKManuManager.FeverJokerBonusButton");
+            Assert.NotNull(client.Request("FEVER_J_BONUS_GAME_INFO"));
             client.Receive("FEVER_J_BONUS_GAME_INFO", Info(set));
             client.Run(0.1f);
             return client;
