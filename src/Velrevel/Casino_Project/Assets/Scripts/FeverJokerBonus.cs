@@ -581,11 +581,11 @@ public partial class FeverJokerBonus : MonoBehaviour
         bool c = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
         bool e = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        string sg_suittemp_local_xml = "0";
-        string sg_flushcounttemp_local_xml = "0";
+        string sg_suittemp_local_xml = data.GetField("feverSuit").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        string sg_flushcounttemp_local_xml = data.GetField("feverCount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         int num = Convert.ToInt32(sg_suittemp_local_xml);
         int num2 = Convert.ToInt32(sg_flushcounttemp_local_xml);
-        if (b > 0 && !c && e)
+        if (!c && e)
         {
             if (num2 > 0 && num >= 0 && num <= 3)
             {
@@ -3062,6 +3062,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void DoubleUpScreenOff()
     {
+        dupScreen.SetActive(false);
         dup_msg1.text = "";
         dup_msg2.text = "";
         dup_msg3.text = "";
