@@ -2770,7 +2770,6 @@ public partial class Checker : MonoBehaviour
         strGameData += Convert.ToString(starglow_xml);
         strGameData += ",";
         strGameData += Convert.ToString(prevwin);
-        StartCoroutine(GameDataRequest(strGameData));
     }
 
     private void Timer_FevBonus_Tick()
