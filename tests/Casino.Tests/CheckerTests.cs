@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -254,23 +251,6 @@ namespace Casino.Tests
             Assert.Equal("FunGameScene", Host.sceneName);
             Assert.Equal("1692.50", client.Text("pointText"));
         }
-        // The server stand-in on a free port, from stubs/server beside the solution.
-        static Process Server(out string url)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Casino.sln"))) dir = Path.GetDirectoryName(dir);
-            var start = new ProcessStartInfo("node", Path.Combine(dir, "stubs", "server", "server.js")) { RedirectStandardOutput = true, RedirectStandardInput = true };
-            start.Environment["PORT"] = port.ToString();
-            var server = Process.Start(start);
-            server.StandardOutput.ReadLine();
-            url = "ws://127.0.0.1:" + port + "/socket.io/?EIO=4&transport=websocket";
-            return server;
-        }
-
         // Game time runs ahead of the real clock here: each step waits for the answer to a heartbeat the client
         // sent, or the client would count the server as gone and reconnect.
         static bool heartbeat;
@@ -311,10 +291,9 @@ namespace Casino.Tests
         [Fact]
         public void AgainstTheServerStandInEveryTakeAndTheFeverBonusLeaveTheClientsWalletAtTheServers()
         {
-            var server = Server(out var url);
-            try
+            using (new Server())
             {
-                var client = new Client(url);
+                var client = new Client(Server.Url);
                 var record = SocketHandler.Inst.socket.onEmit;
                 SocketHandler.Inst.socket.onEmit = (en, data) => { record(en, data); heartbeat |= en == "hb"; };
                 Until(client, () => client.Text("resTxt") == "Please Now Login");
@@ -362,10 +341,6 @@ namespace Casino.Tests
                 client.Do("key Escape");
                 Until(client, () => Host.sceneName == "FunGameScene");
                 Assert.Equal(shown, wallet.TotalChips);
-            }
-            finally
-            {
-                server.Kill();
             }
         }
     }
