@@ -138,6 +138,7 @@ namespace UnityEngine
                 return;
             }
             o.destroyed = true;
+            if (o is Component component) component.gameObject.components.Remove(component);
             if (o is MonoBehaviour b)
             {
                 if (b.awoken) Send(b, "OnDestroy");
@@ -145,7 +146,6 @@ namespace UnityEngine
                 sleeping.Remove(b);
                 invokes.RemoveAll(p => p.owner == (object)b);
                 foreach (var c in coroutines.Where(c => c.owner == (object)b)) c.done = true;
-                b.gameObject.components.Remove(b);
             }
         }
 

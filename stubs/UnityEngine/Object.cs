@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (!IsNull(obj)) Host.destroyQueue.Add(obj is Component c && !(c is MonoBehaviour) ? c.gameObject : obj);
+            if (!IsNull(obj)) Host.destroyQueue.Add(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
