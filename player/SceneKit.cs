@@ -27,8 +27,6 @@ namespace Player
         /// <summary>Sets a serialized field, private ones too, as the scene file does.</summary>
         public static void Set(object target, string field, object value) => Field(target.GetType(), field).SetValue(target, value);
 
-        public static object Get(object target, string field) => Field(target.GetType(), field).GetValue(target);
-
         static FieldInfo Field(Type type, string name)
         {
             for (var t = type; t != null; t = t.BaseType)

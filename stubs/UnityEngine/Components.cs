@@ -34,9 +34,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Color color { get; set; } = Color.white;
-        public void SetFloat(string name, float value) => floats[name] = value;
+        // A shader property: nothing is drawn, so nothing reads it.
+        public void SetFloat(string name, float value) { }
     }
 
     public class TextAsset : Object

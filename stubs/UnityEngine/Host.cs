@@ -36,7 +36,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static int frame { get; private set; }
         public static string sceneName { get; private set; } = "";
-        public static int sceneIndex { get; private set; } = -1;
         /// <summary>The object under the pointer: what Physics.Raycast hits.</summary>
         public static GameObject pointer;
         public static bool quitting { get; private set; }
@@ -45,7 +44,6 @@ namespace UnityEngine
         public static IEnumerable<Component> ComponentsOf(GameObject go) => go.components;
 
         public static void Scene(int index, string name, Action build) => scenes[index] = (name, build);
-        public static string SceneName(int index) => scenes[index].name;
         internal static int SceneIndex(string name) => scenes.First(s => s.Value.name == name).Key;
         internal static void Request(int index) => pendingScene = index;
 
@@ -54,7 +52,6 @@ namespace UnityEngine
         {
             foreach (var go in objects.Where(o => o.transform.parent == null && !o.kept).ToList())
                 DestroyNow(go);
-            sceneIndex = index;
             sceneName = scenes[index].name;
             loading = true;
             try { scenes[index].build(); }
@@ -167,7 +164,6 @@ namespace UnityEngine
             pointer = null;
             quitting = false;
             sceneName = "";
-            sceneIndex = -1;
             PlayerPrefs.DeleteAll();
         }
 

@@ -84,13 +84,11 @@ namespace Casino.Tests
         {
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Casino.sln"))) root = Path.GetDirectoryName(root);
-            var start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = Path.Combine(root, "stubs", "server"), RedirectStandardOutput = true, RedirectStandardInput = true };
+            var start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = Path.Combine(root, "stubs", "server"), RedirectStandardOutput = true };
             start.Environment["PORT"] = Port.ToString();
             node = Process.Start(start);
             node.StandardOutput.ReadLine();
         }
-
-        public void Command(string line) => node.StandardInput.WriteLine(line);
 
         public void Dispose()
         {
