@@ -27,7 +27,7 @@ module.exports = server => {
   const history = range(1, 5).map(() => server.random(38)); // newest first
   let roundStart = Date.now();
   const elapsed = () => (Date.now() - roundStart) / 1000;
-  const left = () => Math.round(ROUND - elapsed());
+  const left = () => ROUND - elapsed();
 
   setInterval(() => {
     const result = server.random(38);
@@ -57,7 +57,7 @@ module.exports = server => {
       const p = player(user);
       const spinning = elapsed() < SPIN;
       const data = {
-        game_state: spinning ? 'start_spin' : 'game_timer_start', timer: left(), take: !!p.take,
+        game_state: spinning ? 'start_spin' : 'game_timer_start', timer: Math.max(0, Math.floor(left())), take: !!p.take,
         total_wallet: user.chips, win: p.take ? p.take.win : 0, win_card: card(history[0]),
         last_win_cards: history.map(n => card(n) + '|0'),
       };
