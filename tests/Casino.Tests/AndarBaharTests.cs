@@ -248,7 +248,7 @@ namespace Casino.Tests
             BetOk(client, 100, 0, 8);
             Deal(client, "k-7", "l-2", "c-7");
             client.Run(3);
-            Assert.Equal("Better luck next time", client.Text("txtMessage"));
+            Assert.Equal("Round over, bets cleared", client.Text("txtMessage"));
             Assert.Equal("PREV BET", client.Text("betOkBtnTxt"));
             client.Do("click BetOkButton");
             Assert.Equal("Bet ready: press Bet OK", client.Text("txtMessage"));
@@ -286,7 +286,7 @@ namespace Casino.Tests
             client.Run(2);
             client.Sent.Clear();
             client.Do("key Return");
-            Assert.Equal("Better luck next time", client.Text("txtMessage"));
+            Assert.Equal("Round over, bets cleared", client.Text("txtMessage"));
             Assert.Empty(client.Sent);
         }
 

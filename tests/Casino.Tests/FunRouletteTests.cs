@@ -247,7 +247,7 @@ namespace Casino.Tests
             client.Do("click BetOkButton");
             client.Receive("ROULETTE_START_SPIN", "{\"timer\":60,\"win_card\":\"00\"}");
             client.Run(10f);
-            Assert.Equal("Better luck next time", client.Text("MsgText"));
+            Assert.Equal("Round over, bets cleared", client.Text("MsgText"));
             Assert.Equal("PREV BET", client.Text("betOkBtnTxt"));
             Assert.Equal("36x", client.Text("X_10"));
 

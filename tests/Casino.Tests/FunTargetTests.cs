@@ -165,7 +165,7 @@ namespace Casino.Tests
         {
             var client = Placed();
             Spin(client, 4);
-            Assert.Equal("Better luck next time", client.Text("MsgText"));
+            Assert.Equal("Round over, bets cleared", client.Text("MsgText"));
             Assert.Equal("PREV BET", client.Text("betOkBtnTxt"));
             Assert.Equal("0", client.Text("totalBetText"));
 
