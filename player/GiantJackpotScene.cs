@@ -13,10 +13,10 @@ namespace Player
             foreach (var button in new[] { "Bet", "Deal", "Even", "Odd", "Take" })
                 SceneKit.Set(game, "sr" + button + "Button", SceneKit.Add<SpriteRenderer>(button + "Button"));
             SceneKit.Object("ExitButton");
-            // Each reel's stopped symbol plays an Animation; its blurred strip runs an Animator.
+            // Each reel's stopped symbol (its sprite's name as text for `show`) plays an Animation; its blurred strip runs an Animator.
             for (int i = 1; i <= 4; i++)
             {
-                var reel = SceneKit.Add<SpriteRenderer>("Slot" + i + "EndRotation");
+                var reel = SceneKit.Picture("Slot" + i + "EndRotation");
                 reel.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = reel.name };
                 SceneKit.Set(game, reel.name, reel);
                 var blur = SceneKit.Add<SpriteRenderer>("blurSlot" + i + "Rotation");

@@ -126,7 +126,7 @@ namespace Casino.Tests
             Assert.Equal(new[] { true, false }, new[] { Renderer("Slot1EndRotation").enabled, Renderer("Slot2EndRotation").enabled });
             Assert.True(Renderer("blurSlot2Rotation").enabled);
             client.Run(1.5f);
-            Assert.Equal(new[] { "spOrangeSprite", "spOrangeSprite", "spOrangeSprite", "spLogoSprite" }, Enumerable.Range(1, 4).Select(Symbol));
+            Assert.Equal(new[] { "spOrangeSprite", "spOrangeSprite", "spOrangeSprite", "spLogoSprite" }, Enumerable.Range(1, 4).Select(i => client.Text("Slot" + i + "EndRotation")));
             Assert.Equal(Win, client.Text("txt_message"));
             var blink = Enumerable.Range(0, 4).Select(_ => { client.Run(0.3f); return Renderer("srOrangeAny").enabled; }).Distinct().Count();
             Assert.Equal(2, blink);
