@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,6 +20,19 @@ namespace Casino.Tests
             return client;
         }
 
+        /// <summary>Logged in from the login screen with the toggle on, the server's answer handed in.</summary>
+        static Client Remembered()
+        {
+            var client = new Client();
+            client.Do("type Input_UserName 10000001");
+            client.Do("type Input_Password pass1");
+            client.Do("toggle Rem_Pass_Toggle on");
+            client.Do("press LoginHendler.LOGIN");
+            client.Login();
+            client.Sent.Clear();
+            return client;
+        }
+
         [Fact]
         public void StartConnectsAsksForTheSessionShowsTheLoginAndAnswersHeartbeats()
         {
@@ -28,6 +43,9 @@ namespace Casino.Tests
             client.Run(5.1f);
             Assert.True(client.WaitFor(() => SocketHandler.Inst.isPongReceived, 3));
             Assert.Equal("Please Now Login", client.Text("resTxt"));
+            client.Sent.Clear();
+            client.Do("resume");
+            Assert.True(client.WaitFor(() => client.Request("CHECK_SESSION") != null, 2));
         }
 
         [Theory]
@@ -59,11 +77,20 @@ namespace Casino.Tests
         public void LoginOpensTheLobbyAndTheToggleKeepsOrDropsTheSavedLogin(bool remember, string saved)
         {
             using var server = new Server();
+            var stderr = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(log);
             var client = LoggedIn("10000001", "pass1", remember);
             Assert.Equal("GKAsha", client.Text("membIdText"));
             Assert.Equal("10000.00", client.Text("pointText"));
             Assert.Null(GameObject.Find("LoginScreen"));
             Assert.Equal(saved, PlayerPrefs.GetString("username"));
+            client.Do("press LoginHendler.LOGIN");
+            client.WaitFor(() => false, 0.5f);
+            Console.SetError(stderr);
+            Assert.Equal(saved, PlayerPrefs.GetString("username"));
+            Assert.Equal("", PlayerPrefs.GetString("userpass"));
+            Assert.DoesNotContain("pass1", log.ToString());
         }
 
         [Fact]
@@ -154,24 +181,20 @@ namespace Casino.Tests
         [Fact]
         public void ASecondLoginElsewhereExpiresThisOneAndItStaysLoggedOut()
         {
-            var client = new Client();
-            PlayerPrefs.SetString("username", "10000001");
-            PlayerPrefs.SetString("userpass", "pass1");
-            client.Login();
+            var client = Remembered();
             client.Receive("OSR", "\"\"");
             client.Run(0.5f);
             Assert.Equal("ID Expire!", client.Text("resTxt"));
             Assert.True(GameObject.Find("LoginScreen").activeSelf);
             client.Receive("CHECK_SESSION", "{\"is_valid\":false}");
             Assert.Equal("\"\"", client.Request("AppLunchDetails").GetField("user_name").ToString());
+            Assert.Equal("\"\"", client.Request("AppLunchDetails").GetField("password").ToString());
         }
 
         [Fact]
         public void ASessionAnsweredNotValidLogsInAgainWithTheSavedLogin()
         {
-            var client = new Client();
-            PlayerPrefs.SetString("username", "10000001");
-            PlayerPrefs.SetString("userpass", "pass1");
+            var client = Remembered();
             client.Receive("CHECK_SESSION", "{\"is_valid\":false}");
             Assert.Equal("\"10000001\"", client.Request("AppLunchDetails").GetField("user_name").ToString());
             Assert.Equal("\"pass1\"", client.Request("AppLunchDetails").GetField("password").ToString());

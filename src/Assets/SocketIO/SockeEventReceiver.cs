@@ -153,14 +153,12 @@ public class SocketEventReceiver : MonoBehaviour
                             {
                                 PlayerPrefs.DeleteAll();
                                 PlayerPrefs.SetString("username", GS.Inst._userData.UID);
-                                PlayerPrefs.SetString("userpass", GS.Inst._userData.UPASS);
                             }
                         }
                         else
                         {
                             PlayerPrefs.SetString("Last_Login_User", GS.Inst._userData.Name);
                             PlayerPrefs.SetString("username", GS.Inst._userData.UID);
-                            PlayerPrefs.SetString("userpass", GS.Inst._userData.UPASS);
                         }
                         if (bool.Parse(getdata.GetField("rejoin").ToString().Trim(Casino_Config.Inst.trim_char_arry)))
                         {
@@ -262,7 +260,7 @@ public class SocketEventReceiver : MonoBehaviour
                 case "CHECK_SESSION":
                     if (!bool.Parse(getdata.GetField("is_valid").ToString().Trim(Casino_Config.Inst.trim_char_arry)))
                     {
-                        SocketHandler.Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), PlayerPrefs.GetString("userpass")));
+                        SocketHandler.Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), GS.Inst._userData.UPASS));
                     }
                     break;
             }
@@ -275,7 +273,7 @@ public class SocketEventReceiver : MonoBehaviour
         {
             if (parentdata.GetField("msg").ToString().Trim(Casino_Config.Inst.trim_char_arry) == "User session not set, please restart game!")
             {
-                SocketHandler.Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), PlayerPrefs.GetString("userpass")));
+                SocketHandler.Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), GS.Inst._userData.UPASS));
             }
         }
         else
@@ -411,7 +409,7 @@ public class SocketEventReceiver : MonoBehaviour
         SocketHandler.Inst.socket.Close();
         LoginHendler.Inst.resTxt.text = "ID Expire!";
         PlayerPrefs.SetString("username", "");
-        PlayerPrefs.SetString("userpass", "");
+        GS.Inst._userData.UPASS = "";
         SocketHandler.Inst._socketState = SocketState.Close;
     }
 

@@ -102,7 +102,7 @@ public class SocketHandler : MonoBehaviour
 
     public void SendData(JSONObject obj)
     {
-        Debug.Log("<color=blue>SEND : </color>" + " : " + obj + "Time => " + System.DateTime.Now);
+        Debug.Log("<color=blue>SEND : </color>" + " : " + obj.GetField("en") + "Time => " + System.DateTime.Now);
         socket.Emit("req", obj);
     }
 
@@ -368,7 +368,7 @@ public class SocketHandler : MonoBehaviour
 
     IEnumerator SessionInfo()
     {
-        yield return new WaitUntil(() => socketopen);
+        yield return new WaitUntil(() => IsConnected());
         SendData(SocketEventManager.Inst.CHECK_SESSION());
     }
 
@@ -384,7 +384,7 @@ public class SocketHandler : MonoBehaviour
         {
             AppPause = false;
         }
-        Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), PlayerPrefs.GetString("userpass")));
+        Inst.SendData(SocketEventManager.Inst.AppLunchDetails(PlayerPrefs.GetString("username"), GS.Inst._userData.UPASS));
     }
     private void OnApplicationQuit()
     {

@@ -85,7 +85,6 @@ public class LoginHendler : MonoBehaviour
         if (Rem_Pass_Toggle.isOn)
         {
             PlayerPrefs.SetString("username", Input_UserName.text);
-            PlayerPrefs.SetString("userpass", Input_Password.text);
             GS.Inst._userData.UID = Input_UserName.text;
             GS.Inst._userData.UPASS = Input_Password.text;
         }
@@ -97,8 +96,6 @@ public class LoginHendler : MonoBehaviour
             GS.Inst._userData.UPASS = "";
         }
 
-        PlayerPrefs.SetString("username", Input_UserName.text);
-        PlayerPrefs.SetString("userpass", Input_Password.text);
         SocketHandler.Inst.SendData(SocketEventManager.Inst.AppLunchDetails(Input_UserName.text, Input_Password.text));
     }
 
