@@ -55,9 +55,11 @@ namespace Player
                 case "rclick":
                 case "hold":
                     if ((Host.pointer = Find(arg(1))) == null) yield break;
+                    float held = 0;
+                    if (words[0] == "hold" && !float.TryParse(arg(2), out held)) { Console.WriteLine("no seconds " + arg(2)); yield break; }
                     int button = words[0] == "rclick" ? 1 : 0;
                     Host.MouseDown(button);
-                    yield return words[0] == "hold" ? float.Parse(arg(2)) : 0;
+                    yield return held;
                     Host.MouseUp(button);
                     yield return 0;
                     break;
@@ -81,7 +83,8 @@ namespace Player
                     yield return 0;
                     break;
                 case "wait":
-                    yield return float.Parse(arg(1));
+                    if (!float.TryParse(arg(1), out var seconds)) { Console.WriteLine("no seconds " + arg(1)); yield break; }
+                    yield return seconds;
                     break;
                 case "show":
                     Console.WriteLine(Show());
@@ -118,6 +121,7 @@ namespace Player
             if (method == null) { Console.WriteLine("no " + target); return; }
             try { method.Invoke(component, method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray()); }
             catch (System.Reflection.TargetInvocationException e) { UnityEngine.Debug.Log(e.InnerException); }
+            catch (Exception e) { Console.WriteLine("no " + target + " " + string.Join(" ", args) + ": " + e.Message); }
         }
 
         /// <summary>The scene's name, then each active object's non-empty text as `name: text`.</summary>
