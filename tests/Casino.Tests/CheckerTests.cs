@@ -296,7 +296,7 @@ namespace Casino.Tests
                 var client = new Client(Server.Url);
                 var record = SocketHandler.Inst.socket.onEmit;
                 SocketHandler.Inst.socket.onEmit = (en, data) => { record(en, data); heartbeat |= en == "hb"; };
-                Until(client, () => client.Text("resTxt") == "Please Now Login");
+                Until(client, () => SocketHandler.Inst.IsConnected());
                 client.Do("type Input_UserName 10000004");
                 client.Do("type Input_Password pass4");
                 client.Do("press LoginHendler.LOGIN");
