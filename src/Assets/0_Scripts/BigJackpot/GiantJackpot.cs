@@ -522,7 +522,7 @@ public partial class GiantJackpot : MonoBehaviour
 		if (Input.touchCount > 0)
 		{
 			Touch touch = Input.GetTouch(0);
-			if (!Physics.Raycast(Camera.main.ScreenPointToRay(touch.position), out hit))
+			if (!Physics.Raycast(Camera.main.ScreenPointToRay(touch.position), out hit) && touch.phase != TouchPhase.Ended)
 			{
 				return;
 			}

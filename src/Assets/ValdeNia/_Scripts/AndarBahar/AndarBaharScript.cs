@@ -125,7 +125,7 @@ public partial class AndarBaharScript : MonoBehaviour {
         if (Input.touchCount > 0)
         {
             Touch hitTouch = Input.GetTouch(0);
-            if (!Physics.Raycast(Camera.main.ScreenPointToRay(hitTouch.position), out hit))
+            if (!Physics.Raycast(Camera.main.ScreenPointToRay(hitTouch.position), out hit) && hitTouch.phase != TouchPhase.Ended)
                 return;
 
             switch (hitTouch.phase)
