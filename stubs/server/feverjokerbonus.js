@@ -129,8 +129,8 @@ module.exports = server => {
       if (p.stage !== 'won' && p.stage !== 'dup') return fail(user, 'SMALL_BIG', 'No win to double');
       const card = [server.random(4), server.random(13)];
       const big = data.type === '2';
-      // the script's BigData / SmallData: Big wins on 7..K, Small on 2..7 and the ace
-      if (big ? card[1] >= 5 && card[1] !== 12 : card[1] <= 5 || card[1] === 12) {
+      // the script's BigData / SmallData: Big wins on 8..K, Small on 2..6 and the ace, the 7 on neither
+      if (big ? card[1] > 5 && card[1] !== 12 : card[1] < 5 || card[1] === 12) {
         p.win *= 2;
         p.stage = 'dup';
         p.dupCard = code(card);

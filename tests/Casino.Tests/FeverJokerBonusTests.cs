@@ -339,14 +339,14 @@ namespace Casino.Tests
         }
 
         [Theory]
-        [InlineData("27", "key B", "60")] // 7 is big and small
-        [InlineData("27", "key S", "60")]
+        [InlineData("27", "key B", "0")] // 7 is neither big nor small
+        [InlineData("27", "key S", "0")]
         [InlineData("26", "key B", "0")]
         [InlineData("2d", "key B", "60")]
         [InlineData("2d", "key S", "0")]
         [InlineData("0e", "key B", "0")] // the ace is small
         [InlineData("0e", "key S", "60")]
-        public void DoubleUpCardIsBigFrom7ToKingAndSmallFrom2To7AndTheAce(string card, string guess, string amount)
+        public void DoubleUpCardIsBigFrom8ToKingAndSmallFrom2To6AndTheAce(string card, string guess, string amount)
         {
             var client = Won();
             client.Do("key D");

@@ -4677,7 +4677,7 @@ public partial class FeverJokerBonus : MonoBehaviour
         card1.enabled = true;
         show_dupcard = true;
         WhichCardToDisplay(suitarray[0], rankarray[0], 0, show_dupcard);
-        if (BigSmallRank >= 5 && BigSmallRank != 12)
+        if (BigSmallRank > 5 && BigSmallRank != 12)
         {
             CalculateDupWinPoint();
             if (AutoTakeFunction())
@@ -4732,7 +4732,7 @@ public partial class FeverJokerBonus : MonoBehaviour
         card1.enabled = true;
         show_dupcard = true;
         WhichCardToDisplay(suitarray[0], rankarray[0], 0, show_dupcard);
-        if (BigSmallRank <= 5 || BigSmallRank == 12)
+        if (BigSmallRank < 5 || BigSmallRank == 12)
         {
             CalculateDupWinPoint();
             if (AutoTakeFunction())
@@ -4782,7 +4782,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CalculateSmallWinAmtXml()
     {
-        if (BigSmallRank <= 5 || BigSmallRank == 12)
+        if (BigSmallRank < 5 || BigSmallRank == 12)
         {
             if (CalculateJacksOrBetterFlag)
             {
@@ -4833,7 +4833,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CalculateBigWinAmtXml()
     {
-        if (BigSmallRank >= 5 && BigSmallRank != 12)
+        if (BigSmallRank > 5 && BigSmallRank != 12)
         {
             if (CalculateJacksOrBetterFlag)
             {
