@@ -475,7 +475,7 @@ public partial class FunTargetScript : MonoBehaviour
     {
         if (hit.transform.name == "ExitButton")
         {
-            StartCoroutine(glowButtonOnClick(exitRender, exitGlow, exitOriginal, true));
+            StartCoroutine(glowButtonOnClick(exitRender, exitOriginal, exitGlow, true));
             return;
         }
         switch (weelState)
@@ -562,7 +562,7 @@ public partial class FunTargetScript : MonoBehaviour
         Transform transform = hit.transform;
         if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
         {
-            string a = transform.name.Substring(0, transform.name.IndexOf('_'));
+            string a = transform.name.Split('_')[0];
             if (!(a == "Coin"))
             {
                 if (!(a == "betNumber"))
@@ -613,7 +613,7 @@ public partial class FunTargetScript : MonoBehaviour
         Transform transform = hit.transform;
         if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
         {
-            string a = transform.name.Substring(0, transform.name.IndexOf('_'));
+            string a = transform.name.Split('_')[0];
             if (a != null && a == "betNumber")
             {
                 resetArrayInPrevBetState();
@@ -1337,7 +1337,7 @@ public partial class FunTargetScript : MonoBehaviour
             case TEXTS.E_Time:
                 int num = timeCounter / 60;
                 int num2 = timeCounter % 60;
-                timeText.text = "0 : " + timeCounter.ToString();
+                timeText.text = num + " : " + num2.ToString("00");
                 break;
             case TEXTS.E_Bet:
                 totalBetText.text = totalBetValue.ToString();

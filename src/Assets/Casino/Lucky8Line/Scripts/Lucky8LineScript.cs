@@ -386,6 +386,8 @@ public partial class Lucky8LineScript : MonoBehaviour
         else
         {
             flagbetglow = false;
+            startbuttonglow = false;
+            linebetglow = false;
             StopAllCoroutines();
             betButtonRender.sprite = btnOriginal;
             CancelInvoke("Timer_Bet");
@@ -415,6 +417,8 @@ public partial class Lucky8LineScript : MonoBehaviour
         else
         {
             flagbetglow = false;
+            startbuttonglow = false;
+            linebetglow = false;
             StopAllCoroutines();
             betButtonRender.sprite = btnOriginal;
         }

@@ -2071,7 +2071,7 @@ public partial class AndarBaharScript : MonoBehaviour {
         baharCardsList.Clear();
         andarCardsList.Add(strAndar);
         showCardLS(ref andarCardPos, ref andarCardTransformList, ref strAndar);
-        baharCardsList.Add(strAndar);
+        baharCardsList.Add(strBahar);
         showCardLS(ref baharCardPos, ref baharCardTransformList, ref strBahar);
         if (isAndarWin)
             DisplayABCardOnAfterSpread(true, false);

@@ -1090,7 +1090,7 @@ public partial class Checker : MonoBehaviour
     private float slotPositionAngle(int payNum)
     {
         float result = 0f;
-        int num = UnityEngine.Random.Range(0, 3);
+        int num = UnityEngine.Random.Range(0, 4);
         switch (payNum)
         {
             case 10:
