@@ -6,7 +6,7 @@ public static class GlobalData
     public static Dictionary<string, string> langDictionary = new Dictionary<string, string>();
     public static bool isAltPress;
     public static bool isBlinkMsg;
-    public static int num;
+    public static int blinkMsgCount;
     public static string sessionId;
     public static string memberId;
     public static string ccsId;

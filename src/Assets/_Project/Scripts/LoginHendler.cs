@@ -47,7 +47,7 @@ public class LoginHendler : MonoBehaviour
     }
     internal void blinkMsg()
     {
-        GlobalData.num = 0;
+        GlobalData.blinkMsgCount = 0;
         if (!GlobalData.isBlinkMsg)
         {
             GlobalData.isBlinkMsg = true;
@@ -56,10 +56,10 @@ public class LoginHendler : MonoBehaviour
     }
     IEnumerator blinkMsgText()
     {
-        while (GlobalData.num <= 16 && GlobalData.isBlinkMsg)
+        while (GlobalData.blinkMsgCount <= 16 && GlobalData.isBlinkMsg)
         {
             yield return new WaitForSeconds(.2f);
-            GlobalData.num++;
+            GlobalData.blinkMsgCount++;
             resTxt.enabled = !resTxt.enabled;
         }
 
