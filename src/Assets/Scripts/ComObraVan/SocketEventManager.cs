@@ -11,11 +11,11 @@ public class SocketEventManager : MonoBehaviour
     }
     internal JSONObject AppLunchDetails(string userName, string Password)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "AppLunchDetails");
+        request.AddField("en", "AppLunchDetails");
 
         dataObj.AddField("user_name", userName);
 
@@ -50,33 +50,33 @@ public class SocketEventManager : MonoBehaviour
 
         dataObj.AddField("accuracy", locationHendler.accuracy);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject ResetPassword(string Password)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "ResetPassword");
+        request.AddField("en", "ResetPassword");
 
         dataObj.AddField("New_password", Password);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject GAME_HISTORY(string FromDate, string EndDate)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "GAME_HISTORY");
+        request.AddField("en", "GAME_HISTORY");
 
         dataObj.AddField("_id", GS.Inst._userData.Id);
 
@@ -84,77 +84,77 @@ public class SocketEventManager : MonoBehaviour
 
         dataObj.AddField("to", EndDate);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject WITHDRAW_DETAILS()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "WITHDRAW_DETAILS");
+        request.AddField("en", "WITHDRAW_DETAILS");
 
         dataObj.AddField("_id", GS.Inst._userData.Id);  
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject PLACE_WITHDRAW_REQUEST(string amount)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "PLACE_WITHDRAW_REQUEST");
+        request.AddField("en", "PLACE_WITHDRAW_REQUEST");
 
         dataObj.AddField("amount", amount);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CANCEL_WITHDRAW_REQUEST(string wid)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "CANCEL_WITHDRAW_REQUEST");
+        request.AddField("en", "CANCEL_WITHDRAW_REQUEST");
 
         dataObj.AddField("wid", wid);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject TRANSACTIONS()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "TRANSACTIONS");
+        request.AddField("en", "TRANSACTIONS");
 
         dataObj.AddField("type", "All");
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
     internal JSONObject TRANSFER(string reciever, string amount, string pin)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "TRANSFER");
+        request.AddField("en", "TRANSFER");
 
         dataObj.AddField("sender", GS.Inst._userData.Name);
 
@@ -164,749 +164,749 @@ public class SocketEventManager : MonoBehaviour
 
         dataObj.AddField("pin", pin);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject TRANSACTIONS_LIST()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "TRANSACTIONS");
+        request.AddField("en", "TRANSACTIONS");
 
         dataObj.AddField("user_name", GS.Inst._userData.Name);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
     internal JSONObject ApproveTransfer(string id, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "approveTransfer");
+        request.AddField("en", "approveTransfer");
 
         dataObj.AddField("_id", id);
 
         dataObj.AddField("type", type);
 
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
     internal JSONObject CHECK_SESSION()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "CHECK_SESSION");
+        request.AddField("en", "CHECK_SESSION");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
     internal JSONObject TRIPLE_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "TRIPLE_GAME_INFO");
+        request.AddField("en", "TRIPLE_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
     internal JSONObject TRIPLE_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "TRIPLE_CLOSE_GAME");
+        request.AddField("en", "TRIPLE_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject TRIPLE_CLAIM()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "TRIPLE_CLAIM");
+        request.AddField("en", "TRIPLE_CLAIM");
 
         dataObj.AddField("ticketID", "");
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject ROULETTE_CLAIM()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "ROULETTE_CLAIM");
+        request.AddField("en", "ROULETTE_CLAIM");
 
         dataObj.AddField("ticketID", "");
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject ROULETTE_GAME_INFO()
     {
 
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "ROULETTE_GAME_INFO");
+        request.AddField("en", "ROULETTE_GAME_INFO");
 
-        Scenes.AddField("data", "");
-        return Scenes;
+        request.AddField("data", "");
+        return request;
     }
     internal JSONObject ROULETTE_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "ROULETTE_CLOSE_GAME");
+        request.AddField("en", "ROULETTE_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
     internal JSONObject FUN_CLAIM()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "SINGLE_CHANCE_3D_ONE_CLAIM");
+        request.AddField("en", "SINGLE_CHANCE_3D_ONE_CLAIM");
 
         dataObj.AddField("ticketID", "");
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FUN_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "SINGLE_CHANCE_3D_ONE_GAME_INFO");
+        request.AddField("en", "SINGLE_CHANCE_3D_ONE_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FUN_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "SINGLE_CHANCE_3D_ONE_CLOSE_GAME");
+        request.AddField("en", "SINGLE_CHANCE_3D_ONE_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject ANDAR_BAHAR_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "ANDAR_BAHAR_GAME_INFO");
+        request.AddField("en", "ANDAR_BAHAR_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject ANDAR_BAHAR_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "ANDAR_BAHAR_CLOSE_GAME");
+        request.AddField("en", "ANDAR_BAHAR_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
     internal JSONObject ANDAR_BAHAR_CLAIM()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "ANDAR_BAHAR_CLAIM");
+        request.AddField("en", "ANDAR_BAHAR_CLAIM");
 
         dataObj.AddField("ticketID", "");
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject SGW_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "SUPER_GOLDEN_WHEEL_GAME_INFO");
+        request.AddField("en", "SUPER_GOLDEN_WHEEL_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject SUPER_GOLDEN_WHEEL_CLAIM(string ticketID)
     {
 
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "SUPER_GOLDEN_WHEEL_CLAIM");
+        request.AddField("en", "SUPER_GOLDEN_WHEEL_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject SUPER_GOLDEN_WHEEL_CLOSE_GAME()
     {
 
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "SUPER_GOLDEN_WHEEL_CLOSE_GAME");
+        request.AddField("en", "SUPER_GOLDEN_WHEEL_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject SUPER_GOLDEN_WHEEL_ODD_EVEN(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "SUPER_GOLDEN_WHEEL_ODD_EVEN");
+        request.AddField("en", "SUPER_GOLDEN_WHEEL_ODD_EVEN");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CHECKER_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "CHECKER_GAME_INFO");
+        request.AddField("en", "CHECKER_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CHECKER_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "CHECKER_CLAIM");
+        request.AddField("en", "CHECKER_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CHECKER_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "CHECKER_CLOSE_GAME");
+        request.AddField("en", "CHECKER_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CHECKER_ODD_EVEN(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "CHECKER_ODD_EVEN");
+        request.AddField("en", "CHECKER_ODD_EVEN");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject BINGO_CLAIM(string ticketID)
     {
 
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "BINGO_CLAIM");
+        request.AddField("en", "BINGO_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject BINGO_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "BINGO_GAME_INFO");
+        request.AddField("en", "BINGO_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject BINGO_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "BINGO_CLOSE_GAME");
+        request.AddField("en", "BINGO_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject BINGO_BIG_SMALL(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "BINGO_BIG_SMALL");
+        request.AddField("en", "BINGO_BIG_SMALL");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject GIANT_JECKPOT_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "GIANT_JECKPOT_GAME_INFO");
+        request.AddField("en", "GIANT_JECKPOT_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject GIANT_JECKPOT_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "GIANT_JECKPOT_CLAIM");
+        request.AddField("en", "GIANT_JECKPOT_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject GIANT_JECKPOT_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "GIANT_JECKPOT_CLOSE_GAME");
+        request.AddField("en", "GIANT_JECKPOT_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject GIANT_JECKPOT_ODD_EVEN(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "GIANT_JECKPOT_ODD_EVEN");
+        request.AddField("en", "GIANT_JECKPOT_ODD_EVEN");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject LUCKY_8_LINE_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "LUCKY_8_LINE_GAME_INFO");
+        request.AddField("en", "LUCKY_8_LINE_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject LUCKY_8_LINE_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "LUCKY_8_LINE_CLAIM");
+        request.AddField("en", "LUCKY_8_LINE_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject LUCKY_8_LINE_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "LUCKY_8_LINE_CLOSE_GAME");
+        request.AddField("en", "LUCKY_8_LINE_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject LUCKY_8_LINE_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "LUCKY_8_LINE_SMALL_BIG");
+        request.AddField("en", "LUCKY_8_LINE_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject NO_HOLD_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "NO_HOLD_GAME_INFO");
+        request.AddField("en", "NO_HOLD_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject NO_HOLD_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "NO_HOLD_CLAIM");
+        request.AddField("en", "NO_HOLD_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject NO_HOLD_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "NO_HOLD_CLOSE_GAME");
+        request.AddField("en", "NO_HOLD_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject NO_HOLD_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "NO_HOLD_SMALL_BIG");
+        request.AddField("en", "NO_HOLD_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CP_POKER_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "CP_POKER_GAME_INFO");
+        request.AddField("en", "CP_POKER_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CP_POKER_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "CP_POKER_CLAIM");
+        request.AddField("en", "CP_POKER_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CP_POKER_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "CP_POKER_CLOSE_GAME");
+        request.AddField("en", "CP_POKER_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject CP_POKER_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "CP_POKER_SMALL_BIG");
+        request.AddField("en", "CP_POKER_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject JOKER_BONUS_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "JOKER_BONUS_GAME_INFO");
+        request.AddField("en", "JOKER_BONUS_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject JOKER_BONUS_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "JOKER_BONUS_CLAIM");
+        request.AddField("en", "JOKER_BONUS_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject JOKER_BONUS_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "JOKER_BONUS_CLOSE_GAME");
+        request.AddField("en", "JOKER_BONUS_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject JOKER_BONUS_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "JOKER_BONUS_SMALL_BIG");
+        request.AddField("en", "JOKER_BONUS_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FEVER_J_BONUS_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "FEVER_J_BONUS_GAME_INFO");
+        request.AddField("en", "FEVER_J_BONUS_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FEVER_J_BONUS_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "FEVER_J_BONUS_CLAIM");
+        request.AddField("en", "FEVER_J_BONUS_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FEVER_J_BONUS_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "FEVER_J_BONUS_CLOSE_GAME");
+        request.AddField("en", "FEVER_J_BONUS_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject FEVER_J_BONUS_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "FEVER_J_BONUS_SMALL_BIG");
+        request.AddField("en", "FEVER_J_BONUS_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject KENO_GAME_INFO()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "KENO_GAME_INFO");
+        request.AddField("en", "KENO_GAME_INFO");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject KENO_CLAIM(string ticketID)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "KENO_CLAIM");
+        request.AddField("en", "KENO_CLAIM");
 
         dataObj.AddField("ticket_id", ticketID);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject KENO_CLOSE_GAME()
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
-        Scenes.AddField("en", "KENO_CLOSE_GAME");
+        request.AddField("en", "KENO_CLOSE_GAME");
 
-        Scenes.AddField("data", "");
+        request.AddField("data", "");
 
-        return Scenes;
+        return request;
     }
 
     internal JSONObject KENO_SMALL_BIG(string ticketID, string type)
     {
-        JSONObject Scenes = new JSONObject();
+        JSONObject request = new JSONObject();
 
         JSONObject dataObj = new JSONObject();
 
-        Scenes.AddField("en", "KENO_SMALL_BIG");
+        request.AddField("en", "KENO_SMALL_BIG");
 
         dataObj.AddField("ticket_id", ticketID);
 
         dataObj.AddField("type", type);
 
-        Scenes.AddField("data", dataObj);
+        request.AddField("data", dataObj);
 
-        return Scenes;
+        return request;
     }
 
 }
