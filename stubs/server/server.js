@@ -28,7 +28,8 @@ const server = { users, send, wallet, random: n => Math.floor(Math.random() * n)
 // prefix -> game module; the six games whose scripts are absent refuse their GAME_INFO
 const games = {};
 for (const file of ['andarbahar', 'funtarget', 'funroulette', 'supergoldenwheel', 'lucky8line', 'giantjackpot', 'feverjokerbonus', 'checker']) {
-  try { const game = require('./' + file)(server); games[game.prefix] = game; } catch (e) { if (e.code !== 'MODULE_NOT_FOUND') throw e; }
+  const game = require('./' + file)(server);
+  games[game.prefix] = game;
 }
 const absent = ['TRIPLE_', 'BINGO_', 'NO_HOLD_', 'KENO_', 'JOKER_BONUS_', 'CP_POKER_'];
 
