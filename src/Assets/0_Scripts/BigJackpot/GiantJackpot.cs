@@ -2662,109 +2662,109 @@ public partial class GiantJackpot : MonoBehaviour
 		{
 			GameKingFlag = true;
 			CalculateGameKing = true;
-			return 1;
+			return (int)PaymentNo.GAMEKING;
 		}
 		if (AllBar())
 		{
 			AllBarFlag = true;
 			CalculateBar = true;
-			return 2;
+			return (int)PaymentNo.BAR;
 		}
 		if (AllWaterMelon())
 		{
 			AllWaterMelonFlag = true;
 			CalculateWaterMelon = true;
-			return 3;
+			return (int)PaymentNo.WATERMELON;
 		}
 		if (AllBell())
 		{
 			AllBellFlag = true;
 			CalculateBell = true;
-			return 4;
+			return (int)PaymentNo.BELL;
 		}
 		if (AllBrinjal())
 		{
 			AllBrinjalFlag = true;
 			CalculateBrinjal = true;
-			return 5;
+			return (int)PaymentNo.BRINJAL;
 		}
 		if (AllOrange())
 		{
 			AllOrangeFlag = true;
 			CalculateOrange = true;
-			return 6;
+			return (int)PaymentNo.ORANGE;
 		}
 		if (AllCherry())
 		{
 			AllCherryFlag = true;
 			CalculateCherry = true;
-			return 7;
+			return (int)PaymentNo.CHERRY;
 		}
 		if (ThreeCap())
 		{
 			CapAnyFlag = true;
 			CalculateThreeCap = true;
-			return 8;
+			return (int)PaymentNo.THREECAP;
 		}
 		if (BarAny())
 		{
 			BarAnyFlag = true;
 			CalculateThreeBar = true;
-			return 9;
+			return (int)PaymentNo.THREEBAR;
 		}
 		if (WaterMelonAny())
 		{
 			WaterMelonAnyFlag = true;
 			CalculateThreeWaterMelon = true;
-			return 10;
+			return (int)PaymentNo.THREEWATERMELON;
 		}
 		if (BellAny())
 		{
 			BellAnyFlag = true;
 			CalculateThreeBell = true;
-			return 11;
+			return (int)PaymentNo.THREEBELL;
 		}
 		if (BrinjalAny())
 		{
 			BrinjalAnyFlag = true;
 			CalculateThreeBrinjal = true;
-			return 12;
+			return (int)PaymentNo.THREEBRINJAL;
 		}
 		if (OrangeAny())
 		{
 			OrangeAnyFlag = true;
 			CalculateThreeOrange = true;
-			return 13;
+			return (int)PaymentNo.THREEORANGE;
 		}
 		if (CherryAny())
 		{
 			CherryAnyFlag = true;
 			CalculateThreeCherry = true;
-			return 14;
+			return (int)PaymentNo.THREECHERRY;
 		}
 		if (TwoCap())
 		{
 			TwoCapFlag = true;
 			CalculateTwoCap = true;
-			return 15;
+			return (int)PaymentNo.TWOCAP;
 		}
 		if (TwoCherry())
 		{
 			TwoCherryFlag = true;
 			CalculateTwoCherry = true;
-			return 16;
+			return (int)PaymentNo.TWOCHERRY;
 		}
 		if (OneCherry())
 		{
 			OneCherryFlag = true;
 			CalculateOneCherry = true;
-			return 17;
+			return (int)PaymentNo.ONECHERRY;
 		}
 		if (OneCap())
 		{
 			OneCapFlag = true;
 			CalculateOneCap = true;
-			return 18;
+			return (int)PaymentNo.ONECAP;
 		}
 		return 0;
 	}
