@@ -2010,17 +2010,17 @@ public partial class GiantJackpot : MonoBehaviour
 
 
 		Debug.Log(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-		string[] arry = new string[4];
+		string[] reelDigits = new string[4];
 
 		for (int i = 0; i < data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Length; i++)
 		{
-			arry[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
+			reelDigits[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
 
 		}
-		output_slot[0] = Convert.ToInt32(arry[0]);
-		output_slot[1] = Convert.ToInt32(arry[1]);
-		output_slot[2] = Convert.ToInt32(arry[2]);
-		output_slot[3] = Convert.ToInt32(arry[3]);
+		output_slot[0] = Convert.ToInt32(reelDigits[0]);
+		output_slot[1] = Convert.ToInt32(reelDigits[1]);
+		output_slot[2] = Convert.ToInt32(reelDigits[2]);
+		output_slot[3] = Convert.ToInt32(reelDigits[3]);
 
 		Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
 		int win = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -2508,16 +2508,16 @@ public partial class GiantJackpot : MonoBehaviour
 	internal void SetPlaceBetResponce(JSONObject data)
 	{
 		Debug.Log(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-		string[] arry = new string[4];
+		string[] reelDigits = new string[4];
 
 		for (int i = 0; i < data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Length; i++)
 		{
-			arry[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
+			reelDigits[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
 		}
-		output_slot[0] = Convert.ToInt32(arry[0]);
-		output_slot[1] = Convert.ToInt32(arry[1]);
-		output_slot[2] = Convert.ToInt32(arry[2]);
-		output_slot[3] = Convert.ToInt32(arry[3]);
+		output_slot[0] = Convert.ToInt32(reelDigits[0]);
+		output_slot[1] = Convert.ToInt32(reelDigits[1]);
+		output_slot[2] = Convert.ToInt32(reelDigits[2]);
+		output_slot[3] = Convert.ToInt32(reelDigits[3]);
 
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
@@ -2938,15 +2938,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool OneCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 1)
+		if (capCount != 1)
 		{
 			return false;
 		}
@@ -2955,15 +2955,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool TwoCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 2)
+		if (capCount != 2)
 		{
 			return false;
 		}
@@ -2972,15 +2972,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool ThreeCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 3)
+		if (capCount != 3)
 		{
 			return false;
 		}
