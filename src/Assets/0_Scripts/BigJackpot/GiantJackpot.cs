@@ -2530,7 +2530,7 @@ public partial class GiantJackpot : MonoBehaviour
 	void CreateBetData()
 	{
 		JSONObject requestData = new JSONObject();
-		JSONObject requestData2 = new JSONObject();
+		JSONObject betData = new JSONObject();
 		JSONObject card_details = new JSONObject();
 
 		card_details.AddField("0", bet.ToString());
@@ -2540,9 +2540,9 @@ public partial class GiantJackpot : MonoBehaviour
 			requestData.AddField("en", "GIANT_JECKPOT_PLACE_BET");
 			requestData.AddField("_id", GS.Inst._userData.Id);
 			
-			requestData2.AddField("card_details", card_details);
+			betData.AddField("card_details", card_details);
 
-			requestData.AddField("data", requestData2);
+			requestData.AddField("data", betData);
 
 			requestData.AddField("AC", false);
 			SocketHandler.Inst.SendData(requestData);
@@ -3177,10 +3177,10 @@ public partial class GiantJackpot : MonoBehaviour
 
 	private void getLangValue(string strName, TextMesh textMesh, bool isGameKing = false)
 	{
-		string str = LanguageManager.getLanguageValues(strName);
+		string value = LanguageManager.getLanguageValues(strName);
 
-		if (str != "" || str != string.Empty)
-			textMesh.text = str;
+		if (value != "" || value != string.Empty)
+			textMesh.text = value;
 	}
 
 	private void changeFont()
