@@ -812,7 +812,7 @@ public partial class GiantJackpot : MonoBehaviour
 
 	void DoubleUpSlotAnimation(int doubleUpNumber)
 	{
-		numSlot.localRotation = Quaternion.Euler(this.numberPositions[doubleUpNumber], 180f, 270f);
+		numSlot.localRotation = Quaternion.Euler(numberPositions[doubleUpNumber], 180f, 270f);
 		numSlotAnim.Play();
 	}
 	#endregion
@@ -2267,7 +2267,7 @@ public partial class GiantJackpot : MonoBehaviour
 				Slot4EndRotation.sprite = spCherrySprite;
 				break;
 		}
-		numSlot.localRotation = Quaternion.Euler(this.numberPositions[dup_winno], 180f, 270f);
+		numSlot.localRotation = Quaternion.Euler(numberPositions[dup_winno], 180f, 270f);
 	}
 
 	void InitializePaymentText()
