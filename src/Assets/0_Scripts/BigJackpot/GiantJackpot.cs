@@ -812,7 +812,7 @@ public partial class GiantJackpot : MonoBehaviour
 
 	void DoubleUpSlotAnimation(int doubleUpNumber)
 	{
-		numSlot.localRotation = Quaternion.Euler(this.numberPositions[doubleUpNumber], 180f, 270f);
+		numSlot.localRotation = Quaternion.Euler(numberPositions[doubleUpNumber], 180f, 270f);
 		numSlotAnim.Play();
 	}
 	#endregion
@@ -2010,17 +2010,17 @@ public partial class GiantJackpot : MonoBehaviour
 
 
 		Debug.Log(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-		string[] arry = new string[4];
+		string[] reelDigits = new string[4];
 
 		for (int i = 0; i < data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Length; i++)
 		{
-			arry[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
+			reelDigits[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
 
 		}
-		output_slot[0] = Convert.ToInt32(arry[0]);
-		output_slot[1] = Convert.ToInt32(arry[1]);
-		output_slot[2] = Convert.ToInt32(arry[2]);
-		output_slot[3] = Convert.ToInt32(arry[3]);
+		output_slot[0] = Convert.ToInt32(reelDigits[0]);
+		output_slot[1] = Convert.ToInt32(reelDigits[1]);
+		output_slot[2] = Convert.ToInt32(reelDigits[2]);
+		output_slot[3] = Convert.ToInt32(reelDigits[3]);
 
 		Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
 		int win = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -2267,7 +2267,7 @@ public partial class GiantJackpot : MonoBehaviour
 				Slot4EndRotation.sprite = spCherrySprite;
 				break;
 		}
-		numSlot.localRotation = Quaternion.Euler(this.numberPositions[dup_winno], 180f, 270f);
+		numSlot.localRotation = Quaternion.Euler(numberPositions[dup_winno], 180f, 270f);
 	}
 
 	void InitializePaymentText()
@@ -2508,16 +2508,16 @@ public partial class GiantJackpot : MonoBehaviour
 	internal void SetPlaceBetResponce(JSONObject data)
 	{
 		Debug.Log(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-		string[] arry = new string[4];
+		string[] reelDigits = new string[4];
 
 		for (int i = 0; i < data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Length; i++)
 		{
-			arry[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
+			reelDigits[i] = data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry).Substring(i, 1);
 		}
-		output_slot[0] = Convert.ToInt32(arry[0]);
-		output_slot[1] = Convert.ToInt32(arry[1]);
-		output_slot[2] = Convert.ToInt32(arry[2]);
-		output_slot[3] = Convert.ToInt32(arry[3]);
+		output_slot[0] = Convert.ToInt32(reelDigits[0]);
+		output_slot[1] = Convert.ToInt32(reelDigits[1]);
+		output_slot[2] = Convert.ToInt32(reelDigits[2]);
+		output_slot[3] = Convert.ToInt32(reelDigits[3]);
 
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
@@ -2530,7 +2530,7 @@ public partial class GiantJackpot : MonoBehaviour
 	void CreateBetData()
 	{
 		JSONObject requestData = new JSONObject();
-		JSONObject requestData2 = new JSONObject();
+		JSONObject betData = new JSONObject();
 		JSONObject card_details = new JSONObject();
 
 		card_details.AddField("0", bet.ToString());
@@ -2540,9 +2540,9 @@ public partial class GiantJackpot : MonoBehaviour
 			requestData.AddField("en", "GIANT_JECKPOT_PLACE_BET");
 			requestData.AddField("_id", GS.Inst._userData.Id);
 			
-			requestData2.AddField("card_details", card_details);
+			betData.AddField("card_details", card_details);
 
-			requestData.AddField("data", requestData2);
+			requestData.AddField("data", betData);
 
 			requestData.AddField("AC", false);
 			SocketHandler.Inst.SendData(requestData);
@@ -2662,109 +2662,109 @@ public partial class GiantJackpot : MonoBehaviour
 		{
 			GameKingFlag = true;
 			CalculateGameKing = true;
-			return 1;
+			return (int)PaymentNo.GAMEKING;
 		}
 		if (AllBar())
 		{
 			AllBarFlag = true;
 			CalculateBar = true;
-			return 2;
+			return (int)PaymentNo.BAR;
 		}
 		if (AllWaterMelon())
 		{
 			AllWaterMelonFlag = true;
 			CalculateWaterMelon = true;
-			return 3;
+			return (int)PaymentNo.WATERMELON;
 		}
 		if (AllBell())
 		{
 			AllBellFlag = true;
 			CalculateBell = true;
-			return 4;
+			return (int)PaymentNo.BELL;
 		}
 		if (AllBrinjal())
 		{
 			AllBrinjalFlag = true;
 			CalculateBrinjal = true;
-			return 5;
+			return (int)PaymentNo.BRINJAL;
 		}
 		if (AllOrange())
 		{
 			AllOrangeFlag = true;
 			CalculateOrange = true;
-			return 6;
+			return (int)PaymentNo.ORANGE;
 		}
 		if (AllCherry())
 		{
 			AllCherryFlag = true;
 			CalculateCherry = true;
-			return 7;
+			return (int)PaymentNo.CHERRY;
 		}
 		if (ThreeCap())
 		{
 			CapAnyFlag = true;
 			CalculateThreeCap = true;
-			return 8;
+			return (int)PaymentNo.THREECAP;
 		}
 		if (BarAny())
 		{
 			BarAnyFlag = true;
 			CalculateThreeBar = true;
-			return 9;
+			return (int)PaymentNo.THREEBAR;
 		}
 		if (WaterMelonAny())
 		{
 			WaterMelonAnyFlag = true;
 			CalculateThreeWaterMelon = true;
-			return 10;
+			return (int)PaymentNo.THREEWATERMELON;
 		}
 		if (BellAny())
 		{
 			BellAnyFlag = true;
 			CalculateThreeBell = true;
-			return 11;
+			return (int)PaymentNo.THREEBELL;
 		}
 		if (BrinjalAny())
 		{
 			BrinjalAnyFlag = true;
 			CalculateThreeBrinjal = true;
-			return 12;
+			return (int)PaymentNo.THREEBRINJAL;
 		}
 		if (OrangeAny())
 		{
 			OrangeAnyFlag = true;
 			CalculateThreeOrange = true;
-			return 13;
+			return (int)PaymentNo.THREEORANGE;
 		}
 		if (CherryAny())
 		{
 			CherryAnyFlag = true;
 			CalculateThreeCherry = true;
-			return 14;
+			return (int)PaymentNo.THREECHERRY;
 		}
 		if (TwoCap())
 		{
 			TwoCapFlag = true;
 			CalculateTwoCap = true;
-			return 15;
+			return (int)PaymentNo.TWOCAP;
 		}
 		if (TwoCherry())
 		{
 			TwoCherryFlag = true;
 			CalculateTwoCherry = true;
-			return 16;
+			return (int)PaymentNo.TWOCHERRY;
 		}
 		if (OneCherry())
 		{
 			OneCherryFlag = true;
 			CalculateOneCherry = true;
-			return 17;
+			return (int)PaymentNo.ONECHERRY;
 		}
 		if (OneCap())
 		{
 			OneCapFlag = true;
 			CalculateOneCap = true;
-			return 18;
+			return (int)PaymentNo.ONECAP;
 		}
 		return 0;
 	}
@@ -2938,15 +2938,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool OneCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 1)
+		if (capCount != 1)
 		{
 			return false;
 		}
@@ -2955,15 +2955,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool TwoCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 2)
+		if (capCount != 2)
 		{
 			return false;
 		}
@@ -2972,15 +2972,15 @@ public partial class GiantJackpot : MonoBehaviour
 
 	bool ThreeCap()
 	{
-		int num = 0;
+		int capCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			if (output_slot[i] == 0)
 			{
-				num++;
+				capCount++;
 			}
 		}
-		if (num != 3)
+		if (capCount != 3)
 		{
 			return false;
 		}
@@ -3177,10 +3177,10 @@ public partial class GiantJackpot : MonoBehaviour
 
 	private void getLangValue(string strName, TextMesh textMesh, bool isGameKing = false)
 	{
-		string str = LanguageManager.getLanguageValues(strName);
+		string value = LanguageManager.getLanguageValues(strName);
 
-		if (str != "" || str != string.Empty)
-			textMesh.text = str;
+		if (value != "" || value != string.Empty)
+			textMesh.text = value;
 	}
 
 	private void changeFont()
