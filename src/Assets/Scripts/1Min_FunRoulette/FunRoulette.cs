@@ -1380,11 +1380,9 @@ public partial class FunRoulette : MonoBehaviour
     {
         Debug.Log(data);
         wheelState = WHEEL_STATE.E_Counter;
-        var str = data.ToString();
-        var json = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(str);
-        var str1 = json["card_details"].ToString();
-        var json1 = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, int>>(str1);
-        foreach (var kvp in json1)
+        var lastBet = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
+        var cardDetails = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, int>>(lastBet["card_details"].ToString());
+        foreach (var kvp in cardDetails)
         {
             var index = BetName.FindIndex(x => x == kvp.Key);
             betValueList[index] = kvp.Value;
