@@ -1817,9 +1817,9 @@ public partial class FunRoulette : MonoBehaviour
         lastFiveDataList.Clear();
         for (int i = data.GetField("last_win_cards").Count; i > 0; i--)
         {
-            string ss = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
-            string[] s = ss.Split('|');
-            lastFiveDataList.Add(s[0]);
+            string lastWinCard = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
+            string[] parts = lastWinCard.Split('|');
+            lastFiveDataList.Add(parts[0]);
         }
 
         displayLastFiveData();
