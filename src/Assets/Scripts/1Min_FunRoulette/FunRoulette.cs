@@ -1351,12 +1351,12 @@ public partial class FunRoulette : MonoBehaviour
         }
 
         winBetValue = int.Parse(data.GetField("win").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        string tRNum = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        Debug.Log("LWN => " + tRNum);
-        if (tRNum == "00")
+        string winCard = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        Debug.Log("LWN => " + winCard);
+        if (winCard == "00")
             randomNumber = 37;
         else
-            randomNumber = int.Parse(tRNum);
+            randomNumber = int.Parse(winCard);
         updateTexts(TEXTS.E_Time, 0);
         StartGameTimer();
         if (minBet == 0)
