@@ -1246,7 +1246,7 @@ public partial class FunRoulette : MonoBehaviour
 
         for (int i = 0; i < betValueList.Length; i++)
         {
-            card_details.AddField(BetName[i], int.Parse(betValueList[i].ToString()));
+            card_details.AddField(BetName[i], betValueList[i]);
         }
 
         if (card_details != null)
