@@ -1283,12 +1283,12 @@ public partial class FunRoulette : MonoBehaviour
                     else
                     {
 
-                        key += "-" + betDetails.arrayOfRelatedIndex[j].ToString();
+                        key += "-" + betDetails.arrayOfRelatedIndex[j];
                     }
                 }
             }
 
-            int index = int.Parse((betDetails.gameObject.name).Split('_')[1]);
+            int index = int.Parse(betDetails.gameObject.name.Split('_')[1]);
 
             BetName[index] = key;
         }
