@@ -1798,9 +1798,8 @@ public partial class FunRoulette : MonoBehaviour
     {
         try
         {
-            string[] singleString;
-            singleString = resultString.Split(':');
-            if (singleString[0] == "GC")
+            string[] parts = resultString.Split(':');
+            if (parts[0] == "GC")
             {
                 funCurrentGame();
             }
