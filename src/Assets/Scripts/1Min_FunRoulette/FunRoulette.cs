@@ -860,8 +860,7 @@ public partial class FunRoulette : MonoBehaviour
             default:
                 if (hitTransform.name.Contains("_"))
                 {
-                    int index = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
-                    currentBetIndex = index;
+                    currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
                     if (time > 10)
                     {
                         if (betValueList[currentBetIndex] > 0)
