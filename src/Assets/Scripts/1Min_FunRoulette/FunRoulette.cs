@@ -860,8 +860,7 @@ public partial class FunRoulette : MonoBehaviour
             default:
                 if (hitTransform.name.Contains("_"))
                 {
-                    int index = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
-                    currentBetIndex = index;
+                    currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
                     if (time > 10)
                     {
                         if (betValueList[currentBetIndex] > 0)
@@ -1246,7 +1245,7 @@ public partial class FunRoulette : MonoBehaviour
 
         for (int i = 0; i < betValueList.Length; i++)
         {
-            card_details.AddField(BetName[i], int.Parse(betValueList[i].ToString()));
+            card_details.AddField(BetName[i], betValueList[i]);
         }
 
         if (card_details != null)
@@ -1283,12 +1282,12 @@ public partial class FunRoulette : MonoBehaviour
                     else
                     {
 
-                        key += "-" + betDetails.arrayOfRelatedIndex[j].ToString();
+                        key += "-" + betDetails.arrayOfRelatedIndex[j];
                     }
                 }
             }
 
-            int index = int.Parse((betDetails.gameObject.name).Split('_')[1]);
+            int index = int.Parse(betDetails.gameObject.name.Split('_')[1]);
 
             BetName[index] = key;
         }
@@ -1351,12 +1350,12 @@ public partial class FunRoulette : MonoBehaviour
         }
 
         winBetValue = int.Parse(data.GetField("win").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        string tRNum = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        Debug.Log("LWN => " + tRNum);
-        if (tRNum == "00")
+        string winCard = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        Debug.Log("LWN => " + winCard);
+        if (winCard == "00")
             randomNumber = 37;
         else
-            randomNumber = int.Parse(tRNum);
+            randomNumber = int.Parse(winCard);
         updateTexts(TEXTS.E_Time, 0);
         StartGameTimer();
         if (minBet == 0)
@@ -1380,11 +1379,9 @@ public partial class FunRoulette : MonoBehaviour
     {
         Debug.Log(data);
         wheelState = WHEEL_STATE.E_Counter;
-        var str = data.ToString();
-        var json = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(str);
-        var str1 = json["card_details"].ToString();
-        var json1 = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, int>>(str1);
-        foreach (var kvp in json1)
+        var lastBet = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
+        var cardDetails = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, int>>(lastBet["card_details"].ToString());
+        foreach (var kvp in cardDetails)
         {
             var index = BetName.FindIndex(x => x == kvp.Key);
             betValueList[index] = kvp.Value;
@@ -1800,9 +1797,8 @@ public partial class FunRoulette : MonoBehaviour
     {
         try
         {
-            string[] singleString;
-            singleString = resultString.Split(':');
-            if (singleString[0] == "GC")
+            string[] parts = resultString.Split(':');
+            if (parts[0] == "GC")
             {
                 funCurrentGame();
             }
@@ -1819,9 +1815,9 @@ public partial class FunRoulette : MonoBehaviour
         lastFiveDataList.Clear();
         for (int i = data.GetField("last_win_cards").Count; i > 0; i--)
         {
-            string ss = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
-            string[] s = ss.Split('|');
-            lastFiveDataList.Add(s[0]);
+            string lastWinCard = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
+            string[] parts = lastWinCard.Split('|');
+            lastFiveDataList.Add(parts[0]);
         }
 
         displayLastFiveData();
