@@ -1020,39 +1020,39 @@ public partial class Checker : MonoBehaviour
 
     private void ShowLastFiveMainData()
     {
-        string text = "";
-        string text2 = "";
-        string text3 = "";
+        string bigWheelRow = "";
+        string dashRow = "";
+        string smallWheelRow = "";
         for (int i = 0; i < MainBigWheel.Count; i++)
         {
             if (MainBigWheel[i].ToString() != "0")
             {
-                text += MainBigWheel[i].ToString();
+                bigWheelRow += MainBigWheel[i].ToString();
                 if (i < 4)
                 {
-                    text += " ";
+                    bigWheelRow += " ";
                 }
                 if (i == MainBigWheel.Count - 1)
                 {
-                    text += "\n";
+                    bigWheelRow += "\n";
                 }
-                text2 += "- ";
+                dashRow += "- ";
                 if (i < 4)
                 {
-                    text2 += " ";
+                    dashRow += " ";
                 }
                 if (i == MainBigWheel.Count - 1)
                 {
-                    text2 += "\n";
+                    dashRow += "\n";
                 }
-                text3 += MainSmallWheel[i].ToString();
+                smallWheelRow += MainSmallWheel[i].ToString();
                 if (i < 4)
                 {
-                    text3 += " ";
+                    smallWheelRow += " ";
                 }
             }
         }
-        g_tmLastFiveMain.text = text + text2 + text3;
+        g_tmLastFiveMain.text = bigWheelRow + dashRow + smallWheelRow;
     }
 
     private void AddLastFiveDupData()
@@ -1075,16 +1075,16 @@ public partial class Checker : MonoBehaviour
 
     private void ShowLastFiveDupData()
     {
-        string text = "";
+        string dupRow = "";
         for (int i = 0; i < DoubleUpWheel.Count; i++)
         {
-            text += DoubleUpWheel[i].ToString();
+            dupRow += DoubleUpWheel[i].ToString();
             if (i < 4)
             {
-                text += " ";
+                dupRow += " ";
             }
         }
-        g_tmLastFiveDouble.text = text;
+        g_tmLastFiveDouble.text = dupRow;
     }
 
     private float slotPositionAngle(int payNum)
