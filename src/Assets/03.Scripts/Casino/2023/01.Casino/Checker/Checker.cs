@@ -1616,63 +1616,63 @@ public partial class Checker : MonoBehaviour
 
     private void DispLMGDupGameData(string lmgdata, string ldupgdata)
     {
-        string[] array = new string[10];
-        string[] array2 = new string[5];
+        string[] mainDigits = new string[10];
+        string[] dupDigits = new string[5];
         for (int i = 0; i < lmgdata.Length; i++)
         {
-            array[i] = lmgdata.Substring(i, 1);
+            mainDigits[i] = lmgdata.Substring(i, 1);
         }
         if (lmgdata.Length == 10)
         {
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
-            MainBigWheel.Add(array[6]);
-            MainBigWheel.Add(array[8]);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
-            MainSmallWheel.Add(array[7]);
-            MainSmallWheel.Add(array[9]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
+            MainBigWheel.Add(mainDigits[6]);
+            MainBigWheel.Add(mainDigits[8]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
+            MainSmallWheel.Add(mainDigits[7]);
+            MainSmallWheel.Add(mainDigits[9]);
         }
         else if (lmgdata.Length == 8)
         {
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
-            MainBigWheel.Add(array[6]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
+            MainBigWheel.Add(mainDigits[6]);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
-            MainSmallWheel.Add(array[7]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
+            MainSmallWheel.Add(mainDigits[7]);
         }
         else if (lmgdata.Length == 6)
         {
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
         }
         else if (lmgdata.Length == 4)
         {
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
         }
         else if (lmgdata.Length == 2)
         {
@@ -1680,72 +1680,72 @@ public partial class Checker : MonoBehaviour
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
+            MainBigWheel.Add(mainDigits[0]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
+            MainSmallWheel.Add(mainDigits[1]);
         }
         ShowLastFiveMainData();
         for (int j = 0; j < ldupgdata.Length; j++)
         {
-            array2[j] = ldupgdata.Substring(j, 1);
+            dupDigits[j] = ldupgdata.Substring(j, 1);
         }
         if (ldupgdata.Length == 5)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
-            DoubleUpWheel.Add(array2[3]);
-            DoubleUpWheel.Add(array2[4]);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
-            TempDoubleUpWheel.Add(array2[3]);
-            TempDoubleUpWheel.Add(array2[4]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
+            DoubleUpWheel.Add(dupDigits[3]);
+            DoubleUpWheel.Add(dupDigits[4]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
+            TempDoubleUpWheel.Add(dupDigits[3]);
+            TempDoubleUpWheel.Add(dupDigits[4]);
         }
         else if (ldupgdata.Length == 4)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
-            DoubleUpWheel.Add(array2[3]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
+            DoubleUpWheel.Add(dupDigits[3]);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
-            TempDoubleUpWheel.Add(array2[3]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
+            TempDoubleUpWheel.Add(dupDigits[3]);
         }
         else if (ldupgdata.Length == 3)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
         }
         else if (ldupgdata.Length == 2)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
         }
         else if (ldupgdata.Length == 1)
         {
-            DoubleUpWheel.Add(array2[0]);
+            DoubleUpWheel.Add(dupDigits[0]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
         }
         ShowLastFiveDupData();
     }
