@@ -1090,29 +1090,29 @@ public partial class Checker : MonoBehaviour
     private float slotPositionAngle(int payNum)
     {
         float result = 0f;
-        int num = UnityEngine.Random.Range(0, 4);
+        int position = UnityEngine.Random.Range(0, 4);
         switch (payNum)
         {
             case 10:
-                result = tenNumPos[num];
+                result = tenNumPos[position];
                 break;
             case 15:
-                result = fifteenNumPos[num];
+                result = fifteenNumPos[position];
                 break;
             case 20:
-                result = twentyNumPos[num];
+                result = twentyNumPos[position];
                 break;
             case 25:
-                result = tFiveNumPos[num];
+                result = tFiveNumPos[position];
                 break;
             case 50:
-                result = fiftyNumPos[num];
+                result = fiftyNumPos[position];
                 break;
             case 100:
-                result = hundredNumPos[num];
+                result = hundredNumPos[position];
                 break;
             case 500:
-                result = fHundredNumPos[num];
+                result = fHundredNumPos[position];
                 break;
         }
         return result;
@@ -1818,15 +1818,15 @@ public partial class Checker : MonoBehaviour
 
     private void AutoStartFunction()
     {
-        int num = 0;
+        int fullCells = 0;
         for (int i = 0; i < 25; i++)
         {
             if (betval[i] == 1000)
             {
-                num++;
+                fullCells++;
             }
         }
-        if (num == 25)
+        if (fullCells == 25)
         {
             UpdateStartButton();
         }
@@ -1902,13 +1902,13 @@ public partial class Checker : MonoBehaviour
     {
         winning_Number = Convert.ToInt32(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         winning_Number2 = Convert.ToInt32(data.GetField("winNumber2").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int num = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int winBhav = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         counter_logo = Convert.ToInt32(data.GetField("mainX").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
         AddLastFiveMainData();
-        payment_amt = bellymaindata[num];
+        payment_amt = bellymaindata[winBhav];
         PaymentBelly(payment_amt);
         CalCulateWinPointXml();
         g_bMainGame = true;
@@ -1984,7 +1984,7 @@ public partial class Checker : MonoBehaviour
 
     private void CalCulateWinPointXml()
     {
-        int num = 0;
+        int cellIndex = 0;
         winpointxml = 0;
         for (int i = 1; i <= 5; i++)
         {
@@ -1994,16 +1994,16 @@ public partial class Checker : MonoBehaviour
                 {
                     if (counter_logo == 1)
                     {
-                        winpointxml = 2 * (betval[num] * payment_amt);
+                        winpointxml = 2 * (betval[cellIndex] * payment_amt);
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                     else
                     {
-                        winpointxml = betval[num] * payment_amt;
+                        winpointxml = betval[cellIndex] * payment_amt;
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                 }
-                num++;
+                cellIndex++;
             }
         }
     }
@@ -2080,15 +2080,15 @@ public partial class Checker : MonoBehaviour
 
     private bool CheckMinBet()
     {
-        int num = 0;
+        int totalBet = 0;
         for (int i = 0; i < 25; i++)
         {
             if (betval[i] != 0)
             {
-                num += betval[i];
+                totalBet += betval[i];
             }
         }
-        if (num >= min_bet)
+        if (totalBet >= min_bet)
         {
             return true;
         }
@@ -2117,7 +2117,7 @@ public partial class Checker : MonoBehaviour
 
     private void CalCulateWinPoint()
     {
-        int num = 0;
+        int cellIndex = 0;
         winning_value = 0;
         for (int i = 1; i <= 5; i++)
         {
@@ -2127,16 +2127,16 @@ public partial class Checker : MonoBehaviour
                 {
                     if (counter_logo == 1)
                     {
-                        winning_value = 2 * (betval[num] * payment_amt);
+                        winning_value = 2 * (betval[cellIndex] * payment_amt);
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                     else
                     {
-                        winning_value = betval[num] * payment_amt;
+                        winning_value = betval[cellIndex] * payment_amt;
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                 }
-                num++;
+                cellIndex++;
             }
         }
         if (winning_value > 0)
