@@ -1584,7 +1584,7 @@ public partial class Checker : MonoBehaviour
         counter_dup_logo = counter_logo;
         g_srPayLogo.enabled = false;
         logopAnimation.Stop();
-        dupWheel.localRotation = Quaternion.Euler(0f, 180f, (float)(36 * dup_win_num));
+        dupWheel.localRotation = Quaternion.Euler(0f, 180f, 36 * dup_win_num);
         flipAnimation.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         float z = slotPositionAngle(lbhav);
         numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
@@ -1607,8 +1607,8 @@ public partial class Checker : MonoBehaviour
         }
         float z = slotPositionAngle(lbhav);
         numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
-        bigWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number - 1)));
-        smallWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number2 - 1)));
+        bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
+        smallWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number2 - 1));
         firstgamedelay = true;
         no_of_round = 1;
         no_of_round1 = 1;
@@ -1919,9 +1919,9 @@ public partial class Checker : MonoBehaviour
         numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
         numSlotAnim.Play();
         bigWheelAnim.Play();
-        bigWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number - 1)));
+        bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
         smallWheelAnim.Play();
-        smallWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number2 - 1)));
+        smallWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number2 - 1));
         wheelAudioSource.Play();
         setGameMsgTxt("strMsg004");
     }
@@ -2465,7 +2465,7 @@ public partial class Checker : MonoBehaviour
         g_bDupGame = true;
         m_bGlowDupLogo = true;
         wheelAudioSource.Play();
-        dupWheel.localRotation = Quaternion.Euler(0f, 180f, (float)(36 * dup_win_num));
+        dupWheel.localRotation = Quaternion.Euler(0f, 180f, 36 * dup_win_num);
         dupWheelAnim.Play();
     }
 
