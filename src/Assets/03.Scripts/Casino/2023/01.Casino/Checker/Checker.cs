@@ -1586,8 +1586,8 @@ public partial class Checker : MonoBehaviour
         logopAnimation.Stop();
         dupWheel.localRotation = Quaternion.Euler(0f, 180f, 36 * dup_win_num);
         flipAnimation.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
-        float z = slotPositionAngle(lbhav);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(lbhav);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
         flagdupwheel3Drotation = false;
         if (counter_dup_logo == 1)
         {
@@ -1605,8 +1605,8 @@ public partial class Checker : MonoBehaviour
             g_srPayLogo.enabled = true;
             logopAnimation.Play();
         }
-        float z = slotPositionAngle(lbhav);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(lbhav);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
         bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
         smallWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number2 - 1));
         firstgamedelay = true;
@@ -1915,8 +1915,8 @@ public partial class Checker : MonoBehaviour
         m_bGlowArrow = false;
         g_srPayLogo.enabled = false;
         logopAnimation.Stop();
-        float z = slotPositionAngle(payment_amt);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(payment_amt);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
         numSlotAnim.Play();
         bigWheelAnim.Play();
         bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
@@ -1976,10 +1976,10 @@ public partial class Checker : MonoBehaviour
 
         StartCoroutine(GameDataRequest(strGameData));
     }
-    private void PaymentBelly(int index)
+    private void PaymentBelly(int payNum)
     {
-        float z = slotPositionAngle(index);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(payNum);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
     }
 
     private void CalCulateWinPointXml()
