@@ -1483,10 +1483,10 @@ public partial class Checker : MonoBehaviour
         GS.Inst._userData.TotalChips = Double.Parse(data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 
-        Dictionary<string, object> subDict1 = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString())["bets"].ToString());
+        Dictionary<string, object> bets = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString())["bets"].ToString());
         int winBhavAmount = 0; int winAmount = 0;
         int index = 0;
-        foreach (KeyValuePair<string, object> item in subDict1)
+        foreach (KeyValuePair<string, object> item in bets)
         {
             Debug.Log("Card: " + item.Key + ", Amount: " + item.Value?.ToString());
             betval[index] = Convert.ToInt32(item.Value);
@@ -1880,18 +1880,18 @@ public partial class Checker : MonoBehaviour
     private void CreateBetData()
     {
         JSONObject json = new JSONObject();
-        JSONObject jsonObject = new JSONObject();
-        JSONObject jsonObject1 = new JSONObject();
+        JSONObject data = new JSONObject();
+        JSONObject cardDetails = new JSONObject();
         for (int i = 0; i < betval.Length; i++)
         {
-            jsonObject1.AddField(i.ToString(), betval[i].ToString());
+            cardDetails.AddField(i.ToString(), betval[i].ToString());
         }
-        if (jsonObject1.ToString() != "null")
+        if (cardDetails.ToString() != "null")
         {
             json.AddField("en", "CHECKER_PLACE_BET");
             json.AddField("_id", GS.Inst._userData.Id);
-            jsonObject.AddField("card_details", jsonObject1);
-            json.AddField("data", jsonObject);
+            data.AddField("card_details", cardDetails);
+            json.AddField("data", data);
             json.AddField("AC", false);
             
             SocketHandler.Inst.SendData(json);
