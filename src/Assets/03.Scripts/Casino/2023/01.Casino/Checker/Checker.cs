@@ -1775,7 +1775,7 @@ public partial class Checker : MonoBehaviour
         }
     }
 
-    private void BetFunction(int BetButtonNo)
+    private void BetFunction(int betNumber)
     {
         if (!BetFlag)
         {
@@ -1794,21 +1794,21 @@ public partial class Checker : MonoBehaviour
                 return;
             }
         }
-        if (betval[BetButtonNo] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
+        if (betval[betNumber] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
         {
             GS.Inst._userData.TotalChips--;
             txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
-            betval[BetButtonNo]++;
-            g_srRedBetButton[BetButtonNo].sprite = g_sRedBetButton;
-            g_srRedBetButton[BetButtonNo].enabled = true;
-            txtbet[BetButtonNo].text = Convert.ToString(betval[BetButtonNo]);
+            betval[betNumber]++;
+            g_srRedBetButton[betNumber].sprite = g_sRedBetButton;
+            g_srRedBetButton[betNumber].enabled = true;
+            txtbet[betNumber].text = Convert.ToString(betval[betNumber]);
             if (CheckMinBet())
             {
                 StartFlag = true;
                 m_bGlowStartButton = true;
             }
             InvokeRepeating("Timer_Bet_Tick", 0.15f, 0.15f);
-            if (betval[BetButtonNo] > 990)
+            if (betval[betNumber] > 990)
             {
                 AutoStartFunction();
             }
