@@ -707,7 +707,7 @@ public partial class Checker : MonoBehaviour
     private void RightMove()
     {
         g_iLRNumber = g_iLRNumber + 1;
-        if (g_iLRNumber >= 25)
+        if (g_iLRNumber >= MAX_BET_NUMBER)
         {
             g_iLRNumber = 0;
         }
@@ -730,7 +730,7 @@ public partial class Checker : MonoBehaviour
     private void DownMove()
     {
         BetButtonNo = BetButtonNo + 1;
-        if (BetButtonNo == 25)
+        if (BetButtonNo == MAX_BET_NUMBER)
         {
             BetButtonNo = 0;
         }
@@ -740,7 +740,7 @@ public partial class Checker : MonoBehaviour
     private void TabMove()
     {
         BetButtonNo = BetButtonNo + 1;
-        if (BetButtonNo == 25)
+        if (BetButtonNo == MAX_BET_NUMBER)
         {
             BetButtonNo = 0;
         }
@@ -749,7 +749,7 @@ public partial class Checker : MonoBehaviour
     }
     private void LeftRightMove()
     {
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] == 0)
             {
@@ -761,7 +761,7 @@ public partial class Checker : MonoBehaviour
                 g_srRedBetButton[i].enabled = true;
             }
         }
-        if (betval[BetButtonNo] < 1000)
+        if (betval[BetButtonNo] < MAX_BET)
         {
             g_srRedBetButton[BetButtonNo].sprite = g_sBlueBetButton;
             g_srRedBetButton[BetButtonNo].enabled = true;
@@ -1120,7 +1120,7 @@ public partial class Checker : MonoBehaviour
 
     private void StarAnimationStop()
     {
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < g_iTotalStar; i++)
         {
             if (star[i].isPlaying)
             {
@@ -1794,7 +1794,7 @@ public partial class Checker : MonoBehaviour
                 return;
             }
         }
-        if (betval[betNumber] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
+        if (betval[betNumber] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
         {
             GS.Inst._userData.TotalChips--;
             txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
@@ -1819,14 +1819,14 @@ public partial class Checker : MonoBehaviour
     private void AutoStartFunction()
     {
         int fullCells = 0;
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
-            if (betval[i] == 1000)
+            if (betval[i] == MAX_BET)
             {
                 fullCells++;
             }
         }
-        if (fullCells == 25)
+        if (fullCells == MAX_BET_NUMBER)
         {
             UpdateStartButton();
         }
@@ -1943,7 +1943,7 @@ public partial class Checker : MonoBehaviour
         strGameData += ",";
         strGameData += 0;
         strGameData += ",";
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             strGameData += Convert.ToString(betval[i]);
             strGameData += ",";
@@ -2015,7 +2015,7 @@ public partial class Checker : MonoBehaviour
             return;
         }
         sum_of_bet_value = 0;
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] != 0)
             {
@@ -2042,7 +2042,7 @@ public partial class Checker : MonoBehaviour
 
     private void Timer_Bet_Tick()
     {
-        if (BetFlag && betval[BetButtonNo] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
+        if (BetFlag && betval[BetButtonNo] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
         {
             GS.Inst._userData.TotalChips--;
             txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
@@ -2081,7 +2081,7 @@ public partial class Checker : MonoBehaviour
     private bool CheckMinBet()
     {
         int totalBet = 0;
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] != 0)
             {
