@@ -2211,7 +2211,7 @@ public partial class Checker : MonoBehaviour
 
     internal void TakeSuccessfully()
     {
-        if (chktaketransfer == true)
+        if (chktaketransfer)
         {
             GS.Inst._userData.TotalChips -= winning_value;
             chktaketransfer = false;
