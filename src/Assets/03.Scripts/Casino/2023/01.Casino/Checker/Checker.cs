@@ -707,7 +707,7 @@ public partial class Checker : MonoBehaviour
     private void RightMove()
     {
         g_iLRNumber = g_iLRNumber + 1;
-        if (g_iLRNumber >= 25)
+        if (g_iLRNumber >= MAX_BET_NUMBER)
         {
             g_iLRNumber = 0;
         }
@@ -730,7 +730,7 @@ public partial class Checker : MonoBehaviour
     private void DownMove()
     {
         BetButtonNo = BetButtonNo + 1;
-        if (BetButtonNo == 25)
+        if (BetButtonNo == MAX_BET_NUMBER)
         {
             BetButtonNo = 0;
         }
@@ -740,7 +740,7 @@ public partial class Checker : MonoBehaviour
     private void TabMove()
     {
         BetButtonNo = BetButtonNo + 1;
-        if (BetButtonNo == 25)
+        if (BetButtonNo == MAX_BET_NUMBER)
         {
             BetButtonNo = 0;
         }
@@ -749,7 +749,7 @@ public partial class Checker : MonoBehaviour
     }
     private void LeftRightMove()
     {
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] == 0)
             {
@@ -761,7 +761,7 @@ public partial class Checker : MonoBehaviour
                 g_srRedBetButton[i].enabled = true;
             }
         }
-        if (betval[BetButtonNo] < 1000)
+        if (betval[BetButtonNo] < MAX_BET)
         {
             g_srRedBetButton[BetButtonNo].sprite = g_sBlueBetButton;
             g_srRedBetButton[BetButtonNo].enabled = true;
@@ -1020,39 +1020,39 @@ public partial class Checker : MonoBehaviour
 
     private void ShowLastFiveMainData()
     {
-        string text = "";
-        string text2 = "";
-        string text3 = "";
+        string bigWheelRow = "";
+        string dashRow = "";
+        string smallWheelRow = "";
         for (int i = 0; i < MainBigWheel.Count; i++)
         {
             if (MainBigWheel[i].ToString() != "0")
             {
-                text += MainBigWheel[i].ToString();
+                bigWheelRow += MainBigWheel[i].ToString();
                 if (i < 4)
                 {
-                    text += " ";
+                    bigWheelRow += " ";
                 }
                 if (i == MainBigWheel.Count - 1)
                 {
-                    text += "\n";
+                    bigWheelRow += "\n";
                 }
-                text2 += "- ";
+                dashRow += "- ";
                 if (i < 4)
                 {
-                    text2 += " ";
+                    dashRow += " ";
                 }
                 if (i == MainBigWheel.Count - 1)
                 {
-                    text2 += "\n";
+                    dashRow += "\n";
                 }
-                text3 += MainSmallWheel[i].ToString();
+                smallWheelRow += MainSmallWheel[i].ToString();
                 if (i < 4)
                 {
-                    text3 += " ";
+                    smallWheelRow += " ";
                 }
             }
         }
-        g_tmLastFiveMain.text = text + text2 + text3;
+        g_tmLastFiveMain.text = bigWheelRow + dashRow + smallWheelRow;
     }
 
     private void AddLastFiveDupData()
@@ -1075,44 +1075,44 @@ public partial class Checker : MonoBehaviour
 
     private void ShowLastFiveDupData()
     {
-        string text = "";
+        string dupRow = "";
         for (int i = 0; i < DoubleUpWheel.Count; i++)
         {
-            text += DoubleUpWheel[i].ToString();
+            dupRow += DoubleUpWheel[i].ToString();
             if (i < 4)
             {
-                text += " ";
+                dupRow += " ";
             }
         }
-        g_tmLastFiveDouble.text = text;
+        g_tmLastFiveDouble.text = dupRow;
     }
 
     private float slotPositionAngle(int payNum)
     {
         float result = 0f;
-        int num = UnityEngine.Random.Range(0, 4);
+        int position = UnityEngine.Random.Range(0, 4);
         switch (payNum)
         {
             case 10:
-                result = tenNumPos[num];
+                result = tenNumPos[position];
                 break;
             case 15:
-                result = fifteenNumPos[num];
+                result = fifteenNumPos[position];
                 break;
             case 20:
-                result = twentyNumPos[num];
+                result = twentyNumPos[position];
                 break;
             case 25:
-                result = tFiveNumPos[num];
+                result = tFiveNumPos[position];
                 break;
             case 50:
-                result = fiftyNumPos[num];
+                result = fiftyNumPos[position];
                 break;
             case 100:
-                result = hundredNumPos[num];
+                result = hundredNumPos[position];
                 break;
             case 500:
-                result = fHundredNumPos[num];
+                result = fHundredNumPos[position];
                 break;
         }
         return result;
@@ -1120,7 +1120,7 @@ public partial class Checker : MonoBehaviour
 
     private void StarAnimationStop()
     {
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < g_iTotalStar; i++)
         {
             if (star[i].isPlaying)
             {
@@ -1483,10 +1483,10 @@ public partial class Checker : MonoBehaviour
         GS.Inst._userData.TotalChips = Double.Parse(data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 
-        Dictionary<string, object> subDict1 = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString())["bets"].ToString());
+        Dictionary<string, object> bets = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString())["bets"].ToString());
         int winBhavAmount = 0; int winAmount = 0;
         int index = 0;
-        foreach (KeyValuePair<string, object> item in subDict1)
+        foreach (KeyValuePair<string, object> item in bets)
         {
             Debug.Log("Card: " + item.Key + ", Amount: " + item.Value?.ToString());
             betval[index] = Convert.ToInt32(item.Value);
@@ -1584,10 +1584,10 @@ public partial class Checker : MonoBehaviour
         counter_dup_logo = counter_logo;
         g_srPayLogo.enabled = false;
         logopAnimation.Stop();
-        dupWheel.localRotation = Quaternion.Euler(0f, 180f, (float)(36 * dup_win_num));
+        dupWheel.localRotation = Quaternion.Euler(0f, 180f, 36 * dup_win_num);
         flipAnimation.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
-        float z = slotPositionAngle(lbhav);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(lbhav);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
         flagdupwheel3Drotation = false;
         if (counter_dup_logo == 1)
         {
@@ -1605,10 +1605,10 @@ public partial class Checker : MonoBehaviour
             g_srPayLogo.enabled = true;
             logopAnimation.Play();
         }
-        float z = slotPositionAngle(lbhav);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
-        bigWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number - 1)));
-        smallWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number2 - 1)));
+        float slotAngle = slotPositionAngle(lbhav);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
+        bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
+        smallWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number2 - 1));
         firstgamedelay = true;
         no_of_round = 1;
         no_of_round1 = 1;
@@ -1616,63 +1616,63 @@ public partial class Checker : MonoBehaviour
 
     private void DispLMGDupGameData(string lmgdata, string ldupgdata)
     {
-        string[] array = new string[10];
-        string[] array2 = new string[5];
+        string[] mainDigits = new string[10];
+        string[] dupDigits = new string[5];
         for (int i = 0; i < lmgdata.Length; i++)
         {
-            array[i] = lmgdata.Substring(i, 1);
+            mainDigits[i] = lmgdata.Substring(i, 1);
         }
         if (lmgdata.Length == 10)
         {
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
-            MainBigWheel.Add(array[6]);
-            MainBigWheel.Add(array[8]);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
-            MainSmallWheel.Add(array[7]);
-            MainSmallWheel.Add(array[9]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
+            MainBigWheel.Add(mainDigits[6]);
+            MainBigWheel.Add(mainDigits[8]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
+            MainSmallWheel.Add(mainDigits[7]);
+            MainSmallWheel.Add(mainDigits[9]);
         }
         else if (lmgdata.Length == 8)
         {
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
-            MainBigWheel.Add(array[6]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
+            MainBigWheel.Add(mainDigits[6]);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
-            MainSmallWheel.Add(array[7]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
+            MainSmallWheel.Add(mainDigits[7]);
         }
         else if (lmgdata.Length == 6)
         {
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
-            MainBigWheel.Add(array[4]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
+            MainBigWheel.Add(mainDigits[4]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
-            MainSmallWheel.Add(array[5]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
+            MainSmallWheel.Add(mainDigits[5]);
         }
         else if (lmgdata.Length == 4)
         {
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
-            MainBigWheel.Add(array[2]);
+            MainBigWheel.Add(mainDigits[0]);
+            MainBigWheel.Add(mainDigits[2]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
-            MainSmallWheel.Add(array[3]);
+            MainSmallWheel.Add(mainDigits[1]);
+            MainSmallWheel.Add(mainDigits[3]);
         }
         else if (lmgdata.Length == 2)
         {
@@ -1680,72 +1680,72 @@ public partial class Checker : MonoBehaviour
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
             MainBigWheel.Add(0);
-            MainBigWheel.Add(array[0]);
+            MainBigWheel.Add(mainDigits[0]);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
             MainSmallWheel.Add(0);
-            MainSmallWheel.Add(array[1]);
+            MainSmallWheel.Add(mainDigits[1]);
         }
         ShowLastFiveMainData();
         for (int j = 0; j < ldupgdata.Length; j++)
         {
-            array2[j] = ldupgdata.Substring(j, 1);
+            dupDigits[j] = ldupgdata.Substring(j, 1);
         }
         if (ldupgdata.Length == 5)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
-            DoubleUpWheel.Add(array2[3]);
-            DoubleUpWheel.Add(array2[4]);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
-            TempDoubleUpWheel.Add(array2[3]);
-            TempDoubleUpWheel.Add(array2[4]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
+            DoubleUpWheel.Add(dupDigits[3]);
+            DoubleUpWheel.Add(dupDigits[4]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
+            TempDoubleUpWheel.Add(dupDigits[3]);
+            TempDoubleUpWheel.Add(dupDigits[4]);
         }
         else if (ldupgdata.Length == 4)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
-            DoubleUpWheel.Add(array2[3]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
+            DoubleUpWheel.Add(dupDigits[3]);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
-            TempDoubleUpWheel.Add(array2[3]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
+            TempDoubleUpWheel.Add(dupDigits[3]);
         }
         else if (ldupgdata.Length == 3)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
-            DoubleUpWheel.Add(array2[2]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
+            DoubleUpWheel.Add(dupDigits[2]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
-            TempDoubleUpWheel.Add(array2[2]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
+            TempDoubleUpWheel.Add(dupDigits[2]);
         }
         else if (ldupgdata.Length == 2)
         {
-            DoubleUpWheel.Add(array2[0]);
-            DoubleUpWheel.Add(array2[1]);
+            DoubleUpWheel.Add(dupDigits[0]);
+            DoubleUpWheel.Add(dupDigits[1]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
-            TempDoubleUpWheel.Add(array2[1]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
+            TempDoubleUpWheel.Add(dupDigits[1]);
         }
         else if (ldupgdata.Length == 1)
         {
-            DoubleUpWheel.Add(array2[0]);
+            DoubleUpWheel.Add(dupDigits[0]);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
             TempDoubleUpWheel.Add(0);
-            TempDoubleUpWheel.Add(array2[0]);
+            TempDoubleUpWheel.Add(dupDigits[0]);
         }
         ShowLastFiveDupData();
     }
@@ -1775,7 +1775,7 @@ public partial class Checker : MonoBehaviour
         }
     }
 
-    private void BetFunction(int BetButtonNo)
+    private void BetFunction(int betNumber)
     {
         if (!BetFlag)
         {
@@ -1794,21 +1794,21 @@ public partial class Checker : MonoBehaviour
                 return;
             }
         }
-        if (betval[BetButtonNo] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
+        if (betval[betNumber] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
         {
             GS.Inst._userData.TotalChips--;
             txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
-            betval[BetButtonNo]++;
-            g_srRedBetButton[BetButtonNo].sprite = g_sRedBetButton;
-            g_srRedBetButton[BetButtonNo].enabled = true;
-            txtbet[BetButtonNo].text = Convert.ToString(betval[BetButtonNo]);
+            betval[betNumber]++;
+            g_srRedBetButton[betNumber].sprite = g_sRedBetButton;
+            g_srRedBetButton[betNumber].enabled = true;
+            txtbet[betNumber].text = Convert.ToString(betval[betNumber]);
             if (CheckMinBet())
             {
                 StartFlag = true;
                 m_bGlowStartButton = true;
             }
             InvokeRepeating("Timer_Bet_Tick", 0.15f, 0.15f);
-            if (betval[BetButtonNo] > 990)
+            if (betval[betNumber] > 990)
             {
                 AutoStartFunction();
             }
@@ -1818,15 +1818,15 @@ public partial class Checker : MonoBehaviour
 
     private void AutoStartFunction()
     {
-        int num = 0;
-        for (int i = 0; i < 25; i++)
+        int fullCells = 0;
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
-            if (betval[i] == 1000)
+            if (betval[i] == MAX_BET)
             {
-                num++;
+                fullCells++;
             }
         }
-        if (num == 25)
+        if (fullCells == MAX_BET_NUMBER)
         {
             UpdateStartButton();
         }
@@ -1880,18 +1880,18 @@ public partial class Checker : MonoBehaviour
     private void CreateBetData()
     {
         JSONObject json = new JSONObject();
-        JSONObject jsonObject = new JSONObject();
-        JSONObject jsonObject1 = new JSONObject();
+        JSONObject data = new JSONObject();
+        JSONObject cardDetails = new JSONObject();
         for (int i = 0; i < betval.Length; i++)
         {
-            jsonObject1.AddField(i.ToString(), betval[i].ToString());
+            cardDetails.AddField(i.ToString(), betval[i].ToString());
         }
-        if (jsonObject1.ToString() != "null")
+        if (cardDetails.ToString() != "null")
         {
             json.AddField("en", "CHECKER_PLACE_BET");
             json.AddField("_id", GS.Inst._userData.Id);
-            jsonObject.AddField("card_details", jsonObject1);
-            json.AddField("data", jsonObject);
+            data.AddField("card_details", cardDetails);
+            json.AddField("data", data);
             json.AddField("AC", false);
             
             SocketHandler.Inst.SendData(json);
@@ -1902,26 +1902,26 @@ public partial class Checker : MonoBehaviour
     {
         winning_Number = Convert.ToInt32(data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         winning_Number2 = Convert.ToInt32(data.GetField("winNumber2").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int num = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int winBhav = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         counter_logo = Convert.ToInt32(data.GetField("mainX").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
 
         AddLastFiveMainData();
-        payment_amt = bellymaindata[num];
+        payment_amt = bellymaindata[winBhav];
         PaymentBelly(payment_amt);
         CalCulateWinPointXml();
         g_bMainGame = true;
         m_bGlowArrow = false;
         g_srPayLogo.enabled = false;
         logopAnimation.Stop();
-        float z = slotPositionAngle(payment_amt);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(payment_amt);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
         numSlotAnim.Play();
         bigWheelAnim.Play();
-        bigWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number - 1)));
+        bigWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number - 1));
         smallWheelAnim.Play();
-        smallWheel.localRotation = Quaternion.Euler(0f, 0f, (float)(72 * (winning_Number2 - 1)));
+        smallWheel.localRotation = Quaternion.Euler(0f, 0f, 72 * (winning_Number2 - 1));
         wheelAudioSource.Play();
         setGameMsgTxt("strMsg004");
     }
@@ -1943,7 +1943,7 @@ public partial class Checker : MonoBehaviour
         strGameData += ",";
         strGameData += 0;
         strGameData += ",";
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             strGameData += Convert.ToString(betval[i]);
             strGameData += ",";
@@ -1976,15 +1976,15 @@ public partial class Checker : MonoBehaviour
 
         StartCoroutine(GameDataRequest(strGameData));
     }
-    private void PaymentBelly(int index)
+    private void PaymentBelly(int payNum)
     {
-        float z = slotPositionAngle(index);
-        numSlot.localRotation = Quaternion.Euler(z, 0f, 90f);
+        float slotAngle = slotPositionAngle(payNum);
+        numSlot.localRotation = Quaternion.Euler(slotAngle, 0f, 90f);
     }
 
     private void CalCulateWinPointXml()
     {
-        int num = 0;
+        int cellIndex = 0;
         winpointxml = 0;
         for (int i = 1; i <= 5; i++)
         {
@@ -1994,16 +1994,16 @@ public partial class Checker : MonoBehaviour
                 {
                     if (counter_logo == 1)
                     {
-                        winpointxml = 2 * (betval[num] * payment_amt);
+                        winpointxml = 2 * (betval[cellIndex] * payment_amt);
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                     else
                     {
-                        winpointxml = betval[num] * payment_amt;
+                        winpointxml = betval[cellIndex] * payment_amt;
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                 }
-                num++;
+                cellIndex++;
             }
         }
     }
@@ -2015,7 +2015,7 @@ public partial class Checker : MonoBehaviour
             return;
         }
         sum_of_bet_value = 0;
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] != 0)
             {
@@ -2042,7 +2042,7 @@ public partial class Checker : MonoBehaviour
 
     private void Timer_Bet_Tick()
     {
-        if (BetFlag && betval[BetButtonNo] < 1000 && GS.Inst._userData.TotalChips > min_balance_allowed)
+        if (BetFlag && betval[BetButtonNo] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
         {
             GS.Inst._userData.TotalChips--;
             txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
@@ -2080,15 +2080,15 @@ public partial class Checker : MonoBehaviour
 
     private bool CheckMinBet()
     {
-        int num = 0;
-        for (int i = 0; i < 25; i++)
+        int totalBet = 0;
+        for (int i = 0; i < MAX_BET_NUMBER; i++)
         {
             if (betval[i] != 0)
             {
-                num += betval[i];
+                totalBet += betval[i];
             }
         }
-        if (num >= min_bet)
+        if (totalBet >= min_bet)
         {
             return true;
         }
@@ -2117,7 +2117,7 @@ public partial class Checker : MonoBehaviour
 
     private void CalCulateWinPoint()
     {
-        int num = 0;
+        int cellIndex = 0;
         winning_value = 0;
         for (int i = 1; i <= 5; i++)
         {
@@ -2127,16 +2127,16 @@ public partial class Checker : MonoBehaviour
                 {
                     if (counter_logo == 1)
                     {
-                        winning_value = 2 * (betval[num] * payment_amt);
+                        winning_value = 2 * (betval[cellIndex] * payment_amt);
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                     else
                     {
-                        winning_value = betval[num] * payment_amt;
+                        winning_value = betval[cellIndex] * payment_amt;
                         txtwinner.text = Convert.ToString(winning_value);
                     }
                 }
-                num++;
+                cellIndex++;
             }
         }
         if (winning_value > 0)
@@ -2211,7 +2211,7 @@ public partial class Checker : MonoBehaviour
 
     internal void TakeSuccessfully()
     {
-        if (chktaketransfer == true)
+        if (chktaketransfer)
         {
             GS.Inst._userData.TotalChips -= winning_value;
             chktaketransfer = false;
@@ -2465,7 +2465,7 @@ public partial class Checker : MonoBehaviour
         g_bDupGame = true;
         m_bGlowDupLogo = true;
         wheelAudioSource.Play();
-        dupWheel.localRotation = Quaternion.Euler(0f, 180f, (float)(36 * dup_win_num));
+        dupWheel.localRotation = Quaternion.Euler(0f, 180f, 36 * dup_win_num);
         dupWheelAnim.Play();
     }
 
