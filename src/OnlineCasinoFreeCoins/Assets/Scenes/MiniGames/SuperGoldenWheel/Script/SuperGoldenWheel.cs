@@ -249,11 +249,11 @@ public partial class SuperGoldenWheel : MonoBehaviour
 
 
 
-		var deserializedProduct = JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
+		var joinFields = JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
 
-		var deserializedProduct1 = JsonConvert.DeserializeObject<Dictionary<string, object>>(deserializedProduct["bets"].ToString());
+		var lastBets = JsonConvert.DeserializeObject<Dictionary<string, object>>(joinFields["bets"].ToString());
 		int i = 0;
-		foreach (KeyValuePair<string, object> kvp in deserializedProduct1)
+		foreach (KeyValuePair<string, object> kvp in lastBets)
 		{
 			// Output the key and value
 			Debug.Log("Card: " + kvp.Key + ", Amount: " + kvp.Value);
@@ -659,7 +659,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
     private void CreateBetData()
     {
 		JSONObject gamePlayData = new JSONObject();
-		JSONObject gmaeDetaills = new JSONObject();
+		JSONObject gameDetails = new JSONObject();
 		JSONObject bets = new JSONObject();
 		for (int i = 0; i < bet.Length; i++)
 		{
@@ -669,8 +669,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			gamePlayData.AddField("en", "SUPER_GOLDEN_WHEEL_PLACE_BET");
 			gamePlayData.AddField("_id", GS.Inst._userData.Id);
-			gmaeDetaills.AddField("card_details", bets);
-			gamePlayData.AddField("data", gmaeDetaills);
+			gameDetails.AddField("card_details", bets);
+			gamePlayData.AddField("data", gameDetails);
 			gamePlayData.AddField("AC", false);
 
 			SocketHandler.Inst.SendData(gamePlayData);
