@@ -1410,9 +1410,9 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	{
 		for (int i = 0; i < star_glow; i++)
 		{
-			GameObject gameObjTemp = GameObject.Find("heart_" + i);
-			if (gameObjTemp != null)
-				Destroy(gameObjTemp);
+			GameObject heart = GameObject.Find("heart_" + i);
+			if (heart != null)
+				Destroy(heart);
 		}
 	}
 
@@ -1430,9 +1430,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			for (int i = 0; i < star_glow; i++)
 			{
-				var tempInit = starInit[i];
-				var obj = Instantiate(star, new Vector3(tempInit, -1.193f, 14f), Quaternion.identity);
-				obj.name = "heart_" + i;
+				var heart = Instantiate(star, new Vector3(starInit[i], -1.193f, 14f), Quaternion.identity);
+				heart.name = "heart_" + i;
 			}
 		}
 	}
