@@ -434,7 +434,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	void UpdateBetButtons(int Bet_Button_no)
+	void UpdateBetButtons(int index)
 	{
 		if (!betflag)
 			return;
@@ -453,15 +453,15 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 		}
 
-		if (bet[Bet_Button_no] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
+		if (bet[index] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
 		{
-			bet[Bet_Button_no]++;
-			txt_bet[Bet_Button_no].text = System.Convert.ToString(bet[Bet_Button_no]);
+			bet[index]++;
+			txt_bet[index].text = System.Convert.ToString(bet[index]);
 			GS.Inst._userData.TotalChips--;
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
-			bet_sel[Bet_Button_no].enabled = true;
+			bet_sel[index].enabled = true;
 
-			bet_buttonimg[Bet_Button_no].enabled = true;
+			bet_buttonimg[index].enabled = true;
 			if (CheckMinBet())
 			{
 				startflag = true;
