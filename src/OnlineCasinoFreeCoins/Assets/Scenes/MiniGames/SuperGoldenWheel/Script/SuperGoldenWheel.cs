@@ -176,7 +176,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	{
 		Instance = this;
 
-		cam.aspect = (1024f / 720f);
+		cam.aspect = 1024f / 720f;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
@@ -403,8 +403,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	void DisplayLastWheelPosition()
 	{
 		mygame = 1;
-		stop_angle = (winning_Number) * 45 - 45;
-		stop_angle1 = (winning_Number2) * 45 - 45;
+		stop_angle = winning_Number * 45 - 45;
+		stop_angle1 = winning_Number2 * 45 - 45;
 
 
 		bigWheel.localRotation = Quaternion.Euler(0, 0, (winning_Number - 1) * 45);
@@ -941,7 +941,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				}
 			}
 
-			if (GS.Inst._userData.TotalChips - sum_of_bet_value > (min_balance_allowedEx) && CheckMinBet())
+			if (GS.Inst._userData.TotalChips - sum_of_bet_value > min_balance_allowedEx && CheckMinBet())
 			{
 				GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips - sum_of_bet_value;
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
@@ -1342,7 +1342,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		for (int i = 0; i < 12; i++)
 		{
 			if (i > 0)
-				GameObject.Find("glow" + (i).ToString()).GetComponent<SpriteRenderer>().enabled = false;
+				GameObject.Find("glow" + i.ToString()).GetComponent<SpriteRenderer>().enabled = false;
 			if (!canGlowMultipliers)
 			{
 				GameObject.Find("glow" + (payment_num + 1).ToString()).GetComponent<SpriteRenderer>().enabled = true;
