@@ -2276,11 +2276,11 @@ public partial class SuperGoldenWheel : MonoBehaviour
 
 	void handleDown()
 	{
-		string hitObject = (hit.transform.name);
+		string hitName = hit.transform.name;
 		if (hit.transform.name.Contains("bet_click_"))
 		{
 			isGameLoading = false;
-			Bet_Button_no = Convert.ToInt32(hitObject.Substring(hitObject.Length - 1)) - 1;
+			Bet_Button_no = Convert.ToInt32(hitName.Substring(hitName.Length - 1)) - 1;
 			CancelInvoke("Timer_Bet");
 			UpdateBetButtons(Bet_Button_no);
 
