@@ -1153,15 +1153,15 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
-		else if (winning_point <= 10000 && winning_point >= MAX_BET)
+		else if (winning_point <= 10000 && winning_point >= 1000)
 		{
-			winning_point = winning_point - MAX_BET;
+			winning_point = winning_point - 1000;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 1000;
 			txt_winner.text = System.Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
-		else if (winning_point <= MAX_BET && winning_point >= 100)
+		else if (winning_point <= 1000 && winning_point >= 100)
 		{
 			winning_point = winning_point - 100;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 100;
