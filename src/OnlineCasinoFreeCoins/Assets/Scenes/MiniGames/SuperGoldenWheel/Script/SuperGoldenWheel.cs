@@ -1360,19 +1360,19 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	IEnumerator blinkGameObject(GameObject obj, int buttonId)
+	IEnumerator blinkGameObject(GameObject glow, int buttonId)
 	{
 		if (buttonBlinkArray[buttonId])
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			glow.GetComponent<SpriteRenderer>().enabled = false;
 			yield return new WaitForSeconds(0.2f);
-			obj.GetComponent<SpriteRenderer>().enabled = true;
+			glow.GetComponent<SpriteRenderer>().enabled = true;
 			yield return new WaitForSeconds(0.2f);
-			StartCoroutine(blinkGameObject(obj, buttonId));
+			StartCoroutine(blinkGameObject(glow, buttonId));
 		}
 		else
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			glow.GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 
@@ -1390,19 +1390,19 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	IEnumerator blinkStar(GameObject obj, int starId)
+	IEnumerator blinkStar(GameObject heart, int starId)
 	{
 		if (starBlinkArray[starId])
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			heart.GetComponent<SpriteRenderer>().enabled = false;
 			yield return new WaitForSeconds(0.2f);
-			obj.GetComponent<SpriteRenderer>().enabled = true;
+			heart.GetComponent<SpriteRenderer>().enabled = true;
 			yield return new WaitForSeconds(0.2f);
-			StartCoroutine(blinkStar(obj, starId));
+			StartCoroutine(blinkStar(heart, starId));
 		}
 		else
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			heart.GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 
