@@ -287,14 +287,14 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			if (bet[j] > 0)
 			{
-				txt_bet[j].text = System.Convert.ToString(bet[j]);
+				txt_bet[j].text = Convert.ToString(bet[j]);
 				bet_sel[j].enabled = true;
 			}
 		}
 
 		if (dup_fev_bonus > 0)
 		{
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 		}
 
 		payment_num = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -310,7 +310,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		if (winning_point > 0)
 		{
 			winning_point_xml = winning_point;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			betflag = false;
 			takeflag = true;
 			oddflag = true;
@@ -456,7 +456,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		if (bet[index] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
 		{
 			bet[index]++;
-			txt_bet[index].text = System.Convert.ToString(bet[index]);
+			txt_bet[index].text = Convert.ToString(bet[index]);
 			GS.Inst._userData.TotalChips--;
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			bet_sel[index].enabled = true;
@@ -503,12 +503,12 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		for (int i = 0; i < 8; i++)
 		{
 			bet[i] = 0;
-			txt_bet[i].text = System.Convert.ToString(bet[i]);
+			txt_bet[i].text = Convert.ToString(bet[i]);
 		}
 
 		text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 
-		txt_winner.text = System.Convert.ToString(winning_point);
+		txt_winner.text = Convert.ToString(winning_point);
 	}
 
 	internal void OddAndEvenBetResponce(JSONObject data)
@@ -570,7 +570,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus = dup_fev_bonus + 1;
 			}
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 
 			SocketHandler.Inst.SendData(SocketEventManager.Inst.SUPER_GOLDEN_WHEEL_ODD_EVEN(lastTicketId,"1"));
 		}
@@ -611,7 +611,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus = dup_fev_bonus + 1;
 			}
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 
 			SocketHandler.Inst.SendData(SocketEventManager.Inst.SUPER_GOLDEN_WHEEL_ODD_EVEN(lastTicketId, "2"));
 		}
@@ -710,7 +710,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		if (bet[Bet_Button_no] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
 		{
 			bet[Bet_Button_no]++;
-			txt_bet[Bet_Button_no].text = System.Convert.ToString(bet[Bet_Button_no]);
+			txt_bet[Bet_Button_no].text = Convert.ToString(bet[Bet_Button_no]);
 			GS.Inst._userData.TotalChips--;
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			bet_sel[Bet_Button_no].enabled = true;
@@ -1149,7 +1149,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 10000;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 10000;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1157,7 +1157,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 1000;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 1000;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1165,7 +1165,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 100;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 100;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1173,7 +1173,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 10;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 10;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1183,7 +1183,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				winning_point = winning_point - 1;
 				GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 1;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 				audioSource.PlayOneShot(media_take);
 			}
@@ -1479,7 +1479,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 4 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 			else
 			{
@@ -1493,7 +1493,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 2 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 
 			startStarBlink();
@@ -1562,7 +1562,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 			startStarBlink();
 			winning_point = 0;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 
 			betflag = true;
 			startflag = true;
@@ -1596,7 +1596,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 4 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 			else
 			{
@@ -1610,7 +1610,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 2 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 
 			startStarBlink();
@@ -1679,7 +1679,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 			startStarBlink();
 			winning_point = 0;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 
 			betflag = true;
 			startflag = true;
@@ -1717,7 +1717,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			dup_fev_bonus -= 100;
 			GS.Inst._userData.TotalChips += 100;
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1725,7 +1725,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			dup_fev_bonus -= 10;
 			GS.Inst._userData.TotalChips += 10;
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1735,7 +1735,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus -= 1;
 				GS.Inst._userData.TotalChips += 1;
-				txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+				txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 				audioSource.PlayOneShot(media_take);
 			}
@@ -1833,7 +1833,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[0] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[0] = true;
 				}
 			}
@@ -1843,7 +1843,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[1] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[1] = true;
 				}
 			}
@@ -1853,7 +1853,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[2] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[2] = true;
 				}
 			}
@@ -1864,7 +1864,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[3] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[3] = true;
 				}
 			}
@@ -1874,7 +1874,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[4] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[4] = true;
 				}
 			}
@@ -1884,7 +1884,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[5] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[5] = true;
 				}
 			}
@@ -1895,7 +1895,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[6] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[6] = true;
 				}
 			}
@@ -1907,7 +1907,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[7] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[7] = true;
 				}
 			}
@@ -1919,7 +1919,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 5 || winning_Number2 == 1 || winning_Number2 == 2 || winning_Number2 == 8)
 				{
 					winning_point = bet[0] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[0] = true;
 				}
 			}
@@ -1928,7 +1928,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 6 || winning_Number2 == 2 || winning_Number2 == 3 || winning_Number2 == 1)
 				{
 					winning_point = bet[1] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[1] = true;
 				}
 			}
@@ -1937,7 +1937,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 7 || winning_Number2 == 3 || winning_Number2 == 4 || winning_Number2 == 2)
 				{
 					winning_point = bet[2] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[2] = true;
 				}
 			}
@@ -1947,7 +1947,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 8 || winning_Number2 == 4 || winning_Number2 == 5 || winning_Number2 == 3)
 				{
 					winning_point = bet[3] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[3] = true;
 				}
 			}
@@ -1956,7 +1956,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 1 || winning_Number2 == 5 || winning_Number2 == 6 || winning_Number2 == 4)
 				{
 					winning_point = bet[4] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[4] = true;
 				}
 			}
@@ -1965,7 +1965,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 2 || winning_Number2 == 6 || winning_Number2 == 7 || winning_Number2 == 5)
 				{
 					winning_point = bet[5] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[5] = true;
 				}
 			}
@@ -1975,7 +1975,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 3 || winning_Number2 == 7 || winning_Number2 == 8 || winning_Number2 == 6)
 				{
 					winning_point = bet[6] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[6] = true;
 				}
 			}
@@ -1986,7 +1986,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 4 || winning_Number2 == 8 || winning_Number2 == 1 || winning_Number2 == 7)
 				{
 					winning_point = bet[7] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[7] = true;
 				}
 			}
