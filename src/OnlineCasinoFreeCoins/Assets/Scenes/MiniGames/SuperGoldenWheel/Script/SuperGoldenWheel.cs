@@ -176,7 +176,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	{
 		Instance = this;
 
-		cam.aspect = (1024f / 720f);
+		cam.aspect = 1024f / 720f;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
@@ -249,11 +249,11 @@ public partial class SuperGoldenWheel : MonoBehaviour
 
 
 
-		var deserializedProduct = JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
+		var joinFields = JsonConvert.DeserializeObject<Dictionary<string, object>>(data.ToString());
 
-		var deserializedProduct1 = JsonConvert.DeserializeObject<Dictionary<string, object>>(deserializedProduct["bets"].ToString());
+		var lastBets = JsonConvert.DeserializeObject<Dictionary<string, object>>(joinFields["bets"].ToString());
 		int i = 0;
-		foreach (KeyValuePair<string, object> kvp in deserializedProduct1)
+		foreach (KeyValuePair<string, object> kvp in lastBets)
 		{
 			// Output the key and value
 			Debug.Log("Card: " + kvp.Key + ", Amount: " + kvp.Value);
@@ -287,14 +287,14 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			if (bet[j] > 0)
 			{
-				txt_bet[j].text = System.Convert.ToString(bet[j]);
+				txt_bet[j].text = Convert.ToString(bet[j]);
 				bet_sel[j].enabled = true;
 			}
 		}
 
 		if (dup_fev_bonus > 0)
 		{
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 		}
 
 		payment_num = Convert.ToInt32(data.GetField("winBhav").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -310,7 +310,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		if (winning_point > 0)
 		{
 			winning_point_xml = winning_point;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			betflag = false;
 			takeflag = true;
 			oddflag = true;
@@ -403,8 +403,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	void DisplayLastWheelPosition()
 	{
 		mygame = 1;
-		stop_angle = (winning_Number) * 45 - 45;
-		stop_angle1 = (winning_Number2) * 45 - 45;
+		stop_angle = winning_Number * 45 - 45;
+		stop_angle1 = winning_Number2 * 45 - 45;
 
 
 		bigWheel.localRotation = Quaternion.Euler(0, 0, (winning_Number - 1) * 45);
@@ -434,7 +434,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	void UpdateBetButtons(int Bet_Button_no)
+	void UpdateBetButtons(int index)
 	{
 		if (!betflag)
 			return;
@@ -453,15 +453,15 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 		}
 
-		if (bet[Bet_Button_no] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
+		if (bet[index] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
 		{
-			bet[Bet_Button_no]++;
-			txt_bet[Bet_Button_no].text = System.Convert.ToString(bet[Bet_Button_no]);
+			bet[index]++;
+			txt_bet[index].text = Convert.ToString(bet[index]);
 			GS.Inst._userData.TotalChips--;
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
-			bet_sel[Bet_Button_no].enabled = true;
+			bet_sel[index].enabled = true;
 
-			bet_buttonimg[Bet_Button_no].enabled = true;
+			bet_buttonimg[index].enabled = true;
 			if (CheckMinBet())
 			{
 				startflag = true;
@@ -503,12 +503,12 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		for (int i = 0; i < 8; i++)
 		{
 			bet[i] = 0;
-			txt_bet[i].text = System.Convert.ToString(bet[i]);
+			txt_bet[i].text = Convert.ToString(bet[i]);
 		}
 
 		text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 
-		txt_winner.text = System.Convert.ToString(winning_point);
+		txt_winner.text = Convert.ToString(winning_point);
 	}
 
 	internal void OddAndEvenBetResponce(JSONObject data)
@@ -570,7 +570,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus = dup_fev_bonus + 1;
 			}
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 
 			SocketHandler.Inst.SendData(SocketEventManager.Inst.SUPER_GOLDEN_WHEEL_ODD_EVEN(lastTicketId,"1"));
 		}
@@ -611,7 +611,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus = dup_fev_bonus + 1;
 			}
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 
 			SocketHandler.Inst.SendData(SocketEventManager.Inst.SUPER_GOLDEN_WHEEL_ODD_EVEN(lastTicketId, "2"));
 		}
@@ -659,7 +659,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
     private void CreateBetData()
     {
 		JSONObject gamePlayData = new JSONObject();
-		JSONObject gmaeDetaills = new JSONObject();
+		JSONObject gameDetails = new JSONObject();
 		JSONObject bets = new JSONObject();
 		for (int i = 0; i < bet.Length; i++)
 		{
@@ -669,8 +669,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			gamePlayData.AddField("en", "SUPER_GOLDEN_WHEEL_PLACE_BET");
 			gamePlayData.AddField("_id", GS.Inst._userData.Id);
-			gmaeDetaills.AddField("card_details", bets);
-			gamePlayData.AddField("data", gmaeDetaills);
+			gameDetails.AddField("card_details", bets);
+			gamePlayData.AddField("data", gameDetails);
 			gamePlayData.AddField("AC", false);
 
 			SocketHandler.Inst.SendData(gamePlayData);
@@ -710,7 +710,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		if (bet[Bet_Button_no] < MAX_BET && GS.Inst._userData.TotalChips > min_balance_allowed)
 		{
 			bet[Bet_Button_no]++;
-			txt_bet[Bet_Button_no].text = System.Convert.ToString(bet[Bet_Button_no]);
+			txt_bet[Bet_Button_no].text = Convert.ToString(bet[Bet_Button_no]);
 			GS.Inst._userData.TotalChips--;
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			bet_sel[Bet_Button_no].enabled = true;
@@ -941,7 +941,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				}
 			}
 
-			if (GS.Inst._userData.TotalChips - sum_of_bet_value > (min_balance_allowedEx) && CheckMinBet())
+			if (GS.Inst._userData.TotalChips - sum_of_bet_value > min_balance_allowedEx && CheckMinBet())
 			{
 				GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips - sum_of_bet_value;
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
@@ -1149,23 +1149,23 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 10000;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 10000;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
-		else if (winning_point <= 10000 && winning_point >= MAX_BET)
+		else if (winning_point <= 10000 && winning_point >= 1000)
 		{
-			winning_point = winning_point - MAX_BET;
+			winning_point = winning_point - 1000;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 1000;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
-		else if (winning_point <= MAX_BET && winning_point >= 100)
+		else if (winning_point <= 1000 && winning_point >= 100)
 		{
 			winning_point = winning_point - 100;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 100;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1173,7 +1173,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			winning_point = winning_point - 10;
 			GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 10;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1183,7 +1183,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				winning_point = winning_point - 1;
 				GS.Inst._userData.TotalChips = GS.Inst._userData.TotalChips + 1;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 				audioSource.PlayOneShot(media_take);
 			}
@@ -1342,7 +1342,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		for (int i = 0; i < 12; i++)
 		{
 			if (i > 0)
-				GameObject.Find("glow" + (i).ToString()).GetComponent<SpriteRenderer>().enabled = false;
+				GameObject.Find("glow" + i.ToString()).GetComponent<SpriteRenderer>().enabled = false;
 			if (!canGlowMultipliers)
 			{
 				GameObject.Find("glow" + (payment_num + 1).ToString()).GetComponent<SpriteRenderer>().enabled = true;
@@ -1360,19 +1360,19 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	IEnumerator blinkGameObject(GameObject obj, int buttonId)
+	IEnumerator blinkGameObject(GameObject glow, int buttonId)
 	{
 		if (buttonBlinkArray[buttonId])
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			glow.GetComponent<SpriteRenderer>().enabled = false;
 			yield return new WaitForSeconds(0.2f);
-			obj.GetComponent<SpriteRenderer>().enabled = true;
+			glow.GetComponent<SpriteRenderer>().enabled = true;
 			yield return new WaitForSeconds(0.2f);
-			StartCoroutine(blinkGameObject(obj, buttonId));
+			StartCoroutine(blinkGameObject(glow, buttonId));
 		}
 		else
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			glow.GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 
@@ -1390,19 +1390,19 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		}
 	}
 
-	IEnumerator blinkStar(GameObject obj, int starId)
+	IEnumerator blinkStar(GameObject heart, int starId)
 	{
 		if (starBlinkArray[starId])
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			heart.GetComponent<SpriteRenderer>().enabled = false;
 			yield return new WaitForSeconds(0.2f);
-			obj.GetComponent<SpriteRenderer>().enabled = true;
+			heart.GetComponent<SpriteRenderer>().enabled = true;
 			yield return new WaitForSeconds(0.2f);
-			StartCoroutine(blinkStar(obj, starId));
+			StartCoroutine(blinkStar(heart, starId));
 		}
 		else
 		{
-			obj.GetComponent<SpriteRenderer>().enabled = false;
+			heart.GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 
@@ -1410,9 +1410,9 @@ public partial class SuperGoldenWheel : MonoBehaviour
 	{
 		for (int i = 0; i < star_glow; i++)
 		{
-			GameObject gameObjTemp = GameObject.Find("heart_" + i);
-			if (gameObjTemp != null)
-				Destroy(gameObjTemp);
+			GameObject heart = GameObject.Find("heart_" + i);
+			if (heart != null)
+				Destroy(heart);
 		}
 	}
 
@@ -1430,9 +1430,8 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			for (int i = 0; i < star_glow; i++)
 			{
-				var tempInit = starInit[i];
-				var obj = Instantiate(star, new Vector3(tempInit, -1.193f, 14f), Quaternion.identity);
-				obj.name = "heart_" + i;
+				var heart = Instantiate(star, new Vector3(starInit[i], -1.193f, 14f), Quaternion.identity);
+				heart.name = "heart_" + i;
 			}
 		}
 	}
@@ -1480,7 +1479,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 4 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 			else
 			{
@@ -1494,7 +1493,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 2 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 
 			startStarBlink();
@@ -1563,7 +1562,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 			startStarBlink();
 			winning_point = 0;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 
 			betflag = true;
 			startflag = true;
@@ -1597,7 +1596,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 4 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 			else
 			{
@@ -1611,7 +1610,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 					star_glow = 7;
 				}
 				winning_point = 2 * winning_point;
-				txt_winner.text = System.Convert.ToString(winning_point);
+				txt_winner.text = Convert.ToString(winning_point);
 			}
 
 			startStarBlink();
@@ -1680,7 +1679,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			}
 			startStarBlink();
 			winning_point = 0;
-			txt_winner.text = System.Convert.ToString(winning_point);
+			txt_winner.text = Convert.ToString(winning_point);
 
 			betflag = true;
 			startflag = true;
@@ -1718,7 +1717,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			dup_fev_bonus -= 100;
 			GS.Inst._userData.TotalChips += 100;
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1726,7 +1725,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 		{
 			dup_fev_bonus -= 10;
 			GS.Inst._userData.TotalChips += 10;
-			txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+			txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 			text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 			audioSource.PlayOneShot(media_take);
 		}
@@ -1736,7 +1735,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 			{
 				dup_fev_bonus -= 1;
 				GS.Inst._userData.TotalChips += 1;
-				txt_dup_fev_bonus.text = System.Convert.ToString(dup_fev_bonus);
+				txt_dup_fev_bonus.text = Convert.ToString(dup_fev_bonus);
 				text_score.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
 				audioSource.PlayOneShot(media_take);
 			}
@@ -1834,7 +1833,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[0] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[0] = true;
 				}
 			}
@@ -1844,7 +1843,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[1] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[1] = true;
 				}
 			}
@@ -1854,7 +1853,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[2] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[2] = true;
 				}
 			}
@@ -1865,7 +1864,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[3] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[3] = true;
 				}
 			}
@@ -1875,7 +1874,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[4] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[4] = true;
 				}
 			}
@@ -1885,7 +1884,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[5] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[5] = true;
 				}
 			}
@@ -1896,7 +1895,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[6] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[6] = true;
 				}
 			}
@@ -1908,7 +1907,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				{
 					winning_point = bet[7] * Bhav;
 					winning_point *= 2;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[7] = true;
 				}
 			}
@@ -1920,7 +1919,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 5 || winning_Number2 == 1 || winning_Number2 == 2 || winning_Number2 == 8)
 				{
 					winning_point = bet[0] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[0] = true;
 				}
 			}
@@ -1929,7 +1928,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 6 || winning_Number2 == 2 || winning_Number2 == 3 || winning_Number2 == 1)
 				{
 					winning_point = bet[1] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[1] = true;
 				}
 			}
@@ -1938,7 +1937,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 7 || winning_Number2 == 3 || winning_Number2 == 4 || winning_Number2 == 2)
 				{
 					winning_point = bet[2] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[2] = true;
 				}
 			}
@@ -1948,7 +1947,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 8 || winning_Number2 == 4 || winning_Number2 == 5 || winning_Number2 == 3)
 				{
 					winning_point = bet[3] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[3] = true;
 				}
 			}
@@ -1957,7 +1956,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 1 || winning_Number2 == 5 || winning_Number2 == 6 || winning_Number2 == 4)
 				{
 					winning_point = bet[4] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[4] = true;
 				}
 			}
@@ -1966,7 +1965,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 2 || winning_Number2 == 6 || winning_Number2 == 7 || winning_Number2 == 5)
 				{
 					winning_point = bet[5] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[5] = true;
 				}
 			}
@@ -1976,7 +1975,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 3 || winning_Number2 == 7 || winning_Number2 == 8 || winning_Number2 == 6)
 				{
 					winning_point = bet[6] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[6] = true;
 				}
 			}
@@ -1987,7 +1986,7 @@ public partial class SuperGoldenWheel : MonoBehaviour
 				if (winning_Number2 == 4 || winning_Number2 == 8 || winning_Number2 == 1 || winning_Number2 == 7)
 				{
 					winning_point = bet[7] * Bhav;
-					txt_winner.text = System.Convert.ToString(winning_point);
+					txt_winner.text = Convert.ToString(winning_point);
 					WincombiglowFlag[7] = true;
 				}
 			}
@@ -2277,11 +2276,11 @@ public partial class SuperGoldenWheel : MonoBehaviour
 
 	void handleDown()
 	{
-		string hitObject = (hit.transform.name);
+		string hitName = hit.transform.name;
 		if (hit.transform.name.Contains("bet_click_"))
 		{
 			isGameLoading = false;
-			Bet_Button_no = Convert.ToInt32(hitObject.Substring(hitObject.Length - 1)) - 1;
+			Bet_Button_no = Convert.ToInt32(hitName.Substring(hitName.Length - 1)) - 1;
 			CancelInvoke("Timer_Bet");
 			UpdateBetButtons(Bet_Button_no);
 
