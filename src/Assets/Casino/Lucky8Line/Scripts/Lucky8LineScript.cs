@@ -2361,7 +2361,7 @@ public partial class Lucky8LineScript : MonoBehaviour
 
         for (int x = 0; x < MAX_SLOT; x++)
         {
-            if (output[x] + 1 == 1)
+            if (output[x] == 0)
             {
                 switch(x)
                 {
@@ -2398,7 +2398,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             }
             else
             {
-                storyboardRenderer[x].sprite = imgLSUrl[output[x] + 1 - 2];
+                storyboardRenderer[x].sprite = imgLSUrl[output[x] - 1];
             }
         }
     }
