@@ -2218,9 +2218,8 @@ public partial class Lucky8LineScript : MonoBehaviour
             storyboardRenderer[x].gameObject.SetActive(true);
         }
 
-        int win_amt = 0;
         Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        win_amt = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int win_amt = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Debug.Log(data.GetField("total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -2447,8 +2446,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             return cards[52];
         }
 
-        int cardindex = 0;
-        cardindex = (cardsuit * 13) + cardno;
+        int cardindex = cardsuit * 13 + cardno;
 
         return cards[cardindex];
     }
