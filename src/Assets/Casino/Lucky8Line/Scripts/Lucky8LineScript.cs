@@ -480,7 +480,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         m_iTotalBet += value;
         txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
         txttotalbet.text = Convert.ToString(m_iTotalBet);
-        for (int i = 0; i < (MAX_BETBOX - (MAX_BETBOX - value)); i++)
+        for (int i = 0; i < value; i++)
         {
             betval[i]++;
             txt_bet[i].text = Convert.ToString(betval[i]);
@@ -853,7 +853,6 @@ public partial class Lucky8LineScript : MonoBehaviour
                 txttotalbet.text = Convert.ToString(m_iTotalBet);
                 for (int i = 0; i < 8; i++)
                 {
-                    betval[i] = 0;
                     betval[i] = 0;
                     txt_bet[i].text = Convert.ToString(betval[i]);
                     betbox[i].SetActive(false);
@@ -1815,7 +1814,6 @@ public partial class Lucky8LineScript : MonoBehaviour
             for (int i = 0; i < 8; i++)
             {
                 betval[i] = 0;
-                betval[i] = 0;
                 txt_bet[i].text = Convert.ToString(betval[i]);
                 betbox[i].SetActive(false);
             }
@@ -2492,7 +2490,7 @@ public partial class Lucky8LineScript : MonoBehaviour
     private void getLangValue(string strName, TextMesh textMesh)
     {
         string txtValue = LanguageManager.getLanguageValues(strName);
-        if (txtValue != "" || txtValue != string.Empty)
+        if (txtValue != "")
         {
             textMesh.text = txtValue;
         }
