@@ -426,12 +426,12 @@ public partial class Lucky8LineScript : MonoBehaviour
 
     private void AutoStart()
     {
-        int m_iMaxbet = 0;
+        int lineBetSum = 0;
         for (int i = 0; i < MAX_BETBOX; i++)
         {
-            m_iMaxbet += betval[i];
+            lineBetSum += betval[i];
         }
-        if (m_iMaxbet == Max_bet)
+        if (lineBetSum == Max_bet)
         {
             UpdateDealButton();
         }
