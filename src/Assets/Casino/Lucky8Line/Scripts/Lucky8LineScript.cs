@@ -2228,20 +2228,20 @@ public partial class Lucky8LineScript : MonoBehaviour
         Debug.Log(data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         if (data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry) != "")
         {
-            string[] str_arr = data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
-            lmi = str_arr.Length;
+            string[] dupResults = data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            lmi = dupResults.Length;
             last5cardcount = lmi;
-            int t = 0;
+            int valueCount = 0;
             for (int h = 0; h < lmi ; h++)
             {
-                if (t < 10)
+                if (valueCount < 10)
                 {
-                    Debug.Log(str_arr[h]);
-                    var dupCard = str_arr[h].Split('-');
+                    Debug.Log(dupResults[h]);
+                    var dupCard = dupResults[h].Split('-');
                     tmp_LastDataCard[h] = dupCard[0];
-                    t++;
+                    valueCount++;
                     tmp_LastDataCard[h] += dupCard[1];
-                    t++;
+                    valueCount++;
                 }
             }
         }
