@@ -1037,52 +1037,52 @@ public partial class Lucky8LineScript : MonoBehaviour
         return false;
     }
 
-    private bool ThreeinaLinePayment(int paymentslotposition, int paymentval)
+    private bool ThreeinaLinePayment(int symbol, int paymentval)
     {
         int counter = 0;
 
-        if (output[0] == paymentslotposition && output[1] == paymentslotposition && output[2] == paymentslotposition && betval[0] > 0)
+        if (output[0] == symbol && output[1] == symbol && output[2] == symbol && betval[0] > 0)
         {
-            ThreeinaLinePaymentCalculation(0, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(0, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[4] == paymentslotposition && output[5] == paymentslotposition && betval[1] > 0)
+        if (output[3] == symbol && output[4] == symbol && output[5] == symbol && betval[1] > 0)
         {
-            ThreeinaLinePaymentCalculation(1, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(1, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[6] == paymentslotposition && output[7] == paymentslotposition && output[8] == paymentslotposition && betval[2] > 0)
+        if (output[6] == symbol && output[7] == symbol && output[8] == symbol && betval[2] > 0)
         {
-            ThreeinaLinePaymentCalculation(2, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(2, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[1] == paymentslotposition && output[8] == paymentslotposition && betval[3] > 0)
+        if (output[3] == symbol && output[1] == symbol && output[8] == symbol && betval[3] > 0)
         {
-            ThreeinaLinePaymentCalculation(3, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(3, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[6] == paymentslotposition && output[1] == paymentslotposition && output[5] == paymentslotposition && betval[4] > 0)
+        if (output[6] == symbol && output[1] == symbol && output[5] == symbol && betval[4] > 0)
         {
-            ThreeinaLinePaymentCalculation(4, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(4, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[0] == paymentslotposition && output[6] == paymentslotposition && betval[5] > 0)
+        if (output[3] == symbol && output[0] == symbol && output[6] == symbol && betval[5] > 0)
         {
-            ThreeinaLinePaymentCalculation(5, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(5, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[4] == paymentslotposition && output[1] == paymentslotposition && output[7] == paymentslotposition && betval[6] > 0)
+        if (output[4] == symbol && output[1] == symbol && output[7] == symbol && betval[6] > 0)
         {
-            ThreeinaLinePaymentCalculation(6, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(6, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[5] == paymentslotposition && output[2] == paymentslotposition && output[8] == paymentslotposition && betval[7] > 0)
+        if (output[5] == symbol && output[2] == symbol && output[8] == symbol && betval[7] > 0)
         {
-            ThreeinaLinePaymentCalculation(7, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(7, ref symbol, ref paymentval, ref counter);
         }
 
         paymentval = 0;
-        paymentslotposition = -1;
+        symbol = -1;
         if (counter > 0)
         {
             return true;
@@ -1093,14 +1093,14 @@ public partial class Lucky8LineScript : MonoBehaviour
         }
     }
 
-    private void ThreeinaLinePaymentCalculation(int index, ref int paymentslotposition, ref int paymentval, ref int counter)
+    private void ThreeinaLinePaymentCalculation(int index, ref int symbol, ref int paymentval, ref int counter)
     {
         winningvalue += betval[index] * paymentval;
         m_iLineWin[index] += (betval[index] * paymentval);
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        CalculatePayXml(index, paymentslotposition);
+        CalculatePayXml(index, symbol);
     }
 
     private void CalculatePayXml(int rowcoldigonal, int slotrandno)
