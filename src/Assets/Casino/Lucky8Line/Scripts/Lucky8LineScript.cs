@@ -651,9 +651,9 @@ public partial class Lucky8LineScript : MonoBehaviour
             }
         }
 
-        if (zerocnt == 9)
+        if (zerocnt == MAX_SLOT)
         {
-            for (int x = 0; x < 9; x++)
+            for (int x = 0; x < MAX_SLOT; x++)
             {
                 if (x == 1)
                 {
@@ -851,7 +851,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             {
                 m_iTotalBet = 0;
                 txttotalbet.text = Convert.ToString(m_iTotalBet);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < MAX_BETBOX; i++)
                 {
                     betval[i] = 0;
                     txt_bet[i].text = Convert.ToString(betval[i]);
@@ -928,7 +928,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             sevencnt = 0,
             eightcnt = 0,
             jokercnt = 0;
-        for (int x = 0; x < 9; x++)
+        for (int x = 0; x < MAX_SLOT; x++)
         {
             switch (output[x])
             {
@@ -964,70 +964,70 @@ public partial class Lucky8LineScript : MonoBehaviour
                     break;
             }
         }
-        if (zerocnt == 9)
+        if (zerocnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 2000;
             m_iSPPayment = m_iTotalBet * 2000;
             payno_xml[MAX_BETBOX] = 1;
             return true;
         }
-        if (onecnt == 9)
+        if (onecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 1000;
             m_iSPPayment = m_iTotalBet * 1000;
             payno_xml[MAX_BETBOX] = 2;
             return true;
         }
-        if (twocnt == 9)
+        if (twocnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 750;
             m_iSPPayment = m_iTotalBet * 750;
             payno_xml[MAX_BETBOX] = 3;
             return true;
         }
-        if (threecnt == 9)
+        if (threecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 600;
             m_iSPPayment = m_iTotalBet * 600;
             payno_xml[MAX_BETBOX] = 4;
             return true;
         }
-        if (fourcnt == 9)
+        if (fourcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 500;
             m_iSPPayment = m_iTotalBet * 500;
             payno_xml[MAX_BETBOX] = 5;
             return true;
         }
-        if (fivecnt == 9)
+        if (fivecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 400;
             m_iSPPayment = m_iTotalBet * 400;
             payno_xml[MAX_BETBOX] = 7;
             return true;
         }
-        if (sixcnt == 9)
+        if (sixcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 300;
             m_iSPPayment = m_iTotalBet * 300;
             payno_xml[MAX_BETBOX] = 8;
             return true;
         }
-        if (sevencnt == 9)
+        if (sevencnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 200;
             m_iSPPayment = m_iTotalBet * 200;
             payno_xml[MAX_BETBOX] = 9;
             return true;
         }
-        if (eightcnt == 9)
+        if (eightcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 100;
             m_iSPPayment = m_iTotalBet * 100;
             payno_xml[MAX_BETBOX] = 11;
             return true;
         }
-        if (jokercnt == 9)
+        if (jokercnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 50;
             m_iSPPayment = m_iTotalBet * 50;
@@ -1811,7 +1811,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         {
             m_iTotalBet = 0;
             txttotalbet.text = Convert.ToString(m_iTotalBet);
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < MAX_BETBOX; i++)
             {
                 betval[i] = 0;
                 txt_bet[i].text = Convert.ToString(betval[i]);
@@ -1839,7 +1839,7 @@ public partial class Lucky8LineScript : MonoBehaviour
                 }
                 else if (i == 10 && flagpayment[i] == true)
                 {
-                    for (int j = 0; j < 9; j++)
+                    for (int j = 0; j < MAX_SLOT; j++)
                     {
                         if (output[j] == 1)
                         {
