@@ -673,16 +673,16 @@ public partial class Lucky8LineScript : MonoBehaviour
         {
             switch (output[x])
             {
-                case 0: topclip[x] = (0); break;
-                case 1: topclip[x] = (108); break;
-                case 2: topclip[x] = (214); break;
-                case 3: topclip[x] = (321); break;
-                case 4: topclip[x] = (428); break;
-                case 5: topclip[x] = (536); break;
-                case 6: topclip[x] = (643); break;
-                case 7: topclip[x] = (749); break;
-                case 8: topclip[x] = (856); break;
-                case 9: topclip[x] = (964); break;
+                case 0: topclip[x] = 0; break;
+                case 1: topclip[x] = 108; break;
+                case 2: topclip[x] = 214; break;
+                case 3: topclip[x] = 321; break;
+                case 4: topclip[x] = 428; break;
+                case 5: topclip[x] = 536; break;
+                case 6: topclip[x] = 643; break;
+                case 7: topclip[x] = 749; break;
+                case 8: topclip[x] = 856; break;
+                case 9: topclip[x] = 964; break;
             }
         }
     }
@@ -1096,7 +1096,7 @@ public partial class Lucky8LineScript : MonoBehaviour
     private void ThreeinaLinePaymentCalculation(int index, ref int symbol, ref int paymentval, ref int counter)
     {
         winningvalue += betval[index] * paymentval;
-        m_iLineWin[index] += (betval[index] * paymentval);
+        m_iLineWin[index] += betval[index] * paymentval;
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
@@ -1108,28 +1108,28 @@ public partial class Lucky8LineScript : MonoBehaviour
         switch (slotrandno)
         {
             case 2:
-                payno_xml[rowcoldigonal] = (16);
+                payno_xml[rowcoldigonal] = 16;
                 break;
             case 3:
-                payno_xml[rowcoldigonal] = (17);
+                payno_xml[rowcoldigonal] = 17;
                 break;
             case 4:
-                payno_xml[rowcoldigonal] = (19);
+                payno_xml[rowcoldigonal] = 19;
                 break;
             case 5:
-                payno_xml[rowcoldigonal] = (20);
+                payno_xml[rowcoldigonal] = 20;
                 break;
             case 6:
-                payno_xml[rowcoldigonal] = (22);
+                payno_xml[rowcoldigonal] = 22;
                 break;
             case 7:
-                payno_xml[rowcoldigonal] = (23);
+                payno_xml[rowcoldigonal] = 23;
                 break;
             case 8:
-                payno_xml[rowcoldigonal] = (24);
+                payno_xml[rowcoldigonal] = 24;
                 break;
             case 9:
-                payno_xml[rowcoldigonal] = (25);
+                payno_xml[rowcoldigonal] = 25;
                 break;
             default:
                 break;
@@ -1196,7 +1196,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        payno_xml[index] = (27);
+        payno_xml[index] = 27;
     }
 
     private bool CHERRYANYANYPayment()
@@ -1257,7 +1257,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        payno_xml[index] = (28);
+        payno_xml[index] = 28;
     }
 
     private bool CapPayment()
