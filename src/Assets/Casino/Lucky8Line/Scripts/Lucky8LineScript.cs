@@ -1644,9 +1644,8 @@ public partial class Lucky8LineScript : MonoBehaviour
 
     private void SeprateBigSmallData(string dupcard_dll)
     {
-        string strsuit, strrank;
-        strsuit = dupcard_dll.Substring(0, 1);
-        strrank = dupcard_dll.Substring(1);
+        string strsuit = dupcard_dll.Substring(0, 1);
+        string strrank = dupcard_dll.Substring(1);
         BigSmallSuit = Convert.ToInt32(strsuit);
         BigSmallRank = int.Parse(strrank);
         Debug.Log("BigSmallSuit ==> " + BigSmallSuit);
@@ -2404,9 +2403,8 @@ public partial class Lucky8LineScript : MonoBehaviour
     {
         for (int i = 0; i < last5cardcount; i++)
         {
-            string strsuit, strrank;
-            strsuit = tmp_LastDataCard[i].Substring(0, 1);
-            strrank = tmp_LastDataCard[i].Substring(1);
+            string strsuit = tmp_LastDataCard[i].Substring(0, 1);
+            string strrank = tmp_LastDataCard[i].Substring(1);
             int suit = Convert.ToInt32(strsuit);
             int rank = int.Parse(strrank);
 
