@@ -426,12 +426,12 @@ public partial class Lucky8LineScript : MonoBehaviour
 
     private void AutoStart()
     {
-        int m_iMaxbet = 0;
+        int lineBetSum = 0;
         for (int i = 0; i < MAX_BETBOX; i++)
         {
-            m_iMaxbet += betval[i];
+            lineBetSum += betval[i];
         }
-        if (m_iMaxbet == Max_bet)
+        if (lineBetSum == Max_bet)
         {
             UpdateDealButton();
         }
@@ -480,7 +480,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         m_iTotalBet += value;
         txtcredit.text = string.Format("{0:f2}", GS.Inst._userData.TotalChips);
         txttotalbet.text = Convert.ToString(m_iTotalBet);
-        for (int i = 0; i < (MAX_BETBOX - (MAX_BETBOX - value)); i++)
+        for (int i = 0; i < value; i++)
         {
             betval[i]++;
             txt_bet[i].text = Convert.ToString(betval[i]);
@@ -651,9 +651,9 @@ public partial class Lucky8LineScript : MonoBehaviour
             }
         }
 
-        if (zerocnt == 9)
+        if (zerocnt == MAX_SLOT)
         {
-            for (int x = 0; x < 9; x++)
+            for (int x = 0; x < MAX_SLOT; x++)
             {
                 if (x == 1)
                 {
@@ -673,16 +673,16 @@ public partial class Lucky8LineScript : MonoBehaviour
         {
             switch (output[x])
             {
-                case 0: topclip[x] = (0); break;
-                case 1: topclip[x] = (108); break;
-                case 2: topclip[x] = (214); break;
-                case 3: topclip[x] = (321); break;
-                case 4: topclip[x] = (428); break;
-                case 5: topclip[x] = (536); break;
-                case 6: topclip[x] = (643); break;
-                case 7: topclip[x] = (749); break;
-                case 8: topclip[x] = (856); break;
-                case 9: topclip[x] = (964); break;
+                case 0: topclip[x] = 0; break;
+                case 1: topclip[x] = 108; break;
+                case 2: topclip[x] = 214; break;
+                case 3: topclip[x] = 321; break;
+                case 4: topclip[x] = 428; break;
+                case 5: topclip[x] = 536; break;
+                case 6: topclip[x] = 643; break;
+                case 7: topclip[x] = 749; break;
+                case 8: topclip[x] = 856; break;
+                case 9: topclip[x] = 964; break;
             }
         }
     }
@@ -851,9 +851,8 @@ public partial class Lucky8LineScript : MonoBehaviour
             {
                 m_iTotalBet = 0;
                 txttotalbet.text = Convert.ToString(m_iTotalBet);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < MAX_BETBOX; i++)
                 {
-                    betval[i] = 0;
                     betval[i] = 0;
                     txt_bet[i].text = Convert.ToString(betval[i]);
                     betbox[i].SetActive(false);
@@ -929,7 +928,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             sevencnt = 0,
             eightcnt = 0,
             jokercnt = 0;
-        for (int x = 0; x < 9; x++)
+        for (int x = 0; x < MAX_SLOT; x++)
         {
             switch (output[x])
             {
@@ -965,70 +964,70 @@ public partial class Lucky8LineScript : MonoBehaviour
                     break;
             }
         }
-        if (zerocnt == 9)
+        if (zerocnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 2000;
             m_iSPPayment = m_iTotalBet * 2000;
             payno_xml[MAX_BETBOX] = 1;
             return true;
         }
-        if (onecnt == 9)
+        if (onecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 1000;
             m_iSPPayment = m_iTotalBet * 1000;
             payno_xml[MAX_BETBOX] = 2;
             return true;
         }
-        if (twocnt == 9)
+        if (twocnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 750;
             m_iSPPayment = m_iTotalBet * 750;
             payno_xml[MAX_BETBOX] = 3;
             return true;
         }
-        if (threecnt == 9)
+        if (threecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 600;
             m_iSPPayment = m_iTotalBet * 600;
             payno_xml[MAX_BETBOX] = 4;
             return true;
         }
-        if (fourcnt == 9)
+        if (fourcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 500;
             m_iSPPayment = m_iTotalBet * 500;
             payno_xml[MAX_BETBOX] = 5;
             return true;
         }
-        if (fivecnt == 9)
+        if (fivecnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 400;
             m_iSPPayment = m_iTotalBet * 400;
             payno_xml[MAX_BETBOX] = 7;
             return true;
         }
-        if (sixcnt == 9)
+        if (sixcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 300;
             m_iSPPayment = m_iTotalBet * 300;
             payno_xml[MAX_BETBOX] = 8;
             return true;
         }
-        if (sevencnt == 9)
+        if (sevencnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 200;
             m_iSPPayment = m_iTotalBet * 200;
             payno_xml[MAX_BETBOX] = 9;
             return true;
         }
-        if (eightcnt == 9)
+        if (eightcnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 100;
             m_iSPPayment = m_iTotalBet * 100;
             payno_xml[MAX_BETBOX] = 11;
             return true;
         }
-        if (jokercnt == 9)
+        if (jokercnt == MAX_SLOT)
         {
             winningvalue = m_iTotalBet * 50;
             m_iSPPayment = m_iTotalBet * 50;
@@ -1038,52 +1037,52 @@ public partial class Lucky8LineScript : MonoBehaviour
         return false;
     }
 
-    private bool ThreeinaLinePayment(int paymentslotposition, int paymentval)
+    private bool ThreeinaLinePayment(int symbol, int paymentval)
     {
         int counter = 0;
 
-        if (output[0] == paymentslotposition && output[1] == paymentslotposition && output[2] == paymentslotposition && betval[0] > 0)
+        if (output[0] == symbol && output[1] == symbol && output[2] == symbol && betval[0] > 0)
         {
-            ThreeinaLinePaymentCalculation(0, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(0, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[4] == paymentslotposition && output[5] == paymentslotposition && betval[1] > 0)
+        if (output[3] == symbol && output[4] == symbol && output[5] == symbol && betval[1] > 0)
         {
-            ThreeinaLinePaymentCalculation(1, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(1, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[6] == paymentslotposition && output[7] == paymentslotposition && output[8] == paymentslotposition && betval[2] > 0)
+        if (output[6] == symbol && output[7] == symbol && output[8] == symbol && betval[2] > 0)
         {
-            ThreeinaLinePaymentCalculation(2, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(2, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[1] == paymentslotposition && output[8] == paymentslotposition && betval[3] > 0)
+        if (output[3] == symbol && output[1] == symbol && output[8] == symbol && betval[3] > 0)
         {
-            ThreeinaLinePaymentCalculation(3, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(3, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[6] == paymentslotposition && output[1] == paymentslotposition && output[5] == paymentslotposition && betval[4] > 0)
+        if (output[6] == symbol && output[1] == symbol && output[5] == symbol && betval[4] > 0)
         {
-            ThreeinaLinePaymentCalculation(4, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(4, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[3] == paymentslotposition && output[0] == paymentslotposition && output[6] == paymentslotposition && betval[5] > 0)
+        if (output[3] == symbol && output[0] == symbol && output[6] == symbol && betval[5] > 0)
         {
-            ThreeinaLinePaymentCalculation(5, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(5, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[4] == paymentslotposition && output[1] == paymentslotposition && output[7] == paymentslotposition && betval[6] > 0)
+        if (output[4] == symbol && output[1] == symbol && output[7] == symbol && betval[6] > 0)
         {
-            ThreeinaLinePaymentCalculation(6, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(6, ref symbol, ref paymentval, ref counter);
         }
 
-        if (output[5] == paymentslotposition && output[2] == paymentslotposition && output[8] == paymentslotposition && betval[7] > 0)
+        if (output[5] == symbol && output[2] == symbol && output[8] == symbol && betval[7] > 0)
         {
-            ThreeinaLinePaymentCalculation(7, ref paymentslotposition, ref paymentval, ref counter);
+            ThreeinaLinePaymentCalculation(7, ref symbol, ref paymentval, ref counter);
         }
 
         paymentval = 0;
-        paymentslotposition = -1;
+        symbol = -1;
         if (counter > 0)
         {
             return true;
@@ -1094,14 +1093,14 @@ public partial class Lucky8LineScript : MonoBehaviour
         }
     }
 
-    private void ThreeinaLinePaymentCalculation(int index, ref int paymentslotposition, ref int paymentval, ref int counter)
+    private void ThreeinaLinePaymentCalculation(int index, ref int symbol, ref int paymentval, ref int counter)
     {
         winningvalue += betval[index] * paymentval;
-        m_iLineWin[index] += (betval[index] * paymentval);
+        m_iLineWin[index] += betval[index] * paymentval;
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        CalculatePayXml(index, paymentslotposition);
+        CalculatePayXml(index, symbol);
     }
 
     private void CalculatePayXml(int rowcoldigonal, int slotrandno)
@@ -1109,28 +1108,28 @@ public partial class Lucky8LineScript : MonoBehaviour
         switch (slotrandno)
         {
             case 2:
-                payno_xml[rowcoldigonal] = (16);
+                payno_xml[rowcoldigonal] = 16;
                 break;
             case 3:
-                payno_xml[rowcoldigonal] = (17);
+                payno_xml[rowcoldigonal] = 17;
                 break;
             case 4:
-                payno_xml[rowcoldigonal] = (19);
+                payno_xml[rowcoldigonal] = 19;
                 break;
             case 5:
-                payno_xml[rowcoldigonal] = (20);
+                payno_xml[rowcoldigonal] = 20;
                 break;
             case 6:
-                payno_xml[rowcoldigonal] = (22);
+                payno_xml[rowcoldigonal] = 22;
                 break;
             case 7:
-                payno_xml[rowcoldigonal] = (23);
+                payno_xml[rowcoldigonal] = 23;
                 break;
             case 8:
-                payno_xml[rowcoldigonal] = (24);
+                payno_xml[rowcoldigonal] = 24;
                 break;
             case 9:
-                payno_xml[rowcoldigonal] = (25);
+                payno_xml[rowcoldigonal] = 25;
                 break;
             default:
                 break;
@@ -1197,7 +1196,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        payno_xml[index] = (27);
+        payno_xml[index] = 27;
     }
 
     private bool CHERRYANYANYPayment()
@@ -1258,7 +1257,7 @@ public partial class Lucky8LineScript : MonoBehaviour
         txt_pmt[index].text = Convert.ToString(m_iLineWin[index]);
         counter += 1;
         flagpmtno[index] = true;
-        payno_xml[index] = (28);
+        payno_xml[index] = 28;
     }
 
     private bool CapPayment()
@@ -1645,9 +1644,8 @@ public partial class Lucky8LineScript : MonoBehaviour
 
     private void SeprateBigSmallData(string dupcard_dll)
     {
-        string strsuit, strrank;
-        strsuit = dupcard_dll.Substring(0, 1);
-        strrank = dupcard_dll.Substring(1);
+        string strsuit = dupcard_dll.Substring(0, 1);
+        string strrank = dupcard_dll.Substring(1);
         BigSmallSuit = Convert.ToInt32(strsuit);
         BigSmallRank = int.Parse(strrank);
         Debug.Log("BigSmallSuit ==> " + BigSmallSuit);
@@ -1812,9 +1810,8 @@ public partial class Lucky8LineScript : MonoBehaviour
         {
             m_iTotalBet = 0;
             txttotalbet.text = Convert.ToString(m_iTotalBet);
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < MAX_BETBOX; i++)
             {
-                betval[i] = 0;
                 betval[i] = 0;
                 txt_bet[i].text = Convert.ToString(betval[i]);
                 betbox[i].SetActive(false);
@@ -1841,7 +1838,7 @@ public partial class Lucky8LineScript : MonoBehaviour
                 }
                 else if (i == 10 && flagpayment[i] == true)
                 {
-                    for (int j = 0; j < 9; j++)
+                    for (int j = 0; j < MAX_SLOT; j++)
                     {
                         if (output[j] == 1)
                         {
@@ -2218,9 +2215,8 @@ public partial class Lucky8LineScript : MonoBehaviour
             storyboardRenderer[x].gameObject.SetActive(true);
         }
 
-        int win_amt = 0;
         Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        win_amt = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int win_amt = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Debug.Log(data.GetField("total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -2231,20 +2227,20 @@ public partial class Lucky8LineScript : MonoBehaviour
         Debug.Log(data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         if (data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry) != "")
         {
-            string[] str_arr = data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
-            lmi = str_arr.Length;
+            string[] dupResults = data.GetField("dupresult").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            lmi = dupResults.Length;
             last5cardcount = lmi;
-            int t = 0;
+            int valueCount = 0;
             for (int h = 0; h < lmi ; h++)
             {
-                if (t < 10)
+                if (valueCount < 10)
                 {
-                    Debug.Log(str_arr[h]);
-                    var dupCard = str_arr[h].Split('-');
+                    Debug.Log(dupResults[h]);
+                    var dupCard = dupResults[h].Split('-');
                     tmp_LastDataCard[h] = dupCard[0];
-                    t++;
+                    valueCount++;
                     tmp_LastDataCard[h] += dupCard[1];
-                    t++;
+                    valueCount++;
                 }
             }
         }
@@ -2361,7 +2357,7 @@ public partial class Lucky8LineScript : MonoBehaviour
 
         for (int x = 0; x < MAX_SLOT; x++)
         {
-            if (output[x] + 1 == 1)
+            if (output[x] == 0)
             {
                 switch(x)
                 {
@@ -2398,7 +2394,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             }
             else
             {
-                storyboardRenderer[x].sprite = imgLSUrl[output[x] + 1 - 2];
+                storyboardRenderer[x].sprite = imgLSUrl[output[x] - 1];
             }
         }
     }
@@ -2407,9 +2403,8 @@ public partial class Lucky8LineScript : MonoBehaviour
     {
         for (int i = 0; i < last5cardcount; i++)
         {
-            string strsuit, strrank;
-            strsuit = tmp_LastDataCard[i].Substring(0, 1);
-            strrank = tmp_LastDataCard[i].Substring(1);
+            string strsuit = tmp_LastDataCard[i].Substring(0, 1);
+            string strrank = tmp_LastDataCard[i].Substring(1);
             int suit = Convert.ToInt32(strsuit);
             int rank = int.Parse(strrank);
 
@@ -2447,8 +2442,7 @@ public partial class Lucky8LineScript : MonoBehaviour
             return cards[52];
         }
 
-        int cardindex = 0;
-        cardindex = (cardsuit * 13) + cardno;
+        int cardindex = cardsuit * 13 + cardno;
 
         return cards[cardindex];
     }
@@ -2494,7 +2488,7 @@ public partial class Lucky8LineScript : MonoBehaviour
     private void getLangValue(string strName, TextMesh textMesh)
     {
         string txtValue = LanguageManager.getLanguageValues(strName);
-        if (txtValue != "" || txtValue != string.Empty)
+        if (txtValue != "")
         {
             textMesh.text = txtValue;
         }
