@@ -560,7 +560,7 @@ public partial class FunTargetScript : MonoBehaviour
     private void getInputFromString()
     {
         Transform transform = hit.transform;
-        if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+        if (transform != null)
         {
             string a = transform.name.Split('_')[0];
             if (!(a == "Coin"))
@@ -611,7 +611,7 @@ public partial class FunTargetScript : MonoBehaviour
     private void getInputInContinuousBet()
     {
         Transform transform = hit.transform;
-        if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+        if (transform != null)
         {
             string a = transform.name.Split('_')[0];
             if (a != null && a == "betNumber")
@@ -627,10 +627,10 @@ public partial class FunTargetScript : MonoBehaviour
     private IEnumerator resetToGreen(Transform hitTransform)
     {
         yield return new WaitForSeconds(0.1f);
-        if ((UnityEngine.Object)winNumberRender != (UnityEngine.Object)null && (UnityEngine.Object)hitTransform == (UnityEngine.Object)winNumberRender.transform)
+        if (winNumberRender != null && hitTransform == winNumberRender.transform)
         {
             int num = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
-            if ((UnityEngine.Object)singleBetCollider[num].GetComponent<SpriteRenderer>().sprite != (UnityEngine.Object)onBetsprite)
+            if (singleBetCollider[num].GetComponent<SpriteRenderer>().sprite != onBetsprite)
             {
                 singleBetCollider[num].GetComponent<SpriteRenderer>().sprite = onBetsprite;
             }
@@ -732,7 +732,7 @@ public partial class FunTargetScript : MonoBehaviour
 
     private int getTotalBetValue()
     {
-        return ((IEnumerable<int>)singleBetValue_0_To_9).Sum();
+        return singleBetValue_0_To_9.Sum();
     }
 
     private void resetLastArrayToZero()
@@ -941,7 +941,7 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void blinkingRender(ref SpriteRenderer _render, ref Sprite blink_1, ref Sprite blink_2)
     {
-        if ((UnityEngine.Object)_render.sprite == (UnityEngine.Object)blink_2)
+        if (_render.sprite == blink_2)
         {
             _render.sprite = blink_1;
         }
@@ -998,7 +998,7 @@ public partial class FunTargetScript : MonoBehaviour
                 playSound(SOUNDS.E_Bet);
                 updateBetCount();
                 updateTexts();
-                if ((UnityEngine.Object)singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != (UnityEngine.Object)onBetsprite)
+                if (singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != onBetsprite)
                 {
                     singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = onBetsprite;
                 }
@@ -1026,9 +1026,9 @@ public partial class FunTargetScript : MonoBehaviour
     {
         while (!isWeelReset)
         {
-            if ((UnityEngine.Object)winNumberRender != (UnityEngine.Object)null)
+            if (winNumberRender != null)
             {
-                if ((UnityEngine.Object)winNumberRender.sprite != (UnityEngine.Object)originalsprite)
+                if (winNumberRender.sprite != originalsprite)
                 {
                     winNumberRender.sprite = originalsprite;
                 }
@@ -1110,9 +1110,9 @@ public partial class FunTargetScript : MonoBehaviour
 
     public void coinInputHandle(Transform hitTransform)
     {
-        if ((UnityEngine.Object)hitTransform != (UnityEngine.Object)currentHighlighted)
+        if (hitTransform != currentHighlighted)
         {
-            if ((UnityEngine.Object)currentHighlighted != (UnityEngine.Object)null)
+            if (currentHighlighted != null)
             {
                 currentHighlighted.GetComponent<SpriteRenderer>().enabled = false;
             }
@@ -1178,9 +1178,9 @@ public partial class FunTargetScript : MonoBehaviour
         while (!isWeelReset)
         {
             yield return new WaitForSeconds(0.2f);
-            if ((UnityEngine.Object)weelArrowRender != (UnityEngine.Object)null)
+            if (weelArrowRender != null)
             {
-                if ((UnityEngine.Object)weelArrowRender.sprite != (UnityEngine.Object)blackSprite)
+                if (weelArrowRender.sprite != blackSprite)
                 {
                     weelArrowRender.sprite = blackSprite;
                 }
