@@ -559,23 +559,23 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void getInputFromString()
     {
-        Transform transform = hit.transform;
-        if (transform != null)
+        Transform hitTransform = hit.transform;
+        if (hitTransform != null)
         {
-            string a = transform.name.Split('_')[0];
-            if (!(a == "Coin"))
+            string prefix = hitTransform.name.Split('_')[0];
+            if (!(prefix == "Coin"))
             {
-                if (!(a == "betNumber"))
+                if (!(prefix == "betNumber"))
                     return;
             }
             else
             {
-                coinInputHandle(transform);
+                coinInputHandle(hitTransform);
                 return;
             }
             resetArrayInPrevBetState();
-            handleSingleTableInput(currentBetIndex = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1)), transform);
-            StartCoroutine(resetToGreen(transform));
+            handleSingleTableInput(currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1)), hitTransform);
+            StartCoroutine(resetToGreen(hitTransform));
             InvokeRepeating("getInputInContinuousBet", 0.1f, 0.1f);
         }
     }
@@ -610,16 +610,16 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void getInputInContinuousBet()
     {
-        Transform transform = hit.transform;
-        if (transform != null)
+        Transform hitTransform = hit.transform;
+        if (hitTransform != null)
         {
-            string a = transform.name.Split('_')[0];
-            if (a != null && a == "betNumber")
+            string prefix = hitTransform.name.Split('_')[0];
+            if (prefix != null && prefix == "betNumber")
             {
                 resetArrayInPrevBetState();
-                int num = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1));
-                handleSingleTableInput(num, transform);
-                StartCoroutine(resetToGreen(transform));
+                int betIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
+                handleSingleTableInput(betIndex, hitTransform);
+                StartCoroutine(resetToGreen(hitTransform));
             }
         }
     }
@@ -629,10 +629,10 @@ public partial class FunTargetScript : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         if (winNumberRender != null && hitTransform == winNumberRender.transform)
         {
-            int num = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
-            if (singleBetCollider[num].GetComponent<SpriteRenderer>().sprite != onBetsprite)
+            int betIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
+            if (singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != onBetsprite)
             {
-                singleBetCollider[num].GetComponent<SpriteRenderer>().sprite = onBetsprite;
+                singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = onBetsprite;
             }
         }
     }
@@ -1085,10 +1085,10 @@ public partial class FunTargetScript : MonoBehaviour
     {
         if (timeCounter > 10 && weelState == WHEEL_STATE.E_BetTime)
         {
-            Transform transform = hit.transform;
-            if (transform.name.Contains("_"))
+            Transform hitTransform = hit.transform;
+            if (hitTransform.name.Contains("_"))
             {
-                int num = (currentBetIndex = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1)));
+                int betIndex = (currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1)));
                 if (timeCounter > 10 && singleBetValue_0_To_9[currentBetIndex] > 0)
                 {
                     GS.Inst._userData.TotalChips += singleBetValue_0_To_9[currentBetIndex];
@@ -1097,8 +1097,8 @@ public partial class FunTargetScript : MonoBehaviour
                     scoreText.text = GS.Inst._userData.TotalChips.ToString("0.00");
                     singleBetValue_0_To_9[currentBetIndex] = 0;
                     totalBetText.text = totalBetValue.ToString();
-                    singleBetCollider[num].GetComponent<SpriteRenderer>().sprite = originalsprite;
-                    singleBetTextMesh[num].text = "";
+                    singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = originalsprite;
+                    singleBetTextMesh[betIndex].text = "";
                     if (minBetValue < minBet)
                     {
                         isBlinkBetOk = false;
