@@ -1239,21 +1239,21 @@ public partial class FunTargetScript : MonoBehaviour
     {
         if (!Take)
         {
-            JSONObject jSONObject = new JSONObject();
-            JSONObject jSONObject2 = new JSONObject();
-            JSONObject jSONObject3 = new JSONObject();
+            JSONObject request = new JSONObject();
+            JSONObject data = new JSONObject();
+            JSONObject cardDetails = new JSONObject();
             for (int i = 0; i < singleBetValue_0_To_9_String.Length; i++)
             {
-                jSONObject3.AddField(singleBetValue_0_To_9_String[i], int.Parse(singleBetValue_0_To_9[i].ToString()));
+                cardDetails.AddField(singleBetValue_0_To_9_String[i], singleBetValue_0_To_9[i]);
             }
-            if (jSONObject3.ToString() != "null")
+            if (cardDetails.ToString() != "null")
             {
-                jSONObject.AddField("en", "SINGLE_CHANCE_3D_ONE_PLACE_BET");
-                jSONObject.AddField("_id", GS.Inst._userData.Id);
-                jSONObject2.AddField("card_details", jSONObject3);
-                jSONObject.AddField("data", jSONObject2);
-                jSONObject.AddField("AC", false);
-                SocketHandler.Inst.SendData(jSONObject);
+                request.AddField("en", "SINGLE_CHANCE_3D_ONE_PLACE_BET");
+                request.AddField("_id", GS.Inst._userData.Id);
+                data.AddField("card_details", cardDetails);
+                request.AddField("data", data);
+                request.AddField("AC", false);
+                SocketHandler.Inst.SendData(request);
                 PlayerPrefs.SetString("lastWiningfun_Number", Win_Number);
             }
         }
