@@ -524,12 +524,12 @@ public partial class FunTargetScript : MonoBehaviour
             return;
         }
         copyToBetArray();
-        int num = getTotalBetValue();
-        if (GS.Inst._userData.TotalChips - num >= 0.0)
+        int previousBetTotal = getTotalBetValue();
+        if (GS.Inst._userData.TotalChips - previousBetTotal >= 0.0)
         {
-            totalBetValue = num;
+            totalBetValue = previousBetTotal;
             minBetValue = totalBetValue;
-            GS.Inst._userData.TotalChips -= num;
+            GS.Inst._userData.TotalChips -= previousBetTotal;
             updateTexts();
             setPreviousBet();
             isPreviousBet = false;
@@ -1287,13 +1287,13 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void updateLastTenData()
     {
-        string text = "";
+        string history = "";
         for (int i = 0; i < lastTenDataList.Count; i++)
         {
-            text = text + lastTenDataList[i] + "  ";
+            history = history + lastTenDataList[i] + "  ";
         }
         lastTenDataMesh.text = "";
-        lastTenDataMesh.text = text;
+        lastTenDataMesh.text = history;
     }
 
     public void playSound(SOUNDS soundEnnum)
@@ -1335,9 +1335,9 @@ public partial class FunTargetScript : MonoBehaviour
                 scoreText.text = GS.Inst._userData.TotalChips.ToString();
                 break;
             case TEXTS.E_Time:
-                int num = timeCounter / 60;
-                int num2 = timeCounter % 60;
-                timeText.text = num + " : " + num2.ToString("00");
+                int minutes = timeCounter / 60;
+                int seconds = timeCounter % 60;
+                timeText.text = minutes + " : " + seconds.ToString("00");
                 break;
             case TEXTS.E_Bet:
                 totalBetText.text = totalBetValue.ToString();
@@ -1490,10 +1490,10 @@ public partial class FunTargetScript : MonoBehaviour
         {
             DataCard = null;
             DataCard = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
-            string[] strArry = DataCard.Split('|');
+            string[] parts = DataCard.Split('|');
 
-            string winCard = strArry[0];
-            string reward = strArry[1];
+            string winCard = parts[0];
+            string reward = parts[1];
 
             lastTenDataList.Add(winCard);
             if (i == 1)
