@@ -846,14 +846,14 @@ public partial class FunTargetScript : MonoBehaviour
                 {
                     resetArrayInPrevBetState();
                     isDemoSpin = true;
-                    minBetValue = (totalBetValue = 0);
+                    minBetValue = totalBetValue = 0;
                     workOnBetOk();
                 }
                 else if (minBetValue < minBet)
                 {
                     isDemoSpin = true;
                     GS.Inst._userData.TotalChips += totalBetValue;
-                    totalBetValue = (minBetValue = 0);
+                    totalBetValue = minBetValue = 0;
                     updateTexts();
                     resetCharts();
                     resetArrayToZero();
@@ -1397,7 +1397,7 @@ public partial class FunTargetScript : MonoBehaviour
         Take = bool.Parse(data.GetField("take").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         gameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        GS.Inst._userData.TotalChips = double.Parse((data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
+        GS.Inst._userData.TotalChips = double.Parse(data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         if (data.HasField("user_total_bet"))
         {
             totalBetValue = int.Parse(data.GetField("user_total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -1410,7 +1410,7 @@ public partial class FunTargetScript : MonoBehaviour
         {
             minBet = 1;
         }
-        if (totalBetValue > 0 && Take == true)
+        if (totalBetValue > 0 && Take)
         {
             Win_Number = data.GetField("lastbet").GetField("result_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
             SetLastBet(data);
