@@ -1292,7 +1292,6 @@ public partial class FunTargetScript : MonoBehaviour
         {
             history = history + lastTenDataList[i] + "  ";
         }
-        lastTenDataMesh.text = "";
         lastTenDataMesh.text = history;
     }
 
@@ -1488,7 +1487,6 @@ public partial class FunTargetScript : MonoBehaviour
         PlayerPrefs.SetString("LastHistfun_Data", data.ToString());
         for (int i = data.GetField("last_win_cards").Count; i > 0; i--)
         {
-            DataCard = null;
             DataCard = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
             string[] parts = DataCard.Split('|');
 
