@@ -524,12 +524,12 @@ public partial class FunTargetScript : MonoBehaviour
             return;
         }
         copyToBetArray();
-        int num = getTotalBetValue();
-        if (GS.Inst._userData.TotalChips - num >= 0.0)
+        int previousBetTotal = getTotalBetValue();
+        if (GS.Inst._userData.TotalChips - previousBetTotal >= 0.0)
         {
-            totalBetValue = num;
+            totalBetValue = previousBetTotal;
             minBetValue = totalBetValue;
-            GS.Inst._userData.TotalChips -= num;
+            GS.Inst._userData.TotalChips -= previousBetTotal;
             updateTexts();
             setPreviousBet();
             isPreviousBet = false;
@@ -559,23 +559,23 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void getInputFromString()
     {
-        Transform transform = hit.transform;
-        if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+        Transform hitTransform = hit.transform;
+        if (hitTransform != null)
         {
-            string a = transform.name.Split('_')[0];
-            if (!(a == "Coin"))
+            string prefix = hitTransform.name.Split('_')[0];
+            if (!(prefix == "Coin"))
             {
-                if (!(a == "betNumber"))
+                if (!(prefix == "betNumber"))
                     return;
             }
             else
             {
-                coinInputHandle(transform);
+                coinInputHandle(hitTransform);
                 return;
             }
             resetArrayInPrevBetState();
-            handleSingleTableInput(currentBetIndex = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1)), transform);
-            StartCoroutine(resetToGreen(transform));
+            handleSingleTableInput(currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1)), hitTransform);
+            StartCoroutine(resetToGreen(hitTransform));
             InvokeRepeating("getInputInContinuousBet", 0.1f, 0.1f);
         }
     }
@@ -610,16 +610,16 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void getInputInContinuousBet()
     {
-        Transform transform = hit.transform;
-        if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+        Transform hitTransform = hit.transform;
+        if (hitTransform != null)
         {
-            string a = transform.name.Split('_')[0];
-            if (a != null && a == "betNumber")
+            string prefix = hitTransform.name.Split('_')[0];
+            if (prefix != null && prefix == "betNumber")
             {
                 resetArrayInPrevBetState();
-                int num = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1));
-                handleSingleTableInput(num, transform);
-                StartCoroutine(resetToGreen(transform));
+                int betIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
+                handleSingleTableInput(betIndex, hitTransform);
+                StartCoroutine(resetToGreen(hitTransform));
             }
         }
     }
@@ -627,12 +627,12 @@ public partial class FunTargetScript : MonoBehaviour
     private IEnumerator resetToGreen(Transform hitTransform)
     {
         yield return new WaitForSeconds(0.1f);
-        if ((UnityEngine.Object)winNumberRender != (UnityEngine.Object)null && (UnityEngine.Object)hitTransform == (UnityEngine.Object)winNumberRender.transform)
+        if (winNumberRender != null && hitTransform == winNumberRender.transform)
         {
-            int num = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
-            if ((UnityEngine.Object)singleBetCollider[num].GetComponent<SpriteRenderer>().sprite != (UnityEngine.Object)onBetsprite)
+            int betIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1));
+            if (singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != onBetsprite)
             {
-                singleBetCollider[num].GetComponent<SpriteRenderer>().sprite = onBetsprite;
+                singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = onBetsprite;
             }
         }
     }
@@ -732,7 +732,7 @@ public partial class FunTargetScript : MonoBehaviour
 
     private int getTotalBetValue()
     {
-        return ((IEnumerable<int>)singleBetValue_0_To_9).Sum();
+        return singleBetValue_0_To_9.Sum();
     }
 
     private void resetLastArrayToZero()
@@ -846,14 +846,14 @@ public partial class FunTargetScript : MonoBehaviour
                 {
                     resetArrayInPrevBetState();
                     isDemoSpin = true;
-                    minBetValue = (totalBetValue = 0);
+                    minBetValue = totalBetValue = 0;
                     workOnBetOk();
                 }
                 else if (minBetValue < minBet)
                 {
                     isDemoSpin = true;
                     GS.Inst._userData.TotalChips += totalBetValue;
-                    totalBetValue = (minBetValue = 0);
+                    totalBetValue = minBetValue = 0;
                     updateTexts();
                     resetCharts();
                     resetArrayToZero();
@@ -941,7 +941,7 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void blinkingRender(ref SpriteRenderer _render, ref Sprite blink_1, ref Sprite blink_2)
     {
-        if ((UnityEngine.Object)_render.sprite == (UnityEngine.Object)blink_2)
+        if (_render.sprite == blink_2)
         {
             _render.sprite = blink_1;
         }
@@ -998,7 +998,7 @@ public partial class FunTargetScript : MonoBehaviour
                 playSound(SOUNDS.E_Bet);
                 updateBetCount();
                 updateTexts();
-                if ((UnityEngine.Object)singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != (UnityEngine.Object)onBetsprite)
+                if (singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite != onBetsprite)
                 {
                     singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = onBetsprite;
                 }
@@ -1026,9 +1026,9 @@ public partial class FunTargetScript : MonoBehaviour
     {
         while (!isWeelReset)
         {
-            if ((UnityEngine.Object)winNumberRender != (UnityEngine.Object)null)
+            if (winNumberRender != null)
             {
-                if ((UnityEngine.Object)winNumberRender.sprite != (UnityEngine.Object)originalsprite)
+                if (winNumberRender.sprite != originalsprite)
                 {
                     winNumberRender.sprite = originalsprite;
                 }
@@ -1085,10 +1085,10 @@ public partial class FunTargetScript : MonoBehaviour
     {
         if (timeCounter > 10 && weelState == WHEEL_STATE.E_BetTime)
         {
-            Transform transform = hit.transform;
-            if (transform.name.Contains("_"))
+            Transform hitTransform = hit.transform;
+            if (hitTransform.name.Contains("_"))
             {
-                int num = (currentBetIndex = Convert.ToInt32(transform.name.Substring(transform.name.LastIndexOf('_') + 1)));
+                int betIndex = (currentBetIndex = Convert.ToInt32(hitTransform.name.Substring(hitTransform.name.LastIndexOf('_') + 1)));
                 if (timeCounter > 10 && singleBetValue_0_To_9[currentBetIndex] > 0)
                 {
                     GS.Inst._userData.TotalChips += singleBetValue_0_To_9[currentBetIndex];
@@ -1097,8 +1097,8 @@ public partial class FunTargetScript : MonoBehaviour
                     scoreText.text = GS.Inst._userData.TotalChips.ToString("0.00");
                     singleBetValue_0_To_9[currentBetIndex] = 0;
                     totalBetText.text = totalBetValue.ToString();
-                    singleBetCollider[num].GetComponent<SpriteRenderer>().sprite = originalsprite;
-                    singleBetTextMesh[num].text = "";
+                    singleBetCollider[betIndex].GetComponent<SpriteRenderer>().sprite = originalsprite;
+                    singleBetTextMesh[betIndex].text = "";
                     if (minBetValue < minBet)
                     {
                         isBlinkBetOk = false;
@@ -1110,9 +1110,9 @@ public partial class FunTargetScript : MonoBehaviour
 
     public void coinInputHandle(Transform hitTransform)
     {
-        if ((UnityEngine.Object)hitTransform != (UnityEngine.Object)currentHighlighted)
+        if (hitTransform != currentHighlighted)
         {
-            if ((UnityEngine.Object)currentHighlighted != (UnityEngine.Object)null)
+            if (currentHighlighted != null)
             {
                 currentHighlighted.GetComponent<SpriteRenderer>().enabled = false;
             }
@@ -1178,9 +1178,9 @@ public partial class FunTargetScript : MonoBehaviour
         while (!isWeelReset)
         {
             yield return new WaitForSeconds(0.2f);
-            if ((UnityEngine.Object)weelArrowRender != (UnityEngine.Object)null)
+            if (weelArrowRender != null)
             {
-                if ((UnityEngine.Object)weelArrowRender.sprite != (UnityEngine.Object)blackSprite)
+                if (weelArrowRender.sprite != blackSprite)
                 {
                     weelArrowRender.sprite = blackSprite;
                 }
@@ -1239,21 +1239,21 @@ public partial class FunTargetScript : MonoBehaviour
     {
         if (!Take)
         {
-            JSONObject jSONObject = new JSONObject();
-            JSONObject jSONObject2 = new JSONObject();
-            JSONObject jSONObject3 = new JSONObject();
+            JSONObject request = new JSONObject();
+            JSONObject data = new JSONObject();
+            JSONObject cardDetails = new JSONObject();
             for (int i = 0; i < singleBetValue_0_To_9_String.Length; i++)
             {
-                jSONObject3.AddField(singleBetValue_0_To_9_String[i], int.Parse(singleBetValue_0_To_9[i].ToString()));
+                cardDetails.AddField(singleBetValue_0_To_9_String[i], singleBetValue_0_To_9[i]);
             }
-            if (jSONObject3.ToString() != "null")
+            if (cardDetails.ToString() != "null")
             {
-                jSONObject.AddField("en", "SINGLE_CHANCE_3D_ONE_PLACE_BET");
-                jSONObject.AddField("_id", GS.Inst._userData.Id);
-                jSONObject2.AddField("card_details", jSONObject3);
-                jSONObject.AddField("data", jSONObject2);
-                jSONObject.AddField("AC", false);
-                SocketHandler.Inst.SendData(jSONObject);
+                request.AddField("en", "SINGLE_CHANCE_3D_ONE_PLACE_BET");
+                request.AddField("_id", GS.Inst._userData.Id);
+                data.AddField("card_details", cardDetails);
+                request.AddField("data", data);
+                request.AddField("AC", false);
+                SocketHandler.Inst.SendData(request);
                 PlayerPrefs.SetString("lastWiningfun_Number", Win_Number);
             }
         }
@@ -1287,13 +1287,12 @@ public partial class FunTargetScript : MonoBehaviour
 
     private void updateLastTenData()
     {
-        string text = "";
+        string history = "";
         for (int i = 0; i < lastTenDataList.Count; i++)
         {
-            text = text + lastTenDataList[i] + "  ";
+            history = history + lastTenDataList[i] + "  ";
         }
-        lastTenDataMesh.text = "";
-        lastTenDataMesh.text = text;
+        lastTenDataMesh.text = history;
     }
 
     public void playSound(SOUNDS soundEnnum)
@@ -1335,9 +1334,9 @@ public partial class FunTargetScript : MonoBehaviour
                 scoreText.text = GS.Inst._userData.TotalChips.ToString();
                 break;
             case TEXTS.E_Time:
-                int num = timeCounter / 60;
-                int num2 = timeCounter % 60;
-                timeText.text = num + " : " + num2.ToString("00");
+                int minutes = timeCounter / 60;
+                int seconds = timeCounter % 60;
+                timeText.text = minutes + " : " + seconds.ToString("00");
                 break;
             case TEXTS.E_Bet:
                 totalBetText.text = totalBetValue.ToString();
@@ -1397,7 +1396,7 @@ public partial class FunTargetScript : MonoBehaviour
         Take = bool.Parse(data.GetField("take").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         gameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        GS.Inst._userData.TotalChips = double.Parse((data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
+        GS.Inst._userData.TotalChips = double.Parse(data.GetField("total_wallet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         if (data.HasField("user_total_bet"))
         {
             totalBetValue = int.Parse(data.GetField("user_total_bet").ToString().Trim(Casino_Config.Inst.trim_char_arry));
@@ -1410,7 +1409,7 @@ public partial class FunTargetScript : MonoBehaviour
         {
             minBet = 1;
         }
-        if (totalBetValue > 0 && Take == true)
+        if (totalBetValue > 0 && Take)
         {
             Win_Number = data.GetField("lastbet").GetField("result_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
             SetLastBet(data);
@@ -1488,12 +1487,11 @@ public partial class FunTargetScript : MonoBehaviour
         PlayerPrefs.SetString("LastHistfun_Data", data.ToString());
         for (int i = data.GetField("last_win_cards").Count; i > 0; i--)
         {
-            DataCard = null;
             DataCard = data.GetField("last_win_cards")[i - 1].ToString().Trim(Casino_Config.Inst.trim_char_arry);
-            string[] strArry = DataCard.Split('|');
+            string[] parts = DataCard.Split('|');
 
-            string winCard = strArry[0];
-            string reward = strArry[1];
+            string winCard = parts[0];
+            string reward = parts[1];
 
             lastTenDataList.Add(winCard);
             if (i == 1)
