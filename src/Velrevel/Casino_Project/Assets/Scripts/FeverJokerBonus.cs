@@ -574,41 +574,39 @@ public partial class FeverJokerBonus : MonoBehaviour
         Debug.Log(data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Debug.Log(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int a = pno_firstdeal = Convert.ToInt32(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry)) + 1;
+        int paymentNo = pno_firstdeal = Convert.ToInt32(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry)) + 1;
         Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int b = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int winAmount = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
-        bool c = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        bool isDup = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
-        bool e = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        bool isContinue = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         string sg_suittemp_local_xml = data.GetField("feverSuit").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         string sg_flushcounttemp_local_xml = data.GetField("feverCount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        int num = Convert.ToInt32(sg_suittemp_local_xml);
-        int num2 = Convert.ToInt32(sg_flushcounttemp_local_xml);
-        if (!c && e)
+        int feverSuit = Convert.ToInt32(sg_suittemp_local_xml);
+        int feverCount = Convert.ToInt32(sg_flushcounttemp_local_xml);
+        if (!isDup && isContinue)
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
                 flushsuit = flushArr[ROW, 0];
                 LastStatusFeverImageDisplay(flushArr[ROW, 0], flushArr[ROW, 1]);
                 flushArr[ROW, 1]--;
             }
             Debug.Log(data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-            string[] array = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            string[] entries = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
             for (int i = 0; i < 5; i++)
             {
-                string[] array2 = array[i].Split('-');
-                Card[i] = array2[0];
-                int num3 = Convert.ToInt32(array2[1]);
-                replace[i] = Convert.ToBoolean(num3);
-                int num4 = Convert.ToInt32(array2[2]);
-                Joker[i] = Convert.ToBoolean(num4);
+                string[] parts = entries[i].Split('-');
+                Card[i] = parts[0];
+                replace[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
+                Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[2]));
             }
             LastStatusSortCard();
             LastStatusRedraPaymentChart();
@@ -622,59 +620,58 @@ public partial class FeverJokerBonus : MonoBehaviour
             InvokeRepeating("Timer_HeldGlow_Tick", 0.2f, 0.2f);
             InvokeRepeating("Timer_CancelGlow_Tick", 0.2f, 0.2f);
             InvokeRepeating("Timer_DealGlow_Tick", 0.2f, 0.2f);
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
             }
             deal_button_enable = true;
             setGameMsgTxt("strMsg005");
         }
-        else if (b > 0 && !c && !e)
+        else if (winAmount > 0 && !isDup && !isContinue)
         {
             Debug.Log(data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-            string[] array3 = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            string[] entries = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
             for (int j = 0; j < 5; j++)
             {
-                string[] array4 = array3[j].Split('-');
-                Card[j] = array4[0];
-                int num5 = Convert.ToInt32(array4[2]);
-                Joker[j] = Convert.ToBoolean(num5);
+                string[] parts = entries[j].Split('-');
+                Card[j] = parts[0];
+                Joker[j] = Convert.ToBoolean(Convert.ToInt32(parts[2]));
             }
             LastStatusSortCard();
             LastStatusRedraPaymentChart();
@@ -686,52 +683,52 @@ public partial class FeverJokerBonus : MonoBehaviour
             CancelInvoke("Timer_BetGlow_Tick");
             bet_buttonglow = false;
             btn_bet.enabled = false;
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
                 CalculateGameKingFlag = true;
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
                 CalculateRoyalFlushFlag = true;
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlushFlag = true;
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
                 CalculateFourOfAKindFlag = true;
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFullHouseFlag = true;
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFlushFlag = true;
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlag = true;
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
                 CalculateThreeOfAKindFlag = true;
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
                 CalculateTwoPairFlag = true;
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
                 CalculateJacksOrBetterFlag = true;
@@ -742,17 +739,17 @@ public partial class FeverJokerBonus : MonoBehaviour
             dupflag = true;
             setGameMsgTxt("strMsg006");
         }
-        else if (b > 0 && c && !e)
+        else if (winAmount > 0 && isDup && !isContinue)
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
-                if (a != 6)
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
+                if (paymentNo != 6)
                 {
                     LastStatusFeverImageDisplay(flushArr[ROW, 0], flushArr[ROW, 1] + 1);
                 }
@@ -777,84 +774,84 @@ public partial class FeverJokerBonus : MonoBehaviour
             CancelInvoke("Timer_BetGlow_Tick");
             bet_buttonglow = false;
             btn_bet.enabled = false;
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
                 CalculateGameKingFlag = true;
-                GameKingAmt = b;
-                winning_point_xml = b;
+                GameKingAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_gk.text = Convert.ToString(GameKingAmt);
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
                 CalculateRoyalFlushFlag = true;
-                RoyalFlushAmt = b;
-                winning_point_xml = b;
+                RoyalFlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_rf.text = Convert.ToString(RoyalFlushAmt);
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlushFlag = true;
-                StrFlushAmt = b;
-                winning_point_xml = b;
+                StrFlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_sf.text = Convert.ToString(StrFlushAmt);
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
                 CalculateFourOfAKindFlag = true;
-                FourofakindAmt = b;
-                winning_point_xml = b;
+                FourofakindAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_4ok.text = Convert.ToString(FourofakindAmt);
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFullHouseFlag = true;
-                FullHouseAmt = b;
-                winning_point_xml = b;
+                FullHouseAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_fh.text = Convert.ToString(FullHouseAmt);
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFlushFlag = true;
-                FlushAmt = b;
-                winning_point_xml = b;
+                FlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_fl.text = Convert.ToString(FlushAmt);
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlag = true;
-                StraightAmt = b;
-                winning_point_xml = b;
+                StraightAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_st.text = Convert.ToString(StraightAmt);
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
                 CalculateThreeOfAKindFlag = true;
-                ThreeofkindAmt = b;
-                winning_point_xml = b;
+                ThreeofkindAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_3ok.text = Convert.ToString(ThreeofkindAmt);
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
                 CalculateTwoPairFlag = true;
-                TwopairAmt = b;
-                winning_point_xml = b;
+                TwopairAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_2p.text = Convert.ToString(TwopairAmt);
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
                 CalculateJacksOrBetterFlag = true;
-                JacksOrBetterAmt = b;
-                winning_point_xml = b;
+                JacksOrBetterAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_jb.text = Convert.ToString(JacksOrBetterAmt);
             }
             InvokeRepeating("Timer_TakeGlow_Tick", 0.2f, 0.2f);
@@ -865,14 +862,14 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         else
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
                 flushsuit = flushArr[ROW, 0];
                 flushcntxml = flushArr[ROW, 1];
                 suitfeverxml = flushArr[ROW, 0];
