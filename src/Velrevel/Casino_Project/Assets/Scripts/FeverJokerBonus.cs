@@ -949,11 +949,10 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void WhichCardToDisplay(int type_suit, int type_rank, int cardno, bool erase_cardflag)
     {
-        int num = 0;
-        num = type_suit * 13 + type_rank;
+        int cardIndex = type_suit * RANKS + type_rank;
         if (erase_cardflag)
         {
-            imgcard[cardno].sprite = spCardNumber[num];
+            imgcard[cardno].sprite = spCardNumber[cardIndex];
             imgcard[cardno].enabled = true;
         }
     }
@@ -983,11 +982,11 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void SeparateBigSmallData(string dupcard_dll)
     {
-        string s = dupcard_dll.Substring(0, 1);
-        string value = dupcard_dll.Substring(1);
-        suitarray[0] = Convert.ToInt32(s);
-        BigSmallSuit = Convert.ToInt32(s);
-        BigSmallRank = int.Parse(value, NumberStyles.HexNumber);
+        string suitCode = dupcard_dll.Substring(0, 1);
+        string rankCode = dupcard_dll.Substring(1);
+        suitarray[0] = Convert.ToInt32(suitCode);
+        BigSmallSuit = Convert.ToInt32(suitCode);
+        BigSmallRank = int.Parse(rankCode, NumberStyles.HexNumber);
         BigSmallRank -= 2;
         rankarray[0] = BigSmallRank;
     }
@@ -1233,16 +1232,16 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int k = 0; k < 5; k++)
         {
-            string s = Card[k].Substring(0, 1);
-            string value = Card[k].Substring(1);
-            int num = Convert.ToInt32(s);
-            int num2 = int.Parse(value, NumberStyles.HexNumber);
-            num2 -= 2;
-            sort[num, num2] = true;
-            HandSuit[k] = num;
-            HandRank[k] = num2;
-            suitarray[k] = num;
-            rankarray[k] = num2;
+            string suitCode = Card[k].Substring(0, 1);
+            string rankCode = Card[k].Substring(1);
+            int suit = Convert.ToInt32(suitCode);
+            int rank = int.Parse(rankCode, NumberStyles.HexNumber);
+            rank -= 2;
+            sort[suit, rank] = true;
+            HandSuit[k] = suit;
+            HandRank[k] = rank;
+            suitarray[k] = suit;
+            rankarray[k] = rank;
             erase_cardflag = true;
             if (k == 0)
             {
@@ -1770,9 +1769,9 @@ public partial class FeverJokerBonus : MonoBehaviour
         array = (data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry)).Split('|');
         for (int i = 0; i < 5; i++)
         {
-            string[] array = this.array[i].Split('-');
-            Card[i] = array[0];
-            Joker[i] = Convert.ToBoolean(Convert.ToInt32(array[1]));
+            string[] parts = array[i].Split('-');
+            Card[i] = parts[0];
+            Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
         }
         CalculateWinningPayment();
         CalculateWinningPtXml();
@@ -1789,28 +1788,28 @@ public partial class FeverJokerBonus : MonoBehaviour
             FlushFever(flushCnt, CurrentSuit);
         }
         FeverCountForXml();
-        float num = 0f;
+        float delay = 0f;
         if (replace[0])
         {
-            Invoke("Timer_Card1_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card1_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[1])
         {
-            Invoke("Timer_Card2_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card2_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[2])
         {
-            Invoke("Timer_Card3_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card3_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[3])
         {
-            Invoke("Timer_Card4_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card4_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
-        Invoke("Timer_Card5_Tick", 0.2f + num);
+        Invoke("Timer_Card5_Tick", 0.2f + delay);
     }
 
     internal void SetFirstPlaceBetResponce(JSONObject data)
@@ -1824,11 +1823,11 @@ public partial class FeverJokerBonus : MonoBehaviour
         spzm_gamecnt++;
         for (int i = 0; i < 5; i++)
         {
-            string[] array = this.array[i].Split('-');
-            Card[i] = array[0];
-            Joker[i] = Convert.ToBoolean(Convert.ToInt32(array[1]));
+            string[] parts = array[i].Split('-');
+            Card[i] = parts[0];
+            Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
         }
-        if (this.DoubleBonus == 1)
+        if (DoubleBonus == 1)
         {
             logo.enabled = true;
             UpdatePaymentChartDouble();
@@ -2663,16 +2662,16 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int k = 0; k < 5; k++)
         {
-            string s = Card[k].Substring(0, 1);
-            string value = Card[k].Substring(1);
-            int num = Convert.ToInt32(s);
-            int num2 = int.Parse(value, NumberStyles.HexNumber);
-            num2 -= 2;
-            sort[num, num2] = true;
-            HandSuit[k] = num;
-            HandRank[k] = num2;
-            suitarray[k] = num;
-            rankarray[k] = num2;
+            string suitCode = Card[k].Substring(0, 1);
+            string rankCode = Card[k].Substring(1);
+            int suit = Convert.ToInt32(suitCode);
+            int rank = int.Parse(rankCode, NumberStyles.HexNumber);
+            rank -= 2;
+            sort[suit, rank] = true;
+            HandSuit[k] = suit;
+            HandRank[k] = rank;
+            suitarray[k] = suit;
+            rankarray[k] = rank;
         }
     }
 
