@@ -1977,25 +1977,25 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool GameKingPayment()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 2; i < 3; i++)
         {
-            num = 0;
+            count = 0;
             for (int j = 8; j < 13; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 10;
+                int rank = 10;
                 for (int k = 0; k < 5; k++)
                 {
                     cards[k].suit = i;
-                    cards[k].rank = num2;
-                    num2++;
+                    cards[k].rank = rank;
+                    rank++;
                 }
                 return true;
             }
@@ -2007,22 +2007,22 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 8; j <= 12; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 10;
+                int rank = 10;
                 for (int k = 0; k < 5; k++)
                 {
                     cards[k].suit = i;
-                    cards[k].rank = num2;
-                    num2++;
+                    cards[k].rank = rank;
+                    rank++;
                 }
                 return true;
             }
@@ -2032,36 +2032,36 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool StraightFlushPayment()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < 4; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
                         if (sort[i, j + k])
                         {
-                            num++;
+                            count++;
                         }
                     }
-                    if (num == 4)
+                    if (count == 4)
                     {
-                        int num2 = 0;
+                        int cardNo = 0;
                         for (int l = 0; l < 5; l++)
                         {
                             if (sort[i, j + l])
                             {
-                                cards[num2].suit = i;
-                                cards[num2++].rank = j + l + 2;
+                                cards[cardNo].suit = i;
+                                cards[cardNo++].rank = j + l + 2;
                             }
                             else if (sort[i, 12])
                             {
                                 j = 12;
-                                cards[num2].suit = i;
-                                cards[num2++].rank = j + 2;
+                                cards[cardNo].suit = i;
+                                cards[cardNo++].rank = j + 2;
                             }
                         }
                         return true;
@@ -2073,15 +2073,15 @@ public partial class FeverJokerBonus : MonoBehaviour
         {
             for (int j = 0; j < 9; j++)
             {
-                num = 0;
+                count = 0;
                 for (int k = 0; k < 5; k++)
                 {
                     if (sort[i, j + k])
                     {
-                        num++;
+                        count++;
                     }
                 }
-                if (num == 5)
+                if (count == 5)
                 {
                     for (int l = 0; l < 5; l++)
                     {
@@ -2099,23 +2099,23 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         for (int i = 0; i < 13; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
-                int num2 = 0;
+                int cardNo = 0;
                 for (int k = 0; k < 4; k++)
                 {
                     if (sort[k, i])
                     {
-                        cards[num2].suit = k;
-                        cards[num2++].rank = i + 2;
+                        cards[cardNo].suit = k;
+                        cards[cardNo++].rank = i + 2;
                     }
                 }
                 return true;
@@ -2126,36 +2126,36 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FullHousePayment()
     {
-        int not_tariff = 0;
-        int num = 0;
-        int num2 = 0;
-        cardData[] array = new cardData[5];
+        int threes = 0;
+        int pairs = 0;
+        int cardNo = 0;
+        cardData[] hand = new cardData[5];
         for (int i = 0; i < 13; i++)
         {
-            int num3 = 0;
+            int count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    num3++;
-                    array[num2].suit = j;
-                    array[num2].rank = i + 2;
-                    num2++;
+                    count++;
+                    hand[cardNo].suit = j;
+                    hand[cardNo].rank = i + 2;
+                    cardNo++;
                 }
             }
-            if (num3 == 3)
+            if (count == 3)
             {
-                not_tariff++;
+                threes++;
             }
-            if (num3 == 2)
+            if (count == 2)
             {
-                num++;
+                pairs++;
             }
-            if (not_tariff == 1 && num == 1)
+            if (threes == 1 && pairs == 1)
             {
                 for (int k = 0; k < 5; k++)
                 {
-                    cards[k] = array[k];
+                    cards[k] = hand[k];
                 }
                 return true;
             }
@@ -2167,23 +2167,23 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 0; j < 13; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 0;
+                int cardNo = 0;
                 for (int k = 0; k < 13; k++)
                 {
                     if (sort[i, k])
                     {
-                        cards[num2].suit = i;
-                        cards[num2++].rank = k + 2;
+                        cards[cardNo].suit = i;
+                        cards[cardNo++].rank = k + 2;
                     }
                 }
                 CurrentSuit = i;
@@ -2195,42 +2195,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool StraightPayment()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
+        cardData[] hand = new cardData[5];
+        int count = 0;
         for (int i = 0; i < 4; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
                         for (int l = 0; l < 4; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 4)
+                    if (count != 4)
                     {
                         continue;
                     }
                     for (int m = 0; m < 4; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 4;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[4].suit = i;
+                        cards[4].rank = j + 2;
                     }
                     return true;
                 }
@@ -2238,25 +2237,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
                 for (int l = 0; l < 4; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
                 for (int n = 0; n < 5; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2268,25 +2267,24 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         for (int i = 0; i < 13; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 3)
+            if (count == 3)
             {
-                int num2;
-                int num3 = 0;
-                for (num2 = 0; num2 < 4; num2++)
+                int cardNo = 0;
+                for (int suit = 0; suit < 4; suit++)
                 {
-                    if (sort[num2, i])
+                    if (sort[suit, i])
                     {
-                        cards[num3].suit = num2;
-                        cards[num3].rank = i + 2;
-                        num3++;
+                        cards[cardNo].suit = suit;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2297,39 +2295,39 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool TwoPairPayment()
     {
-        int not_tariff = 0;
-        int num = 0;
-        cardData[] array = new cardData[5];
+        int cardNo = 0;
+        int pairs = 0;
+        cardData[] hand = new cardData[5];
         for (int i = 0; i < 13; i++)
         {
-            int num2 = 0;
+            int count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 2)
+            if (count == 2)
             {
                 for (int j = 0; j < 4; j++)
                 {
                     if (sort[j, i])
                     {
-                        array[not_tariff].suit = j;
-                        array[not_tariff].rank = i + 2;
-                        not_tariff++;
+                        hand[cardNo].suit = j;
+                        hand[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
-                num++;
+                pairs++;
             }
-            if (num != 2)
+            if (pairs != 2)
             {
                 continue;
             }
             for (int j = 0; j < 4; j++)
             {
-                cards[j] = array[j];
+                cards[j] = hand[j];
             }
             return true;
         }
@@ -2338,27 +2336,27 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool JacksBetterPayment()
     {
-        int not_tariff = 0;
-        int num = 0;
+        int count = 0;
+        int cardNo = 0;
         for (int i = 9; i < 13; i++)
         {
-            not_tariff = 0;
+            count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    not_tariff++;
+                    count++;
                 }
             }
-            if (not_tariff == 2)
+            if (count == 2)
             {
                 for (int k = 0; k < 4; k++)
                 {
                     if (sort[k, i])
                     {
-                        cards[num].suit = k;
-                        cards[num].rank = i + 2;
-                        num++;
+                        cards[cardNo].suit = k;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
