@@ -2369,24 +2369,24 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 8; j <= 12; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
-                int num2 = 0;
+                int cardNo = 0;
                 for (int k = 8; k < 13; k++)
                 {
                     if (sort[i, k])
                     {
-                        cards[num2].suit = i;
-                        cards[num2].rank = k + 2;
-                        num2++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = k + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2397,26 +2397,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToFlush()
     {
-        int num = 0;
+        int cardNo = 0;
         for (int i = 0; i < 4; i++)
         {
-            int num2 = 0;
+            int count = 0;
             for (int j = 0; j < 13; j++)
             {
                 if (sort[i, j])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 4)
+            if (count == 4)
             {
                 for (int j = 0; j < 13; j++)
                 {
                     if (sort[i, j])
                     {
-                        cards[num].suit = i;
-                        cards[num].rank = j + 2;
-                        num++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = j + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2427,42 +2427,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToStraight()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
+        cardData[] hand = new cardData[5];
+        int count = 0;
         for (int i = 0; i < 4; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
                         for (int l = 0; l < 4; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 3)
+                    if (count != 3)
                     {
                         continue;
                     }
                     for (int m = 0; m < 3; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 3;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[3].suit = i;
+                        cards[3].rank = j + 2;
                     }
                     return true;
                 }
@@ -2470,25 +2469,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
                 for (int l = 0; l < 4; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
                 for (int n = 0; n < 4; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2498,42 +2497,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isThreeStraight()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
+        cardData[] hand = new cardData[5];
+        int count = 0;
         for (int i = 0; i < 4; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
                         for (int l = 0; l < 4; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 2)
+                    if (count != 2)
                     {
                         continue;
                     }
                     for (int m = 0; m < 2; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 2;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[2].suit = i;
+                        cards[2].rank = j + 2;
                     }
                     return true;
                 }
@@ -2541,25 +2539,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
                 for (int l = 0; l < 4; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 3)
+            if (count == 3)
             {
                 for (int n = 0; n < 3; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2569,26 +2567,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isThreeToFlush()
     {
-        int num = 0;
+        int cardNo = 0;
         for (int i = 0; i < 4; i++)
         {
-            int num2 = 0;
+            int count = 0;
             for (int j = 0; j < 13; j++)
             {
                 if (sort[i, j])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 3)
+            if (count == 3)
             {
                 for (int j = 0; j < 13; j++)
                 {
                     if (sort[i, j])
                     {
-                        cards[num].suit = i;
-                        cards[num].rank = j + 2;
-                        num++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = j + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2599,26 +2597,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isPair()
     {
-        int num = 0;
+        int cardNo = 0;
         for (int i = 0; i < 13; i++)
         {
-            int num2 = 0;
+            int count = 0;
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 2)
+            if (count == 2)
             {
                 for (int j = 0; j < 4; j++)
                 {
                     if (sort[j, i])
                     {
-                        cards[num].suit = j;
-                        cards[num].rank = i + 2;
-                        num++;
+                        cards[cardNo].suit = j;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2629,20 +2627,20 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool anyHighCards()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 9; i < 13; i++)
         {
             for (int j = 0; j < 4; j++)
             {
                 if (sort[j, i])
                 {
-                    cards[num].suit = j;
-                    cards[num].rank = i + 2;
-                    num++;
+                    cards[count].suit = j;
+                    cards[count].rank = i + 2;
+                    count++;
                 }
             }
         }
-        if (num != 0)
+        if (count != 0)
         {
             return true;
         }
