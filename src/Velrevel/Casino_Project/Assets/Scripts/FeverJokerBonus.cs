@@ -410,8 +410,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void InputWorkHandle()
     {
-        string text = hit.transform.name;
-        switch (text)
+        switch (hit.transform.name)
         {
             case "BetButton":
                 UpdateBetButton();
@@ -1368,12 +1367,12 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void FlushFever(int FlushCount, int FEVERSUIT)
     {
-        int num = 0;
-        flushArr[FlushCount, num] = FEVERSUIT;
-        num++;
-        flushArr[FlushCount, num] = 7;
-        num++;
-        flushArr[FlushCount, num] = betamt;
+        int column = 0;
+        flushArr[FlushCount, column] = FEVERSUIT;
+        column++;
+        flushArr[FlushCount, column] = FEVER;
+        column++;
+        flushArr[FlushCount, column] = betamt;
     }
 
     private void LastStatusFeverImageDisplay(int suit, int feverGamecount)
@@ -2745,8 +2744,8 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CalculateWinningPayment()
     {
-        int num;
-        switch (num = BlinkPayment())
+        int paymentNo;
+        switch (paymentNo = BlinkPayment())
         {
             case 1:
                 CalculateGameKingFlag = true;
@@ -2783,7 +2782,7 @@ public partial class FeverJokerBonus : MonoBehaviour
                 CalculateJacksOrBetterFlag = true;
                 break;
         }
-        payment = num;
+        payment = paymentNo;
         pno_firstdeal = payment;
     }
 
@@ -3545,48 +3544,48 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool AutoTakeFunction()
     {
-        int num = 0;
+        int winAmount = 0;
         if (CalculateGameKingFlag)
         {
-            num = GameKingAmt;
+            winAmount = GameKingAmt;
         }
         if (CalculateRoyalFlushFlag)
         {
-            num = RoyalFlushAmt;
+            winAmount = RoyalFlushAmt;
         }
         if (CalculateStraightFlushFlag)
         {
-            num = StrFlushAmt;
+            winAmount = StrFlushAmt;
         }
         if (CalculateFourOfAKindFlag)
         {
-            num = FourofakindAmt;
+            winAmount = FourofakindAmt;
         }
         if (CalculateFullHouseFlag)
         {
-            num = FullHouseAmt;
+            winAmount = FullHouseAmt;
         }
         if (CalculateFlushFlag)
         {
-            num = FlushAmt;
+            winAmount = FlushAmt;
         }
         if (CalculateStraightFlag)
         {
-            num = StraightAmt;
+            winAmount = StraightAmt;
         }
         if (CalculateThreeOfAKindFlag)
         {
-            num = ThreeofkindAmt;
+            winAmount = ThreeofkindAmt;
         }
         if (CalculateTwoPairFlag)
         {
-            num = TwopairAmt;
+            winAmount = TwopairAmt;
         }
         if (CalculateJacksOrBetterFlag)
         {
-            num = JacksOrBetterAmt;
+            winAmount = JacksOrBetterAmt;
         }
-        if (num >= 100000)
+        if (winAmount >= AUTO_TAKE_LIMIT)
         {
             return true;
         }
@@ -4276,13 +4275,13 @@ public partial class FeverJokerBonus : MonoBehaviour
             replace[i] = true;
             for (int j = 0; j < 5; j++)
             {
-                int num = HandSuit[i];
-                if (HandRank[i] + 2 == cards[j].rank && num == cards[j].suit)
+                int suit = HandSuit[i];
+                if (HandRank[i] + 2 == cards[j].rank && suit == cards[j].suit)
                 {
                     replace[i] = false;
                     break;
                 }
-                if (FeverFlush && num == flushArr[ROW, 0])
+                if (FeverFlush && suit == flushArr[ROW, 0])
                 {
                     replace[i] = false;
                     break;
