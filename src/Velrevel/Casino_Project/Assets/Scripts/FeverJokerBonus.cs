@@ -1846,42 +1846,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CreateFirstBetData()
     {
-        JSONObject aJSONObject = new JSONObject();
-        JSONObject jsonobject3 = new JSONObject();
+        JSONObject request = new JSONObject();
+        JSONObject data = new JSONObject();
         JSONObject fieldJObject = new JSONObject();
         fieldJObject.AddField("0", betamt.ToString());
         if (fieldJObject.ToString() != "null")
         {
-            aJSONObject.AddField("en", "FEVER_J_BONUS_FIRST_BET");
-            aJSONObject.AddField("_id", GS.Inst._userData.Id);
-            jsonobject3.AddField("card_details", fieldJObject);
-            aJSONObject.AddField("data", jsonobject3);
-            aJSONObject.AddField("AC", false);
-            SocketHandler.Inst.SendData(aJSONObject);
+            request.AddField("en", "FEVER_J_BONUS_FIRST_BET");
+            request.AddField("_id", GS.Inst._userData.Id);
+            data.AddField("card_details", fieldJObject);
+            request.AddField("data", data);
+            request.AddField("AC", false);
+            SocketHandler.Inst.SendData(request);
         }
     }
 
     private void CreateBetData()
     {
-        JSONObject aJSONObject = new JSONObject();
-        JSONObject jsonobject3 = new JSONObject();
+        JSONObject request = new JSONObject();
+        JSONObject data = new JSONObject();
         JSONObject fieldJObject = new JSONObject();
-        int num = 0;
-        bool[] array = replace;
-        foreach (bool value in array)
+        int cardNo = 0;
+        foreach (bool value in replace)
         {
-            fieldJObject.AddField(num.ToString(), value);
-            num++;
+            fieldJObject.AddField(cardNo.ToString(), value);
+            cardNo++;
         }
         if (fieldJObject.ToString() != "null")
         {
-            aJSONObject.AddField("en", "FEVER_J_BONUS_PLACE_BET");
-            aJSONObject.AddField("_id", GS.Inst._userData.Id);
-            jsonobject3.AddField("cards", fieldJObject);
-            jsonobject3.AddField("ticket_id", lastTicketId);
-            aJSONObject.AddField("data", jsonobject3);
-            aJSONObject.AddField("AC", false);
-            SocketHandler.Inst.SendData(aJSONObject);
+            request.AddField("en", "FEVER_J_BONUS_PLACE_BET");
+            request.AddField("_id", GS.Inst._userData.Id);
+            data.AddField("cards", fieldJObject);
+            data.AddField("ticket_id", lastTicketId);
+            request.AddField("data", data);
+            request.AddField("AC", false);
+            SocketHandler.Inst.SendData(request);
         }
     }
 
