@@ -181,7 +181,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     private int CurrentSuit = -1;
     private int completeFlush = -1;
     private bool FeverFlush;
-    private FeverJokerBonus.cardData[] cards = new FeverJokerBonus.cardData[5];
+    private cardData[] cards = new cardData[5];
     private int[] originalpmt_amt = new int[10];
     private int[] suitarray = new int[5];
     private int[] rankarray = new int[5];
@@ -308,7 +308,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Awake()
     {
-        FeverJokerBonus.Instance = this;
+        Instance = this;
         Camera.main.aspect = 1.42222225f;
     }
 
@@ -1584,7 +1584,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void UpdateBetButton()
     {
-        if (!betflag || GS.Inst._userData.TotalChips <= 0.9999999 || betamt > 1999)
+        if (!betflag || GS.Inst._userData.TotalChips <= Min_balance || betamt > Max_bet)
         {
             return;
         }
@@ -1685,7 +1685,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Timer_Bet_Tick()
     {
-        if (betflag && GS.Inst._userData.TotalChips > 0.9999999 && betamt <= 1999)
+        if (betflag && GS.Inst._userData.TotalChips > Min_balance && betamt <= Max_bet)
         {
             GS.Inst._userData.TotalChips -= 1;
             betamt++;
@@ -2671,7 +2671,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void UpdateMemberType()
     {
-        if (spzm_gamecnt >= (long)db_delay)
+        if (spzm_gamecnt >= db_delay)
         {
             if (mem_type == "S")
             {
@@ -4361,7 +4361,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Timer_BetFever_Tick()
     {
-        if (betflag && GS.Inst._userData.TotalChips > 0.9999999 && betamt <= 1999 && betamt != flushArr[ROW, 2])
+        if (betflag && GS.Inst._userData.TotalChips > Min_balance && betamt <= Max_bet && betamt != flushArr[ROW, 2])
         {
             GS.Inst._userData.TotalChips -= 1;
             betamt++;
