@@ -2787,13 +2787,13 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void DisplayCloseCardForDraw()
     {
-        bool enabled = false;
+        bool showCard = false;
         if (replace[0])
         {
             imgcard[0].sprite = spClosedCard;
             card1.enabled = true;
             img_joker1.enabled = false;
-            WhichCardToDisplay(suitarray[0], rankarray[0], 0, enabled);
+            WhichCardToDisplay(suitarray[0], rankarray[0], 0, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[0] = 0;
@@ -2811,7 +2811,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[1].sprite = spClosedCard;
             card2.enabled = true;
             img_joker2.enabled = false;
-            WhichCardToDisplay(suitarray[1], rankarray[1], 1, enabled);
+            WhichCardToDisplay(suitarray[1], rankarray[1], 1, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[1] = 0;
@@ -2829,7 +2829,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[2].sprite = spClosedCard;
             card3.enabled = true;
             img_joker3.enabled = false;
-            WhichCardToDisplay(suitarray[2], rankarray[2], 2, enabled);
+            WhichCardToDisplay(suitarray[2], rankarray[2], 2, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[2] = 0;
@@ -2847,7 +2847,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[3].sprite = spClosedCard;
             card4.enabled = true;
             img_joker4.enabled = false;
-            WhichCardToDisplay(suitarray[3], rankarray[3], 3, enabled);
+            WhichCardToDisplay(suitarray[3], rankarray[3], 3, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[3] = 0;
@@ -2865,7 +2865,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[4].sprite = spClosedCard;
             card5.enabled = true;
             img_joker5.enabled = false;
-            WhichCardToDisplay(suitarray[4], rankarray[4], 4, enabled);
+            WhichCardToDisplay(suitarray[4], rankarray[4], 4, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[4] = 0;
