@@ -168,7 +168,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private int[] HandSuit = new int[5];
     private int[] HandRank = new int[5];
-    private bool[,] sort = new bool[4, 13];
+    private bool[,] sort = new bool[SUITS, RANKS];
     private bool g_bBetStart;
     private const int SUITS = 4;
     private const int RANKS = 13;
@@ -1222,9 +1222,9 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void LastStatusSortCard()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 sort[i, j] = false;
             }
@@ -1979,7 +1979,7 @@ public partial class FeverJokerBonus : MonoBehaviour
         for (int i = 2; i < 3; i++)
         {
             count = 0;
-            for (int j = 8; j < 13; j++)
+            for (int j = 8; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
@@ -2003,7 +2003,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool RoyalFlushPayment()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             int count = 0;
             for (int j = 8; j <= 12; j++)
@@ -2031,7 +2031,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     private bool StraightFlushPayment()
     {
         int count = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
@@ -2067,7 +2067,7 @@ public partial class FeverJokerBonus : MonoBehaviour
                 }
             }
         }
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             for (int j = 0; j < 9; j++)
             {
@@ -2095,10 +2095,10 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FourofKindPayment()
     {
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2108,7 +2108,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             if (count == 4)
             {
                 int cardNo = 0;
-                for (int k = 0; k < 4; k++)
+                for (int k = 0; k < SUITS; k++)
                 {
                     if (sort[k, i])
                     {
@@ -2128,10 +2128,10 @@ public partial class FeverJokerBonus : MonoBehaviour
         int pairs = 0;
         int cardNo = 0;
         cardData[] hand = new cardData[5];
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2163,10 +2163,10 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FlushPayment()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
@@ -2176,7 +2176,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             if (count == 5)
             {
                 int cardNo = 0;
-                for (int k = 0; k < 13; k++)
+                for (int k = 0; k < RANKS; k++)
                 {
                     if (sort[i, k])
                     {
@@ -2195,7 +2195,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         cardData[] hand = new cardData[5];
         int count = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
@@ -2204,7 +2204,7 @@ public partial class FeverJokerBonus : MonoBehaviour
                     count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
@@ -2238,7 +2238,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
@@ -2263,10 +2263,10 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool ThreeofKindPayment()
     {
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2296,10 +2296,10 @@ public partial class FeverJokerBonus : MonoBehaviour
         int cardNo = 0;
         int pairs = 0;
         cardData[] hand = new cardData[5];
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2308,7 +2308,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             }
             if (count == 2)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < SUITS; j++)
                 {
                     if (sort[j, i])
                     {
@@ -2336,10 +2336,10 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         int count = 0;
         int cardNo = 0;
-        for (int i = 9; i < 13; i++)
+        for (int i = 9; i < RANKS; i++)
         {
             count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2348,7 +2348,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             }
             if (count == 2)
             {
-                for (int k = 0; k < 4; k++)
+                for (int k = 0; k < SUITS; k++)
                 {
                     if (sort[k, i])
                     {
@@ -2365,7 +2365,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToRoyal()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             int count = 0;
             for (int j = 8; j <= 12; j++)
@@ -2378,7 +2378,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             if (count == 4)
             {
                 int cardNo = 0;
-                for (int k = 8; k < 13; k++)
+                for (int k = 8; k < RANKS; k++)
                 {
                     if (sort[i, k])
                     {
@@ -2396,10 +2396,10 @@ public partial class FeverJokerBonus : MonoBehaviour
     private bool isFourToFlush()
     {
         int cardNo = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
@@ -2408,7 +2408,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             }
             if (count == 4)
             {
-                for (int j = 0; j < 13; j++)
+                for (int j = 0; j < RANKS; j++)
                 {
                     if (sort[i, j])
                     {
@@ -2427,7 +2427,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         cardData[] hand = new cardData[5];
         int count = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
@@ -2436,7 +2436,7 @@ public partial class FeverJokerBonus : MonoBehaviour
                     count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
@@ -2470,7 +2470,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
@@ -2497,7 +2497,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     {
         cardData[] hand = new cardData[5];
         int count = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
@@ -2506,7 +2506,7 @@ public partial class FeverJokerBonus : MonoBehaviour
                     count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
@@ -2540,7 +2540,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
@@ -2566,10 +2566,10 @@ public partial class FeverJokerBonus : MonoBehaviour
     private bool isThreeToFlush()
     {
         int cardNo = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
@@ -2578,7 +2578,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             }
             if (count == 3)
             {
-                for (int j = 0; j < 13; j++)
+                for (int j = 0; j < RANKS; j++)
                 {
                     if (sort[i, j])
                     {
@@ -2596,10 +2596,10 @@ public partial class FeverJokerBonus : MonoBehaviour
     private bool isPair()
     {
         int cardNo = 0;
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
             int count = 0;
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2608,7 +2608,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             }
             if (count == 2)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < SUITS; j++)
                 {
                     if (sort[j, i])
                     {
@@ -2626,9 +2626,9 @@ public partial class FeverJokerBonus : MonoBehaviour
     private bool anyHighCards()
     {
         int count = 0;
-        for (int i = 9; i < 13; i++)
+        for (int i = 9; i < RANKS; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
@@ -2647,9 +2647,9 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void SortCard()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 sort[i, j] = false;
             }
