@@ -168,7 +168,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private int[] HandSuit = new int[5];
     private int[] HandRank = new int[5];
-    private bool[,] sort = new bool[4, 13];
+    private bool[,] sort = new bool[SUITS, RANKS];
     private bool g_bBetStart;
     private const int SUITS = 4;
     private const int RANKS = 13;
@@ -181,7 +181,7 @@ public partial class FeverJokerBonus : MonoBehaviour
     private int CurrentSuit = -1;
     private int completeFlush = -1;
     private bool FeverFlush;
-    private FeverJokerBonus.cardData[] cards = new FeverJokerBonus.cardData[5];
+    private cardData[] cards = new cardData[5];
     private int[] originalpmt_amt = new int[10];
     private int[] suitarray = new int[5];
     private int[] rankarray = new int[5];
@@ -308,7 +308,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Awake()
     {
-        FeverJokerBonus.Instance = this;
+        Instance = this;
         Camera.main.aspect = 1.42222225f;
     }
 
@@ -410,8 +410,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void InputWorkHandle()
     {
-        string text = hit.transform.name;
-        switch (text)
+        switch (hit.transform.name)
         {
             case "BetButton":
                 UpdateBetButton();
@@ -574,41 +573,39 @@ public partial class FeverJokerBonus : MonoBehaviour
         Debug.Log(data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         lastTicketId = data.GetField("ticket_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Debug.Log(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int a = pno_firstdeal = Convert.ToInt32(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry)) + 1;
+        int paymentNo = pno_firstdeal = Convert.ToInt32(data.GetField("winIndex").ToString().Trim(Casino_Config.Inst.trim_char_arry)) + 1;
         Debug.Log(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-        int b = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        int winAmount = Convert.ToInt32(data.GetField("winAmount").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
-        bool c = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        bool isDup = bool.Parse(data.GetField("isdup").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Debug.Log(bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry)));
-        bool e = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
+        bool isContinue = bool.Parse(data.GetField("iscontinue").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         string sg_suittemp_local_xml = data.GetField("feverSuit").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         string sg_flushcounttemp_local_xml = data.GetField("feverCount").ToString().Trim(Casino_Config.Inst.trim_char_arry);
-        int num = Convert.ToInt32(sg_suittemp_local_xml);
-        int num2 = Convert.ToInt32(sg_flushcounttemp_local_xml);
-        if (!c && e)
+        int feverSuit = Convert.ToInt32(sg_suittemp_local_xml);
+        int feverCount = Convert.ToInt32(sg_flushcounttemp_local_xml);
+        if (!isDup && isContinue)
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
                 flushsuit = flushArr[ROW, 0];
                 LastStatusFeverImageDisplay(flushArr[ROW, 0], flushArr[ROW, 1]);
                 flushArr[ROW, 1]--;
             }
             Debug.Log(data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-            string[] array = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            string[] entries = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
             for (int i = 0; i < 5; i++)
             {
-                string[] array2 = array[i].Split('-');
-                Card[i] = array2[0];
-                int num3 = Convert.ToInt32(array2[1]);
-                replace[i] = Convert.ToBoolean(num3);
-                int num4 = Convert.ToInt32(array2[2]);
-                Joker[i] = Convert.ToBoolean(num4);
+                string[] parts = entries[i].Split('-');
+                Card[i] = parts[0];
+                replace[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
+                Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[2]));
             }
             LastStatusSortCard();
             LastStatusRedraPaymentChart();
@@ -622,59 +619,58 @@ public partial class FeverJokerBonus : MonoBehaviour
             InvokeRepeating("Timer_HeldGlow_Tick", 0.2f, 0.2f);
             InvokeRepeating("Timer_CancelGlow_Tick", 0.2f, 0.2f);
             InvokeRepeating("Timer_DealGlow_Tick", 0.2f, 0.2f);
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
             }
             deal_button_enable = true;
             setGameMsgTxt("strMsg005");
         }
-        else if (b > 0 && !c && !e)
+        else if (winAmount > 0 && !isDup && !isContinue)
         {
             Debug.Log(data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry));
-            string[] array3 = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
+            string[] entries = data.GetField("updatewinnumber").ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|');
             for (int j = 0; j < 5; j++)
             {
-                string[] array4 = array3[j].Split('-');
-                Card[j] = array4[0];
-                int num5 = Convert.ToInt32(array4[2]);
-                Joker[j] = Convert.ToBoolean(num5);
+                string[] parts = entries[j].Split('-');
+                Card[j] = parts[0];
+                Joker[j] = Convert.ToBoolean(Convert.ToInt32(parts[2]));
             }
             LastStatusSortCard();
             LastStatusRedraPaymentChart();
@@ -686,52 +682,52 @@ public partial class FeverJokerBonus : MonoBehaviour
             CancelInvoke("Timer_BetGlow_Tick");
             bet_buttonglow = false;
             btn_bet.enabled = false;
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
                 CalculateGameKingFlag = true;
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
                 CalculateRoyalFlushFlag = true;
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlushFlag = true;
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
                 CalculateFourOfAKindFlag = true;
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFullHouseFlag = true;
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFlushFlag = true;
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlag = true;
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
                 CalculateThreeOfAKindFlag = true;
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
                 CalculateTwoPairFlag = true;
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
                 CalculateJacksOrBetterFlag = true;
@@ -742,17 +738,17 @@ public partial class FeverJokerBonus : MonoBehaviour
             dupflag = true;
             setGameMsgTxt("strMsg006");
         }
-        else if (b > 0 && c && !e)
+        else if (winAmount > 0 && isDup && !isContinue)
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
-                if (a != 6)
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
+                if (paymentNo != 6)
                 {
                     LastStatusFeverImageDisplay(flushArr[ROW, 0], flushArr[ROW, 1] + 1);
                 }
@@ -777,84 +773,84 @@ public partial class FeverJokerBonus : MonoBehaviour
             CancelInvoke("Timer_BetGlow_Tick");
             bet_buttonglow = false;
             btn_bet.enabled = false;
-            if (a == 1)
+            if (paymentNo == 1)
             {
                 InvokeRepeating("Timer_GKBLINK_Tick", 0.2f, 0.2f);
                 CalculateGameKingFlag = true;
-                GameKingAmt = b;
-                winning_point_xml = b;
+                GameKingAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_gk.text = Convert.ToString(GameKingAmt);
             }
-            if (a == 2)
+            if (paymentNo == 2)
             {
                 InvokeRepeating("Timer_RFBLINK_Tick", 0.2f, 0.2f);
                 CalculateRoyalFlushFlag = true;
-                RoyalFlushAmt = b;
-                winning_point_xml = b;
+                RoyalFlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_rf.text = Convert.ToString(RoyalFlushAmt);
             }
-            if (a == 3)
+            if (paymentNo == 3)
             {
                 InvokeRepeating("Timer_STRFLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlushFlag = true;
-                StrFlushAmt = b;
-                winning_point_xml = b;
+                StrFlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_sf.text = Convert.ToString(StrFlushAmt);
             }
-            if (a == 4)
+            if (paymentNo == 4)
             {
                 InvokeRepeating("Timer_FKBLINK_Tick", 0.2f, 0.2f);
                 CalculateFourOfAKindFlag = true;
-                FourofakindAmt = b;
-                winning_point_xml = b;
+                FourofakindAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_4ok.text = Convert.ToString(FourofakindAmt);
             }
-            if (a == 5)
+            if (paymentNo == 5)
             {
                 InvokeRepeating("Timer_FHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFullHouseFlag = true;
-                FullHouseAmt = b;
-                winning_point_xml = b;
+                FullHouseAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_fh.text = Convert.ToString(FullHouseAmt);
             }
-            if (a == 6)
+            if (paymentNo == 6)
             {
                 InvokeRepeating("Timer_FLUSHBLINK_Tick", 0.2f, 0.2f);
                 CalculateFlushFlag = true;
-                FlushAmt = b;
-                winning_point_xml = b;
+                FlushAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_fl.text = Convert.ToString(FlushAmt);
             }
-            if (a == 7)
+            if (paymentNo == 7)
             {
                 InvokeRepeating("Timer_STRBLINK_Tick", 0.2f, 0.2f);
                 CalculateStraightFlag = true;
-                StraightAmt = b;
-                winning_point_xml = b;
+                StraightAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_st.text = Convert.ToString(StraightAmt);
             }
-            if (a == 8)
+            if (paymentNo == 8)
             {
                 InvokeRepeating("Timer_TKBLINK_Tick", 0.2f, 0.2f);
                 CalculateThreeOfAKindFlag = true;
-                ThreeofkindAmt = b;
-                winning_point_xml = b;
+                ThreeofkindAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_3ok.text = Convert.ToString(ThreeofkindAmt);
             }
-            if (a == 9)
+            if (paymentNo == 9)
             {
                 InvokeRepeating("Timer_TPBLINK_Tick", 0.2f, 0.2f);
                 CalculateTwoPairFlag = true;
-                TwopairAmt = b;
-                winning_point_xml = b;
+                TwopairAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_2p.text = Convert.ToString(TwopairAmt);
             }
-            if (a == 10)
+            if (paymentNo == 10)
             {
                 InvokeRepeating("Timer_JBBLINK_Tick", 0.2f, 0.2f);
                 CalculateJacksOrBetterFlag = true;
-                JacksOrBetterAmt = b;
-                winning_point_xml = b;
+                JacksOrBetterAmt = winAmount;
+                winning_point_xml = winAmount;
                 txt_jb.text = Convert.ToString(JacksOrBetterAmt);
             }
             InvokeRepeating("Timer_TakeGlow_Tick", 0.2f, 0.2f);
@@ -865,14 +861,14 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         else
         {
-            if (num2 > 0 && num >= 0 && num <= 3)
+            if (feverCount > 0 && feverSuit >= 0 && feverSuit <= 3)
             {
                 FeverFlush = true;
                 flushCnt++;
                 ROW = flushCnt;
-                FlushFever(flushCnt, num);
-                flushArr[ROW, 0] = num;
-                flushArr[ROW, 1] = num2;
+                FlushFever(flushCnt, feverSuit);
+                flushArr[ROW, 0] = feverSuit;
+                flushArr[ROW, 1] = feverCount;
                 flushsuit = flushArr[ROW, 0];
                 flushcntxml = flushArr[ROW, 1];
                 suitfeverxml = flushArr[ROW, 0];
@@ -952,11 +948,10 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void WhichCardToDisplay(int type_suit, int type_rank, int cardno, bool erase_cardflag)
     {
-        int num = 0;
-        num = type_suit * 13 + type_rank;
+        int cardIndex = type_suit * RANKS + type_rank;
         if (erase_cardflag)
         {
-            imgcard[cardno].sprite = spCardNumber[num];
+            imgcard[cardno].sprite = spCardNumber[cardIndex];
             imgcard[cardno].enabled = true;
         }
     }
@@ -986,11 +981,11 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void SeparateBigSmallData(string dupcard_dll)
     {
-        string s = dupcard_dll.Substring(0, 1);
-        string value = dupcard_dll.Substring(1);
-        suitarray[0] = Convert.ToInt32(s);
-        BigSmallSuit = Convert.ToInt32(s);
-        BigSmallRank = int.Parse(value, NumberStyles.HexNumber);
+        string suitCode = dupcard_dll.Substring(0, 1);
+        string rankCode = dupcard_dll.Substring(1);
+        suitarray[0] = Convert.ToInt32(suitCode);
+        BigSmallSuit = Convert.ToInt32(suitCode);
+        BigSmallRank = int.Parse(rankCode, NumberStyles.HexNumber);
         BigSmallRank -= 2;
         rankarray[0] = BigSmallRank;
     }
@@ -1227,25 +1222,25 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void LastStatusSortCard()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 sort[i, j] = false;
             }
         }
         for (int k = 0; k < 5; k++)
         {
-            string s = Card[k].Substring(0, 1);
-            string value = Card[k].Substring(1);
-            int num = Convert.ToInt32(s);
-            int num2 = int.Parse(value, NumberStyles.HexNumber);
-            num2 -= 2;
-            sort[num, num2] = true;
-            HandSuit[k] = num;
-            HandRank[k] = num2;
-            suitarray[k] = num;
-            rankarray[k] = num2;
+            string suitCode = Card[k].Substring(0, 1);
+            string rankCode = Card[k].Substring(1);
+            int suit = Convert.ToInt32(suitCode);
+            int rank = int.Parse(rankCode, NumberStyles.HexNumber);
+            rank -= 2;
+            sort[suit, rank] = true;
+            HandSuit[k] = suit;
+            HandRank[k] = rank;
+            suitarray[k] = suit;
+            rankarray[k] = rank;
             erase_cardflag = true;
             if (k == 0)
             {
@@ -1372,12 +1367,12 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void FlushFever(int FlushCount, int FEVERSUIT)
     {
-        int num = 0;
-        flushArr[FlushCount, num] = FEVERSUIT;
-        num++;
-        flushArr[FlushCount, num] = 7;
-        num++;
-        flushArr[FlushCount, num] = betamt;
+        int column = 0;
+        flushArr[FlushCount, column] = FEVERSUIT;
+        column++;
+        flushArr[FlushCount, column] = FEVER;
+        column++;
+        flushArr[FlushCount, column] = betamt;
     }
 
     private void LastStatusFeverImageDisplay(int suit, int feverGamecount)
@@ -1589,7 +1584,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void UpdateBetButton()
     {
-        if (!betflag || GS.Inst._userData.TotalChips <= 0.9999999 || betamt > 1999)
+        if (!betflag || GS.Inst._userData.TotalChips <= Min_balance || betamt > Max_bet)
         {
             return;
         }
@@ -1690,7 +1685,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Timer_Bet_Tick()
     {
-        if (betflag && GS.Inst._userData.TotalChips > 0.9999999 && betamt <= 1999)
+        if (betflag && GS.Inst._userData.TotalChips > Min_balance && betamt <= Max_bet)
         {
             GS.Inst._userData.TotalChips -= 1;
             betamt++;
@@ -1773,9 +1768,9 @@ public partial class FeverJokerBonus : MonoBehaviour
         array = (data.GetField("winNumber1").ToString().Trim(Casino_Config.Inst.trim_char_arry)).Split('|');
         for (int i = 0; i < 5; i++)
         {
-            string[] array = this.array[i].Split('-');
-            Card[i] = array[0];
-            Joker[i] = Convert.ToBoolean(Convert.ToInt32(array[1]));
+            string[] parts = array[i].Split('-');
+            Card[i] = parts[0];
+            Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
         }
         CalculateWinningPayment();
         CalculateWinningPtXml();
@@ -1792,28 +1787,28 @@ public partial class FeverJokerBonus : MonoBehaviour
             FlushFever(flushCnt, CurrentSuit);
         }
         FeverCountForXml();
-        float num = 0f;
+        float delay = 0f;
         if (replace[0])
         {
-            Invoke("Timer_Card1_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card1_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[1])
         {
-            Invoke("Timer_Card2_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card2_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[2])
         {
-            Invoke("Timer_Card3_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card3_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
         if (replace[3])
         {
-            Invoke("Timer_Card4_Tick", 0.2f + num);
-            num = 0.2f + num;
+            Invoke("Timer_Card4_Tick", 0.2f + delay);
+            delay = 0.2f + delay;
         }
-        Invoke("Timer_Card5_Tick", 0.2f + num);
+        Invoke("Timer_Card5_Tick", 0.2f + delay);
     }
 
     internal void SetFirstPlaceBetResponce(JSONObject data)
@@ -1827,11 +1822,11 @@ public partial class FeverJokerBonus : MonoBehaviour
         spzm_gamecnt++;
         for (int i = 0; i < 5; i++)
         {
-            string[] array = this.array[i].Split('-');
-            Card[i] = array[0];
-            Joker[i] = Convert.ToBoolean(Convert.ToInt32(array[1]));
+            string[] parts = array[i].Split('-');
+            Card[i] = parts[0];
+            Joker[i] = Convert.ToBoolean(Convert.ToInt32(parts[1]));
         }
-        if (this.DoubleBonus == 1)
+        if (DoubleBonus == 1)
         {
             logo.enabled = true;
             UpdatePaymentChartDouble();
@@ -1851,42 +1846,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CreateFirstBetData()
     {
-        JSONObject aJSONObject = new JSONObject();
-        JSONObject jsonobject3 = new JSONObject();
+        JSONObject request = new JSONObject();
+        JSONObject data = new JSONObject();
         JSONObject fieldJObject = new JSONObject();
         fieldJObject.AddField("0", betamt.ToString());
         if (fieldJObject.ToString() != "null")
         {
-            aJSONObject.AddField("en", "FEVER_J_BONUS_FIRST_BET");
-            aJSONObject.AddField("_id", GS.Inst._userData.Id);
-            jsonobject3.AddField("card_details", fieldJObject);
-            aJSONObject.AddField("data", jsonobject3);
-            aJSONObject.AddField("AC", false);
-            SocketHandler.Inst.SendData(aJSONObject);
+            request.AddField("en", "FEVER_J_BONUS_FIRST_BET");
+            request.AddField("_id", GS.Inst._userData.Id);
+            data.AddField("card_details", fieldJObject);
+            request.AddField("data", data);
+            request.AddField("AC", false);
+            SocketHandler.Inst.SendData(request);
         }
     }
 
     private void CreateBetData()
     {
-        JSONObject aJSONObject = new JSONObject();
-        JSONObject jsonobject3 = new JSONObject();
+        JSONObject request = new JSONObject();
+        JSONObject data = new JSONObject();
         JSONObject fieldJObject = new JSONObject();
-        int num = 0;
-        bool[] array = replace;
-        foreach (bool value in array)
+        int cardNo = 0;
+        foreach (bool value in replace)
         {
-            fieldJObject.AddField(num.ToString(), value);
-            num++;
+            fieldJObject.AddField(cardNo.ToString(), value);
+            cardNo++;
         }
         if (fieldJObject.ToString() != "null")
         {
-            aJSONObject.AddField("en", "FEVER_J_BONUS_PLACE_BET");
-            aJSONObject.AddField("_id", GS.Inst._userData.Id);
-            jsonobject3.AddField("cards", fieldJObject);
-            jsonobject3.AddField("ticket_id", lastTicketId);
-            aJSONObject.AddField("data", jsonobject3);
-            aJSONObject.AddField("AC", false);
-            SocketHandler.Inst.SendData(aJSONObject);
+            request.AddField("en", "FEVER_J_BONUS_PLACE_BET");
+            request.AddField("_id", GS.Inst._userData.Id);
+            data.AddField("cards", fieldJObject);
+            data.AddField("ticket_id", lastTicketId);
+            request.AddField("data", data);
+            request.AddField("AC", false);
+            SocketHandler.Inst.SendData(request);
         }
     }
 
@@ -1981,25 +1975,25 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool GameKingPayment()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 2; i < 3; i++)
         {
-            num = 0;
-            for (int j = 8; j < 13; j++)
+            count = 0;
+            for (int j = 8; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 10;
+                int rank = 10;
                 for (int k = 0; k < 5; k++)
                 {
                     cards[k].suit = i;
-                    cards[k].rank = num2;
-                    num2++;
+                    cards[k].rank = rank;
+                    rank++;
                 }
                 return true;
             }
@@ -2009,24 +2003,24 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool RoyalFlushPayment()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 8; j <= 12; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 10;
+                int rank = 10;
                 for (int k = 0; k < 5; k++)
                 {
                     cards[k].suit = i;
-                    cards[k].rank = num2;
-                    num2++;
+                    cards[k].rank = rank;
+                    rank++;
                 }
                 return true;
             }
@@ -2036,36 +2030,36 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool StraightFlushPayment()
     {
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        int count = 0;
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
                         if (sort[i, j + k])
                         {
-                            num++;
+                            count++;
                         }
                     }
-                    if (num == 4)
+                    if (count == 4)
                     {
-                        int num2 = 0;
+                        int cardNo = 0;
                         for (int l = 0; l < 5; l++)
                         {
                             if (sort[i, j + l])
                             {
-                                cards[num2].suit = i;
-                                cards[num2++].rank = j + l + 2;
+                                cards[cardNo].suit = i;
+                                cards[cardNo++].rank = j + l + 2;
                             }
                             else if (sort[i, 12])
                             {
                                 j = 12;
-                                cards[num2].suit = i;
-                                cards[num2++].rank = j + 2;
+                                cards[cardNo].suit = i;
+                                cards[cardNo++].rank = j + 2;
                             }
                         }
                         return true;
@@ -2073,19 +2067,19 @@ public partial class FeverJokerBonus : MonoBehaviour
                 }
             }
         }
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
             for (int j = 0; j < 9; j++)
             {
-                num = 0;
+                count = 0;
                 for (int k = 0; k < 5; k++)
                 {
                     if (sort[i, j + k])
                     {
-                        num++;
+                        count++;
                     }
                 }
-                if (num == 5)
+                if (count == 5)
                 {
                     for (int l = 0; l < 5; l++)
                     {
@@ -2101,25 +2095,25 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FourofKindPayment()
     {
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
-            int num = 0;
-            for (int j = 0; j < 4; j++)
+            int count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
-                int num2 = 0;
-                for (int k = 0; k < 4; k++)
+                int cardNo = 0;
+                for (int k = 0; k < SUITS; k++)
                 {
                     if (sort[k, i])
                     {
-                        cards[num2].suit = k;
-                        cards[num2++].rank = i + 2;
+                        cards[cardNo].suit = k;
+                        cards[cardNo++].rank = i + 2;
                     }
                 }
                 return true;
@@ -2130,36 +2124,36 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FullHousePayment()
     {
-        int not_tariff = 0;
-        int num = 0;
-        int num2 = 0;
-        cardData[] array = new cardData[5];
-        for (int i = 0; i < 13; i++)
+        int threes = 0;
+        int pairs = 0;
+        int cardNo = 0;
+        cardData[] hand = new cardData[5];
+        for (int i = 0; i < RANKS; i++)
         {
-            int num3 = 0;
-            for (int j = 0; j < 4; j++)
+            int count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    num3++;
-                    array[num2].suit = j;
-                    array[num2].rank = i + 2;
-                    num2++;
+                    count++;
+                    hand[cardNo].suit = j;
+                    hand[cardNo].rank = i + 2;
+                    cardNo++;
                 }
             }
-            if (num3 == 3)
+            if (count == 3)
             {
-                not_tariff++;
+                threes++;
             }
-            if (num3 == 2)
+            if (count == 2)
             {
-                num++;
+                pairs++;
             }
-            if (not_tariff == 1 && num == 1)
+            if (threes == 1 && pairs == 1)
             {
                 for (int k = 0; k < 5; k++)
                 {
-                    cards[k] = array[k];
+                    cards[k] = hand[k];
                 }
                 return true;
             }
@@ -2169,25 +2163,25 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool FlushPayment()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            int num = 0;
-            for (int j = 0; j < 13; j++)
+            int count = 0;
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
-                int num2 = 0;
-                for (int k = 0; k < 13; k++)
+                int cardNo = 0;
+                for (int k = 0; k < RANKS; k++)
                 {
                     if (sort[i, k])
                     {
-                        cards[num2].suit = i;
-                        cards[num2++].rank = k + 2;
+                        cards[cardNo].suit = i;
+                        cards[cardNo++].rank = k + 2;
                     }
                 }
                 CurrentSuit = i;
@@ -2199,42 +2193,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool StraightPayment()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        cardData[] hand = new cardData[5];
+        int count = 0;
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 4)
+                    if (count != 4)
                     {
                         continue;
                     }
                     for (int m = 0; m < 4; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 4;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[4].suit = i;
+                        cards[4].rank = j + 2;
                     }
                     return true;
                 }
@@ -2242,25 +2235,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 5)
+            if (count == 5)
             {
                 for (int n = 0; n < 5; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2270,27 +2263,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool ThreeofKindPayment()
     {
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < RANKS; i++)
         {
-            int num = 0;
-            for (int j = 0; j < 4; j++)
+            int count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 3)
+            if (count == 3)
             {
-                int num2;
-                int num3 = 0;
-                for (num2 = 0; num2 < 4; num2++)
+                int cardNo = 0;
+                for (int suit = 0; suit < 4; suit++)
                 {
-                    if (sort[num2, i])
+                    if (sort[suit, i])
                     {
-                        cards[num3].suit = num2;
-                        cards[num3].rank = i + 2;
-                        num3++;
+                        cards[cardNo].suit = suit;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2301,39 +2293,39 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool TwoPairPayment()
     {
-        int not_tariff = 0;
-        int num = 0;
-        cardData[] array = new cardData[5];
-        for (int i = 0; i < 13; i++)
+        int cardNo = 0;
+        int pairs = 0;
+        cardData[] hand = new cardData[5];
+        for (int i = 0; i < RANKS; i++)
         {
-            int num2 = 0;
-            for (int j = 0; j < 4; j++)
+            int count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 2)
+            if (count == 2)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < SUITS; j++)
                 {
                     if (sort[j, i])
                     {
-                        array[not_tariff].suit = j;
-                        array[not_tariff].rank = i + 2;
-                        not_tariff++;
+                        hand[cardNo].suit = j;
+                        hand[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
-                num++;
+                pairs++;
             }
-            if (num != 2)
+            if (pairs != 2)
             {
                 continue;
             }
             for (int j = 0; j < 4; j++)
             {
-                cards[j] = array[j];
+                cards[j] = hand[j];
             }
             return true;
         }
@@ -2342,27 +2334,27 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool JacksBetterPayment()
     {
-        int not_tariff = 0;
-        int num = 0;
-        for (int i = 9; i < 13; i++)
+        int count = 0;
+        int cardNo = 0;
+        for (int i = 9; i < RANKS; i++)
         {
-            not_tariff = 0;
-            for (int j = 0; j < 4; j++)
+            count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    not_tariff++;
+                    count++;
                 }
             }
-            if (not_tariff == 2)
+            if (count == 2)
             {
-                for (int k = 0; k < 4; k++)
+                for (int k = 0; k < SUITS; k++)
                 {
                     if (sort[k, i])
                     {
-                        cards[num].suit = k;
-                        cards[num].rank = i + 2;
-                        num++;
+                        cards[cardNo].suit = k;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2373,26 +2365,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToRoyal()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            int num = 0;
+            int count = 0;
             for (int j = 8; j <= 12; j++)
             {
                 if (sort[i, j])
                 {
-                    num++;
+                    count++;
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
-                int num2 = 0;
-                for (int k = 8; k < 13; k++)
+                int cardNo = 0;
+                for (int k = 8; k < RANKS; k++)
                 {
                     if (sort[i, k])
                     {
-                        cards[num2].suit = i;
-                        cards[num2].rank = k + 2;
-                        num2++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = k + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2403,26 +2395,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToFlush()
     {
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        int cardNo = 0;
+        for (int i = 0; i < SUITS; i++)
         {
-            int num2 = 0;
-            for (int j = 0; j < 13; j++)
+            int count = 0;
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 4)
+            if (count == 4)
             {
-                for (int j = 0; j < 13; j++)
+                for (int j = 0; j < RANKS; j++)
                 {
                     if (sort[i, j])
                     {
-                        cards[num].suit = i;
-                        cards[num].rank = j + 2;
-                        num++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = j + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2433,42 +2425,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isFourToStraight()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        cardData[] hand = new cardData[5];
+        int count = 0;
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 3)
+                    if (count != 3)
                     {
                         continue;
                     }
                     for (int m = 0; m < 3; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 3;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[3].suit = i;
+                        cards[3].rank = j + 2;
                     }
                     return true;
                 }
@@ -2476,25 +2467,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 4)
+            if (count == 4)
             {
                 for (int n = 0; n < 4; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2504,42 +2495,41 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isThreeStraight()
     {
-        cardData[] array = new cardData[5];
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        cardData[] hand = new cardData[5];
+        int count = 0;
+        for (int i = 0; i < SUITS; i++)
         {
             if (sort[i, 12])
             {
                 for (int j = 0; j < 1; j++)
                 {
-                    num = 0;
+                    count = 0;
                     for (int k = 0; k < 4; k++)
                     {
-                        for (int l = 0; l < 4; l++)
+                        for (int l = 0; l < SUITS; l++)
                         {
                             if (sort[l, j + k])
                             {
-                                array[num].suit = l;
-                                array[num].rank = j + k + 2;
-                                num++;
+                                hand[count].suit = l;
+                                hand[count].rank = j + k + 2;
+                                count++;
                                 break;
                             }
                         }
                     }
-                    if (num != 2)
+                    if (count != 2)
                     {
                         continue;
                     }
                     for (int m = 0; m < 2; m++)
                     {
-                        cards[m] = array[m];
+                        cards[m] = hand[m];
                     }
                     if (sort[i, 12])
                     {
-                        int num2 = (j = 12);
-                        int num3 = 2;
-                        cards[num3].suit = i;
-                        cards[num3].rank = num2 + 2;
+                        j = 12;
+                        cards[2].suit = i;
+                        cards[2].rank = j + 2;
                     }
                     return true;
                 }
@@ -2547,25 +2537,25 @@ public partial class FeverJokerBonus : MonoBehaviour
         }
         for (int j = 0; j < 9; j++)
         {
-            num = 0;
+            count = 0;
             for (int k = 0; k < 5; k++)
             {
-                for (int l = 0; l < 4; l++)
+                for (int l = 0; l < SUITS; l++)
                 {
                     if (sort[l, j + k])
                     {
-                        array[num].suit = l;
-                        array[num].rank = j + k + 2;
-                        num++;
+                        hand[count].suit = l;
+                        hand[count].rank = j + k + 2;
+                        count++;
                         break;
                     }
                 }
             }
-            if (num == 3)
+            if (count == 3)
             {
                 for (int n = 0; n < 3; n++)
                 {
-                    cards[n] = array[n];
+                    cards[n] = hand[n];
                 }
                 return true;
             }
@@ -2575,26 +2565,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isThreeToFlush()
     {
-        int num = 0;
-        for (int i = 0; i < 4; i++)
+        int cardNo = 0;
+        for (int i = 0; i < SUITS; i++)
         {
-            int num2 = 0;
-            for (int j = 0; j < 13; j++)
+            int count = 0;
+            for (int j = 0; j < RANKS; j++)
             {
                 if (sort[i, j])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 3)
+            if (count == 3)
             {
-                for (int j = 0; j < 13; j++)
+                for (int j = 0; j < RANKS; j++)
                 {
                     if (sort[i, j])
                     {
-                        cards[num].suit = i;
-                        cards[num].rank = j + 2;
-                        num++;
+                        cards[cardNo].suit = i;
+                        cards[cardNo].rank = j + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2605,26 +2595,26 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool isPair()
     {
-        int num = 0;
-        for (int i = 0; i < 13; i++)
+        int cardNo = 0;
+        for (int i = 0; i < RANKS; i++)
         {
-            int num2 = 0;
-            for (int j = 0; j < 4; j++)
+            int count = 0;
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    num2++;
+                    count++;
                 }
             }
-            if (num2 == 2)
+            if (count == 2)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < SUITS; j++)
                 {
                     if (sort[j, i])
                     {
-                        cards[num].suit = j;
-                        cards[num].rank = i + 2;
-                        num++;
+                        cards[cardNo].suit = j;
+                        cards[cardNo].rank = i + 2;
+                        cardNo++;
                     }
                 }
                 return true;
@@ -2635,20 +2625,20 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool anyHighCards()
     {
-        int num = 0;
-        for (int i = 9; i < 13; i++)
+        int count = 0;
+        for (int i = 9; i < RANKS; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < SUITS; j++)
             {
                 if (sort[j, i])
                 {
-                    cards[num].suit = j;
-                    cards[num].rank = i + 2;
-                    num++;
+                    cards[count].suit = j;
+                    cards[count].rank = i + 2;
+                    count++;
                 }
             }
         }
-        if (num != 0)
+        if (count != 0)
         {
             return true;
         }
@@ -2657,31 +2647,31 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void SortCard()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SUITS; i++)
         {
-            for (int j = 0; j < 13; j++)
+            for (int j = 0; j < RANKS; j++)
             {
                 sort[i, j] = false;
             }
         }
         for (int k = 0; k < 5; k++)
         {
-            string s = Card[k].Substring(0, 1);
-            string value = Card[k].Substring(1);
-            int num = Convert.ToInt32(s);
-            int num2 = int.Parse(value, NumberStyles.HexNumber);
-            num2 -= 2;
-            sort[num, num2] = true;
-            HandSuit[k] = num;
-            HandRank[k] = num2;
-            suitarray[k] = num;
-            rankarray[k] = num2;
+            string suitCode = Card[k].Substring(0, 1);
+            string rankCode = Card[k].Substring(1);
+            int suit = Convert.ToInt32(suitCode);
+            int rank = int.Parse(rankCode, NumberStyles.HexNumber);
+            rank -= 2;
+            sort[suit, rank] = true;
+            HandSuit[k] = suit;
+            HandRank[k] = rank;
+            suitarray[k] = suit;
+            rankarray[k] = rank;
         }
     }
 
     private void UpdateMemberType()
     {
-        if (spzm_gamecnt >= (long)db_delay)
+        if (spzm_gamecnt >= db_delay)
         {
             if (mem_type == "S")
             {
@@ -2753,8 +2743,8 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void CalculateWinningPayment()
     {
-        int num;
-        switch (num = BlinkPayment())
+        int paymentNo;
+        switch (paymentNo = BlinkPayment())
         {
             case 1:
                 CalculateGameKingFlag = true;
@@ -2791,19 +2781,19 @@ public partial class FeverJokerBonus : MonoBehaviour
                 CalculateJacksOrBetterFlag = true;
                 break;
         }
-        payment = num;
+        payment = paymentNo;
         pno_firstdeal = payment;
     }
 
     private void DisplayCloseCardForDraw()
     {
-        bool enabled = false;
+        bool showCard = false;
         if (replace[0])
         {
             imgcard[0].sprite = spClosedCard;
             card1.enabled = true;
             img_joker1.enabled = false;
-            WhichCardToDisplay(suitarray[0], rankarray[0], 0, enabled);
+            WhichCardToDisplay(suitarray[0], rankarray[0], 0, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[0] = 0;
@@ -2821,7 +2811,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[1].sprite = spClosedCard;
             card2.enabled = true;
             img_joker2.enabled = false;
-            WhichCardToDisplay(suitarray[1], rankarray[1], 1, enabled);
+            WhichCardToDisplay(suitarray[1], rankarray[1], 1, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[1] = 0;
@@ -2839,7 +2829,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[2].sprite = spClosedCard;
             card3.enabled = true;
             img_joker3.enabled = false;
-            WhichCardToDisplay(suitarray[2], rankarray[2], 2, enabled);
+            WhichCardToDisplay(suitarray[2], rankarray[2], 2, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[2] = 0;
@@ -2857,7 +2847,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[3].sprite = spClosedCard;
             card4.enabled = true;
             img_joker4.enabled = false;
-            WhichCardToDisplay(suitarray[3], rankarray[3], 3, enabled);
+            WhichCardToDisplay(suitarray[3], rankarray[3], 3, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[3] = 0;
@@ -2875,7 +2865,7 @@ public partial class FeverJokerBonus : MonoBehaviour
             imgcard[4].sprite = spClosedCard;
             card5.enabled = true;
             img_joker5.enabled = false;
-            WhichCardToDisplay(suitarray[4], rankarray[4], 4, enabled);
+            WhichCardToDisplay(suitarray[4], rankarray[4], 4, showCard);
             if (FeverFlush)
             {
                 FeverFlushPtCard[4] = 0;
@@ -3553,48 +3543,48 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private bool AutoTakeFunction()
     {
-        int num = 0;
+        int winAmount = 0;
         if (CalculateGameKingFlag)
         {
-            num = GameKingAmt;
+            winAmount = GameKingAmt;
         }
         if (CalculateRoyalFlushFlag)
         {
-            num = RoyalFlushAmt;
+            winAmount = RoyalFlushAmt;
         }
         if (CalculateStraightFlushFlag)
         {
-            num = StrFlushAmt;
+            winAmount = StrFlushAmt;
         }
         if (CalculateFourOfAKindFlag)
         {
-            num = FourofakindAmt;
+            winAmount = FourofakindAmt;
         }
         if (CalculateFullHouseFlag)
         {
-            num = FullHouseAmt;
+            winAmount = FullHouseAmt;
         }
         if (CalculateFlushFlag)
         {
-            num = FlushAmt;
+            winAmount = FlushAmt;
         }
         if (CalculateStraightFlag)
         {
-            num = StraightAmt;
+            winAmount = StraightAmt;
         }
         if (CalculateThreeOfAKindFlag)
         {
-            num = ThreeofkindAmt;
+            winAmount = ThreeofkindAmt;
         }
         if (CalculateTwoPairFlag)
         {
-            num = TwopairAmt;
+            winAmount = TwopairAmt;
         }
         if (CalculateJacksOrBetterFlag)
         {
-            num = JacksOrBetterAmt;
+            winAmount = JacksOrBetterAmt;
         }
-        if (num >= 100000)
+        if (winAmount >= AUTO_TAKE_LIMIT)
         {
             return true;
         }
@@ -4284,13 +4274,13 @@ public partial class FeverJokerBonus : MonoBehaviour
             replace[i] = true;
             for (int j = 0; j < 5; j++)
             {
-                int num = HandSuit[i];
-                if (HandRank[i] + 2 == cards[j].rank && num == cards[j].suit)
+                int suit = HandSuit[i];
+                if (HandRank[i] + 2 == cards[j].rank && suit == cards[j].suit)
                 {
                     replace[i] = false;
                     break;
                 }
-                if (FeverFlush && num == flushArr[ROW, 0])
+                if (FeverFlush && suit == flushArr[ROW, 0])
                 {
                     replace[i] = false;
                     break;
@@ -4371,7 +4361,7 @@ public partial class FeverJokerBonus : MonoBehaviour
 
     private void Timer_BetFever_Tick()
     {
-        if (betflag && GS.Inst._userData.TotalChips > 0.9999999 && betamt <= 1999 && betamt != flushArr[ROW, 2])
+        if (betflag && GS.Inst._userData.TotalChips > Min_balance && betamt <= Max_bet && betamt != flushArr[ROW, 2])
         {
             GS.Inst._userData.TotalChips -= 1;
             betamt++;
