@@ -723,28 +723,28 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     IEnumerator SpreadCards()
     {
-        int i = 0;
+        int frame = 0;
         int andarCount = 0, baharCount = 0;
         yield return new WaitForSeconds(0.2f);
         int totalCardSpread = andarCardsList.Count + baharCardsList.Count;
-	    string andarcard;
+	    string card;
 		for(int j = 0; j < totalCardSpread; j++) 
 		{
 			if(!isAndarTurn) 
 			{
-				andarcard = andarCardsList [andarCount];
-				while (i < 3) {
-					characterRenderer.sprite = characterSprite [++i];
+				card = andarCardsList [andarCount];
+				while (frame < 3) {
+					characterRenderer.sprite = characterSprite [++frame];
 					yield return new WaitForSeconds (0.025f);
 				}
 				characterRenderer.sprite = characterSprite [0];
 				resetSpreadCard (ref andarSpreadCardPos);
-				displaySpreadCard (ref andarcard, ref andarCardAnimClip);
+				displaySpreadCard (ref card, ref andarCardAnimClip);
 				while (animatedSpreadCard.IsPlaying (andarCardAnimClip.name)) {
 					yield return new WaitForEndOfFrame ();
 				}
 				FitCards (ref andarCardTransformList, ref andarCardPos);
-				showCard (ref andarCardPos, ref andarCardTransformList, ref andarcard);
+				showCard (ref andarCardPos, ref andarCardTransformList, ref card);
 				yield return new WaitForSeconds (0.025f);
 				if (j == (totalCardSpread - 1)) {
 					DisplayABCardOnAfterSpread (true, true);
@@ -753,21 +753,21 @@ public partial class AndarBaharScript : MonoBehaviour {
 			} 
 			else 
 			{
-				andarcard = baharCardsList [baharCount];
-				while (i < characterSprite.Length - 1)
+				card = baharCardsList [baharCount];
+				while (frame < characterSprite.Length - 1)
                 {
-                    characterRenderer.sprite = characterSprite[++i];
+                    characterRenderer.sprite = characterSprite[++frame];
 					yield return new WaitForSeconds (0.025f); 				
 				}
-				i = 0;
-				characterRenderer.sprite = characterSprite [i];
+				frame = 0;
+				characterRenderer.sprite = characterSprite [frame];
 				resetSpreadCard (ref baharSpreadCardPos);				
-				displaySpreadCard (ref andarcard, ref baharCardAnimClip);
+				displaySpreadCard (ref card, ref baharCardAnimClip);
 				while (animatedSpreadCard.IsPlaying (baharCardAnimClip.name)) {
 					yield return new WaitForEndOfFrame ();
 				}
 				FitCards (ref baharCardTransformList, ref baharCardPos);
-				showCard (ref baharCardPos, ref baharCardTransformList, ref andarcard);
+				showCard (ref baharCardPos, ref baharCardTransformList, ref card);
 				yield return new WaitForSeconds (0.025f);
 				if (j == (totalCardSpread - 1))
                 {
