@@ -792,18 +792,18 @@ public partial class AndarBaharScript : MonoBehaviour {
            
     void showCard(ref Vector3 pos, ref List<Transform> _list, ref string _card)
     {
-        GameObject maincard = Instantiate(cardObj, new Vector3(pos.x, pos.y, pos.z - (0.0001f * _list.Count)), Quaternion.identity);
-        _list.Add(maincard.transform);
+        GameObject dealtCard = Instantiate(cardObj, new Vector3(pos.x, pos.y, pos.z - (0.0001f * _list.Count)), Quaternion.identity);
+        _list.Add(dealtCard.transform);
               
-        maincard.GetComponent<SpriteRenderer>().sprite =  displayCard(_card, ref cards);
+        dealtCard.GetComponent<SpriteRenderer>().sprite =  displayCard(_card, ref cards);
 
     }
 
     void showCardLS(ref Vector3 pos, ref List<Transform> _list, ref string _card)
     {
-        GameObject maincard = Instantiate(cardObj, pos, Quaternion.identity);
-        _list.Add(maincard.transform);              
-            maincard.GetComponent<SpriteRenderer>().sprite = displayCard(_card, ref cards);
+        GameObject dealtCard = Instantiate(cardObj, pos, Quaternion.identity);
+        _list.Add(dealtCard.transform);              
+            dealtCard.GetComponent<SpriteRenderer>().sprite = displayCard(_card, ref cards);
     }
 
     void FitCards(ref List<Transform> items, ref Vector3 pos)
