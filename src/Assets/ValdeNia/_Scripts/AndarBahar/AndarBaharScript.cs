@@ -629,12 +629,12 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     Sprite displayCard(string cardString, ref Sprite[] cardArray)
     {
-        string[] spriteCardNameArray = cardString.Split('-');
+        string[] cardParts = cardString.Split('-');
 
-        string cardWinSuitConvert = spriteCardNameArray[0];
-        int cardRankValue = (Int32.Parse(spriteCardNameArray[1]) - 1);
+        string suit = cardParts[0];
+        int cardRankValue = (Int32.Parse(cardParts[1]) - 1);
         int spritePosition = 0;
-        switch (cardWinSuitConvert)
+        switch (suit)
         {
             case "l":
                 spritePosition = (cardRankValue);
