@@ -1994,26 +1994,26 @@ public partial class AndarBaharScript : MonoBehaviour {
             Dictionary<string, int> Last_bet = JsonConvert.DeserializeObject<Dictionary<string, int>>(data.GetField("lastbet").GetField("bet_details").ToString());
             int j = 0;
             totalbet = 0;
-            foreach (KeyValuePair<string, int> gs in Last_bet)
+            foreach (KeyValuePair<string, int> spot in Last_bet)
             {
-                Debug.Log(gs.Value.ToString());
+                Debug.Log(spot.Value.ToString());
                 if (j < 13)
                 {
-                    betValue[j+2] = int.Parse( gs.Value.ToString());
+                    betValue[j+2] = spot.Value;
                 }
                 else if (j == 13)
                 {
-                    betValue[0] = int.Parse(gs.Value.ToString());
+                    betValue[0] = spot.Value;
                 }
                 else if (j == 14)
                 {
-                    betValue[1] = int.Parse(gs.Value.ToString());
+                    betValue[1] = spot.Value;
                 }
                 else
                 {
-                    betValue[j] = int.Parse(gs.Value.ToString());
+                    betValue[j] = spot.Value;
                 }
-                totalbet += int.Parse(gs.Value.ToString());
+                totalbet += spot.Value;
                 j++;
             }
             setOnPreviousBet();
