@@ -1939,7 +1939,7 @@ public partial class AndarBaharScript : MonoBehaviour {
     #region Join Table Socket Response
     internal void JOIN_AB_GAME(JSONObject data)
     {
-        string CurrHash = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        string currentStatus = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         gameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Take = bool.Parse(data.GetField("take").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
@@ -1960,7 +1960,7 @@ public partial class AndarBaharScript : MonoBehaviour {
                 time = Convert.ToInt32(data.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         }
         updateTimeTexture();
-        GetLastStatusData(CurrHash);        
+        GetLastStatusData(currentStatus);        
         txtTime.text = "0:" + time.ToString("00");
 
         //If Player Has Last Bet
