@@ -470,9 +470,8 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 resetGamePlay();
             }
-            int sumOfAllBet = 0;
             copyPrvToCurrentBet();
-            sumOfAllBet = betValue.Sum();
+            int sumOfAllBet = betValue.Sum();
             if ((sumOfAllBet >= min_bet) && (GS.Inst._userData.TotalChips - sumOfAllBet >= 0))
             {
                 totalbet = sumOfAllBet;
