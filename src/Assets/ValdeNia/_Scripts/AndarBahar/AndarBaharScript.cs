@@ -439,11 +439,11 @@ public partial class AndarBaharScript : MonoBehaviour {
         {
                 _hitTransform = andarBaharTransform[_betIndex];
         }     
-        GameObject tempObj = Instantiate(movingCoinObj, currentCoinTransform.position, Quaternion.identity);
-        ObjectMovement mObjMove = tempObj.GetComponent<ObjectMovement>();
-        if (mObjMove != null)
+        GameObject movingCoin = Instantiate(movingCoinObj, currentCoinTransform.position, Quaternion.identity);
+        ObjectMovement coinMovement = movingCoin.GetComponent<ObjectMovement>();
+        if (coinMovement != null)
         {
-            mObjMove.initializeObj(sprCoin, currentCoinTransform.position, _hitTransform.position, this, ref _betIndex, betValue[_betIndex], betTextmeshArray[_betIndex], _hitTransform.position);
+            coinMovement.initializeObj(sprCoin, currentCoinTransform.position, _hitTransform.position, this, ref _betIndex, betValue[_betIndex], betTextmeshArray[_betIndex], _hitTransform.position);
         }
         cancelBetOnOff();
     }
