@@ -1356,12 +1356,12 @@ public partial class AndarBaharScript : MonoBehaviour {
     }
     void updateTimeTexture()
     {
-        float t_time = 1f - (((float)time / 45));
-        if(t_time == 0)
+        float cutoff = 1f - (((float)time / 45));
+        if(cutoff == 0)
         {
-            t_time = 0.001f;
+            cutoff = 0.001f;
         }
-        clockMaterial.SetFloat("_Cutoff", t_time);
+        clockMaterial.SetFloat("_Cutoff", cutoff);
     }
 
     void changeChipImage(ref Transform  coinTransform, ref Transform hitChip,ref int _betValue)
