@@ -1208,15 +1208,15 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     IEnumerator Timer_GlowOnWin(SpriteRenderer sr)
     {
-        bool isOne = true;
+        bool fadingOut = true;
         Color tColor = sr.color;
         while (isWinPoints)
         {
-            if (isOne)
+            if (fadingOut)
             {
                 if(tColor.a <= 0)
                 {
-                    isOne = false;
+                    fadingOut = false;
                 }
                 tColor.a -= 0.1f;
             }
@@ -1224,7 +1224,7 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 if (tColor.a >= 1)
                 {
-                    isOne = true;
+                    fadingOut = true;
                 }
                 tColor.a += 0.1f;
             }
