@@ -252,8 +252,8 @@ public partial class AndarBaharScript : MonoBehaviour {
                     else if (hit.transform.name.StartsWith("Chip_") && (hitTrans != currentCoinTransform))
                     {
                         audioSource.PlayOneShot(chipClip);
-                        string[] chipNames = hit.transform.name.Split(new char[] { '_' });                        
-                        bet = Convert.ToInt32(chipNames[1]);
+                        string[] nameParts = hit.transform.name.Split(new char[] { '_' });                        
+                        bet = Convert.ToInt32(nameParts[1]);
                         currentCoinTransform.GetComponent<Animation>().Stop();
                         changeChipImage(ref currentCoinTransform, ref hitTrans, ref bet);
                         currentCoinTransform.localScale = originalCoinSize;
@@ -286,8 +286,8 @@ public partial class AndarBaharScript : MonoBehaviour {
                         }
                         if (hitTrans != null)
                         {
-                            string[] betNames = hitTrans.name.Split(new char[] { '_' });
-                            int BetIndex = currentBetIndex = Convert.ToInt32(betNames[betNames.Length - 1]);
+                            string[] nameParts = hitTrans.name.Split(new char[] { '_' });
+                            int BetIndex = currentBetIndex = Convert.ToInt32(nameParts[nameParts.Length - 1]);
                             maxBet = 0;
 
                             bool betFlag = true;
