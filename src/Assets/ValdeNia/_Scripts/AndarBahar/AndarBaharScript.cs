@@ -2084,10 +2084,10 @@ public partial class AndarBaharScript : MonoBehaviour {
         PlayerPrefs.SetString("LastHistUB_Data", data.ToString());
          for (int i = data.GetField("last_win_cards").Count; i>0;i--)
         {
-            string res = data.GetField("last_win_cards")[i- 1].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0];            
-                    lastFiveCards.Add(res);
+            string card = data.GetField("last_win_cards")[i- 1].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0];            
+                    lastFiveCards.Add(card);
                 if (i == 1)
-                    initializeMainCard(res);            
+                    initializeMainCard(card);            
         }
         displayLastDetails();
         mainCardSR.sprite =  displayCard(strMainCard, ref cardsSlot);
