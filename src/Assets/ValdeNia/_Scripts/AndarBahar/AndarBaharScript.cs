@@ -2044,8 +2044,8 @@ public partial class AndarBaharScript : MonoBehaviour {
             }
             string Last_Jsonstring = data.GetField("lastbet").ToString();
             Debug.Log(Last_Jsonstring);
-            List<string> winNumbersDeserial = JsonConvert.DeserializeObject<JObject>(JsonConvert.DeserializeObject<JObject>(Last_Jsonstring)["track_info"].ToString())["win_card"].ToObject<List<string>>();
-            ShowWinnnerNumber(winNumbersDeserial);
+            List<string> winNumbers = JsonConvert.DeserializeObject<JObject>(JsonConvert.DeserializeObject<JObject>(Last_Jsonstring)["track_info"].ToString())["win_card"].ToObject<List<string>>();
+            ShowWinnnerNumber(winNumbers);
                  txtTotalBet.text = (totalbet).ToString();           
                 slotGameObj.SetActive(false);
                 mainCardSR.gameObject.SetActive(true);
