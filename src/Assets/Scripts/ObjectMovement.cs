@@ -21,7 +21,7 @@ public class ObjectMovement : MonoBehaviour {
 	public void initializeObj(Sprite _sprite, Vector3 _startPos , Vector3 _endPos , AndarBaharScript _andarBaharScript , ref int _betIndex , int _betValueAmt , TextMesh _betValueText , Vector3 _startPos3D)
 	{
 		spriteRenderer.sprite = _sprite;
-		this.transform.position = _startPos;
+		transform.position = _startPos;
 		endPos = _endPos;
 		isStart = true;
 		andarBaharScript = _andarBaharScript;
@@ -35,15 +35,15 @@ public class ObjectMovement : MonoBehaviour {
 	void Update () {
 		if (isStart)
 		{
-			this.transform.position = Vector3.Lerp (this.transform.position, endPos, timeToEnd);
-			if(Vector3.Distance (this.transform.position, endPos) < minDistance)
+			transform.position = Vector3.Lerp (transform.position, endPos, timeToEnd);
+			if(Vector3.Distance (transform.position, endPos) < minDistance)
 			{
 				isStart = false;
 				andarBaharScript.place3DChips (ref betIndex, betValueAmt, startPos);
 
 				betValueText.text = betValueAmt.ToString();
 
-                Destroy(this.gameObject);
+                Destroy(gameObject);
             } 
 		} 
 	}
