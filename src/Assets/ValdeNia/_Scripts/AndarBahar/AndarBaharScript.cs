@@ -1677,11 +1677,11 @@ public partial class AndarBaharScript : MonoBehaviour {
         int indexValue = 7;
         for (int i = 0; i < 24; i++)
         {
-            int x = Convert.ToInt32(laststatus[indexValue]);
-            if (x > 0)
+            int amount = Convert.ToInt32(laststatus[indexValue]);
+            if (amount > 0)
             {
-                betValue[i] = x;
-                totalbet += x;
+                betValue[i] = amount;
+                totalbet += amount;
             }
             indexValue++;
         }
