@@ -1519,7 +1519,6 @@ public partial class AndarBaharScript : MonoBehaviour {
             objList[(objList.Count - 1)].transform.position = new Vector3(tempPos.x,tempPos.y + 0.25f,tempPos.z-0.05f);
         }
         betAmt = betAmt - redValue;
-        tempPos = Vector3.zero;
     }
 
     private void SendBetData()
