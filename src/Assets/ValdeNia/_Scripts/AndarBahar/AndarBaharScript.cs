@@ -252,8 +252,8 @@ public partial class AndarBaharScript : MonoBehaviour {
                     else if (hit.transform.name.StartsWith("Chip_") && (hitTrans != currentCoinTransform))
                     {
                         audioSource.PlayOneShot(chipClip);
-                        string[] chipNames = hit.transform.name.Split(new char[] { '_' });                        
-                        bet = Convert.ToInt32(chipNames[1]);
+                        string[] nameParts = hit.transform.name.Split(new char[] { '_' });                        
+                        bet = Convert.ToInt32(nameParts[1]);
                         currentCoinTransform.GetComponent<Animation>().Stop();
                         changeChipImage(ref currentCoinTransform, ref hitTrans, ref bet);
                         currentCoinTransform.localScale = originalCoinSize;
@@ -286,8 +286,8 @@ public partial class AndarBaharScript : MonoBehaviour {
                         }
                         if (hitTrans != null)
                         {
-                            string[] betNames = hitTrans.name.Split(new char[] { '_' });
-                            int BetIndex = currentBetIndex = Convert.ToInt32(betNames[betNames.Length - 1]);
+                            string[] nameParts = hitTrans.name.Split(new char[] { '_' });
+                            int BetIndex = currentBetIndex = Convert.ToInt32(nameParts[nameParts.Length - 1]);
                             maxBet = 0;
 
                             bool betFlag = true;
@@ -439,11 +439,11 @@ public partial class AndarBaharScript : MonoBehaviour {
         {
                 _hitTransform = andarBaharTransform[_betIndex];
         }     
-        GameObject tempObj = Instantiate(movingCoinObj, currentCoinTransform.position, Quaternion.identity);
-        ObjectMovement mObjMove = tempObj.GetComponent<ObjectMovement>();
-        if (mObjMove != null)
+        GameObject movingCoin = Instantiate(movingCoinObj, currentCoinTransform.position, Quaternion.identity);
+        ObjectMovement coinMovement = movingCoin.GetComponent<ObjectMovement>();
+        if (coinMovement != null)
         {
-            mObjMove.initializeObj(sprCoin, currentCoinTransform.position, _hitTransform.position, this, ref _betIndex, betValue[_betIndex], betTextmeshArray[_betIndex], _hitTransform.position);
+            coinMovement.initializeObj(sprCoin, currentCoinTransform.position, _hitTransform.position, this, ref _betIndex, betValue[_betIndex], betTextmeshArray[_betIndex], _hitTransform.position);
         }
         cancelBetOnOff();
     }
@@ -470,9 +470,8 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 resetGamePlay();
             }
-            int sumOfAllBet = 0;
             copyPrvToCurrentBet();
-            sumOfAllBet = betValue.Sum();
+            int sumOfAllBet = betValue.Sum();
             if ((sumOfAllBet >= min_bet) && (GS.Inst._userData.TotalChips - sumOfAllBet >= 0))
             {
                 totalbet = sumOfAllBet;
@@ -629,12 +628,12 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     Sprite displayCard(string cardString, ref Sprite[] cardArray)
     {
-        string[] spriteCardNameArray = cardString.Split('-');
+        string[] cardParts = cardString.Split('-');
 
-        string cardWinSuitConvert = spriteCardNameArray[0];
-        int cardRankValue = (Int32.Parse(spriteCardNameArray[1]) - 1);
+        string suit = cardParts[0];
+        int cardRankValue = (Int32.Parse(cardParts[1]) - 1);
         int spritePosition = 0;
-        switch (cardWinSuitConvert)
+        switch (suit)
         {
             case "l":
                 spritePosition = (cardRankValue);
@@ -723,28 +722,28 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     IEnumerator SpreadCards()
     {
-        int i = 0;
+        int frame = 0;
         int andarCount = 0, baharCount = 0;
         yield return new WaitForSeconds(0.2f);
         int totalCardSpread = andarCardsList.Count + baharCardsList.Count;
-	    string andarcard;
+	    string card;
 		for(int j = 0; j < totalCardSpread; j++) 
 		{
 			if(!isAndarTurn) 
 			{
-				andarcard = andarCardsList [andarCount];
-				while (i < 3) {
-					characterRenderer.sprite = characterSprite [++i];
+				card = andarCardsList [andarCount];
+				while (frame < 3) {
+					characterRenderer.sprite = characterSprite [++frame];
 					yield return new WaitForSeconds (0.025f);
 				}
 				characterRenderer.sprite = characterSprite [0];
 				resetSpreadCard (ref andarSpreadCardPos);
-				displaySpreadCard (ref andarcard, ref andarCardAnimClip);
+				displaySpreadCard (ref card, ref andarCardAnimClip);
 				while (animatedSpreadCard.IsPlaying (andarCardAnimClip.name)) {
 					yield return new WaitForEndOfFrame ();
 				}
 				FitCards (ref andarCardTransformList, ref andarCardPos);
-				showCard (ref andarCardPos, ref andarCardTransformList, ref andarcard);
+				showCard (ref andarCardPos, ref andarCardTransformList, ref card);
 				yield return new WaitForSeconds (0.025f);
 				if (j == (totalCardSpread - 1)) {
 					DisplayABCardOnAfterSpread (true, true);
@@ -753,21 +752,21 @@ public partial class AndarBaharScript : MonoBehaviour {
 			} 
 			else 
 			{
-				andarcard = baharCardsList [baharCount];
-				while (i < characterSprite.Length - 1)
+				card = baharCardsList [baharCount];
+				while (frame < characterSprite.Length - 1)
                 {
-                    characterRenderer.sprite = characterSprite[++i];
+                    characterRenderer.sprite = characterSprite[++frame];
 					yield return new WaitForSeconds (0.025f); 				
 				}
-				i = 0;
-				characterRenderer.sprite = characterSprite [i];
+				frame = 0;
+				characterRenderer.sprite = characterSprite [frame];
 				resetSpreadCard (ref baharSpreadCardPos);				
-				displaySpreadCard (ref andarcard, ref baharCardAnimClip);
+				displaySpreadCard (ref card, ref baharCardAnimClip);
 				while (animatedSpreadCard.IsPlaying (baharCardAnimClip.name)) {
 					yield return new WaitForEndOfFrame ();
 				}
 				FitCards (ref baharCardTransformList, ref baharCardPos);
-				showCard (ref baharCardPos, ref baharCardTransformList, ref andarcard);
+				showCard (ref baharCardPos, ref baharCardTransformList, ref card);
 				yield return new WaitForSeconds (0.025f);
 				if (j == (totalCardSpread - 1))
                 {
@@ -792,18 +791,18 @@ public partial class AndarBaharScript : MonoBehaviour {
            
     void showCard(ref Vector3 pos, ref List<Transform> _list, ref string _card)
     {
-        GameObject maincard = Instantiate(cardObj, new Vector3(pos.x, pos.y, pos.z - (0.0001f * _list.Count)), Quaternion.identity);
-        _list.Add(maincard.transform);
+        GameObject dealtCard = Instantiate(cardObj, new Vector3(pos.x, pos.y, pos.z - (0.0001f * _list.Count)), Quaternion.identity);
+        _list.Add(dealtCard.transform);
               
-        maincard.GetComponent<SpriteRenderer>().sprite =  displayCard(_card, ref cards);
+        dealtCard.GetComponent<SpriteRenderer>().sprite =  displayCard(_card, ref cards);
 
     }
 
     void showCardLS(ref Vector3 pos, ref List<Transform> _list, ref string _card)
     {
-        GameObject maincard = Instantiate(cardObj, pos, Quaternion.identity);
-        _list.Add(maincard.transform);              
-            maincard.GetComponent<SpriteRenderer>().sprite = displayCard(_card, ref cards);
+        GameObject dealtCard = Instantiate(cardObj, pos, Quaternion.identity);
+        _list.Add(dealtCard.transform);              
+            dealtCard.GetComponent<SpriteRenderer>().sprite = displayCard(_card, ref cards);
     }
 
     void FitCards(ref List<Transform> items, ref Vector3 pos)
@@ -1209,15 +1208,15 @@ public partial class AndarBaharScript : MonoBehaviour {
 
     IEnumerator Timer_GlowOnWin(SpriteRenderer sr)
     {
-        bool isOne = true;
+        bool fadingOut = true;
         Color tColor = sr.color;
         while (isWinPoints)
         {
-            if (isOne)
+            if (fadingOut)
             {
                 if(tColor.a <= 0)
                 {
-                    isOne = false;
+                    fadingOut = false;
                 }
                 tColor.a -= 0.1f;
             }
@@ -1225,7 +1224,7 @@ public partial class AndarBaharScript : MonoBehaviour {
             {
                 if (tColor.a >= 1)
                 {
-                    isOne = true;
+                    fadingOut = true;
                 }
                 tColor.a += 0.1f;
             }
@@ -1357,12 +1356,12 @@ public partial class AndarBaharScript : MonoBehaviour {
     }
     void updateTimeTexture()
     {
-        float t_time = 1f - (((float)time / 45));
-        if(t_time == 0)
+        float cutoff = 1f - (((float)time / 45));
+        if(cutoff == 0)
         {
-            t_time = 0.001f;
+            cutoff = 0.001f;
         }
-        clockMaterial.SetFloat("_Cutoff", t_time);
+        clockMaterial.SetFloat("_Cutoff", cutoff);
     }
 
     void changeChipImage(ref Transform  coinTransform, ref Transform hitChip,ref int _betValue)
@@ -1520,7 +1519,6 @@ public partial class AndarBaharScript : MonoBehaviour {
             objList[(objList.Count - 1)].transform.position = new Vector3(tempPos.x,tempPos.y + 0.25f,tempPos.z-0.05f);
         }
         betAmt = betAmt - redValue;
-        tempPos = Vector3.zero;
     }
 
     private void SendBetData()
@@ -1678,11 +1676,11 @@ public partial class AndarBaharScript : MonoBehaviour {
         int indexValue = 7;
         for (int i = 0; i < 24; i++)
         {
-            int x = Convert.ToInt32(laststatus[indexValue]);
-            if (x > 0)
+            int amount = Convert.ToInt32(laststatus[indexValue]);
+            if (amount > 0)
             {
-                betValue[i] = x;
-                totalbet += x;
+                betValue[i] = amount;
+                totalbet += amount;
             }
             indexValue++;
         }
@@ -1939,7 +1937,7 @@ public partial class AndarBaharScript : MonoBehaviour {
     #region Join Table Socket Response
     internal void JOIN_AB_GAME(JSONObject data)
     {
-        string CurrHash = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
+        string currentStatus = data.GetField("game_state").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         gameID = data.GetField("game_id").ToString().Trim(Casino_Config.Inst.trim_char_arry);
         Take = bool.Parse(data.GetField("take").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         Win_Number = data.GetField("win_card").ToString().Trim(Casino_Config.Inst.trim_char_arry);
@@ -1960,7 +1958,7 @@ public partial class AndarBaharScript : MonoBehaviour {
                 time = Convert.ToInt32(data.GetField("timer").ToString().Trim(Casino_Config.Inst.trim_char_arry));
         }
         updateTimeTexture();
-        GetLastStatusData(CurrHash);        
+        GetLastStatusData(currentStatus);        
         txtTime.text = "0:" + time.ToString("00");
 
         //If Player Has Last Bet
@@ -1994,26 +1992,26 @@ public partial class AndarBaharScript : MonoBehaviour {
             Dictionary<string, int> Last_bet = JsonConvert.DeserializeObject<Dictionary<string, int>>(data.GetField("lastbet").GetField("bet_details").ToString());
             int j = 0;
             totalbet = 0;
-            foreach (KeyValuePair<string, int> gs in Last_bet)
+            foreach (KeyValuePair<string, int> spot in Last_bet)
             {
-                Debug.Log(gs.Value.ToString());
+                Debug.Log(spot.Value.ToString());
                 if (j < 13)
                 {
-                    betValue[j+2] = int.Parse( gs.Value.ToString());
+                    betValue[j+2] = spot.Value;
                 }
                 else if (j == 13)
                 {
-                    betValue[0] = int.Parse(gs.Value.ToString());
+                    betValue[0] = spot.Value;
                 }
                 else if (j == 14)
                 {
-                    betValue[1] = int.Parse(gs.Value.ToString());
+                    betValue[1] = spot.Value;
                 }
                 else
                 {
-                    betValue[j] = int.Parse(gs.Value.ToString());
+                    betValue[j] = spot.Value;
                 }
-                totalbet += int.Parse(gs.Value.ToString());
+                totalbet += spot.Value;
                 j++;
             }
             setOnPreviousBet();
@@ -2045,8 +2043,8 @@ public partial class AndarBaharScript : MonoBehaviour {
             }
             string Last_Jsonstring = data.GetField("lastbet").ToString();
             Debug.Log(Last_Jsonstring);
-            List<string> winNumbersDeserial = JsonConvert.DeserializeObject<JObject>(JsonConvert.DeserializeObject<JObject>(Last_Jsonstring)["track_info"].ToString())["win_card"].ToObject<List<string>>();
-            ShowWinnnerNumber(winNumbersDeserial);
+            List<string> winNumbers = JsonConvert.DeserializeObject<JObject>(JsonConvert.DeserializeObject<JObject>(Last_Jsonstring)["track_info"].ToString())["win_card"].ToObject<List<string>>();
+            ShowWinnnerNumber(winNumbers);
                  txtTotalBet.text = (totalbet).ToString();           
                 slotGameObj.SetActive(false);
                 mainCardSR.gameObject.SetActive(true);
@@ -2085,10 +2083,10 @@ public partial class AndarBaharScript : MonoBehaviour {
         PlayerPrefs.SetString("LastHistUB_Data", data.ToString());
          for (int i = data.GetField("last_win_cards").Count; i>0;i--)
         {
-            string res = data.GetField("last_win_cards")[i- 1].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0];            
-                    lastFiveCards.Add(res);
+            string card = data.GetField("last_win_cards")[i- 1].ToString().Trim(Casino_Config.Inst.trim_char_arry).Split('|')[0];            
+                    lastFiveCards.Add(card);
                 if (i == 1)
-                    initializeMainCard(res);            
+                    initializeMainCard(card);            
         }
         displayLastDetails();
         mainCardSR.sprite =  displayCard(strMainCard, ref cardsSlot);
